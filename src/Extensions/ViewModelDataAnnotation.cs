@@ -1,0 +1,6 @@
+namespace LorviVan.Extensions
+{
+    public class ViewModelDataAnnotation
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace LorviVan.Repository.Nornevel.SLS
+{
+	public partial class RepositoryQuotation
+    {
+    }
+}
