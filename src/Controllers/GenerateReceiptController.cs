@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using LorviVan.Extensions;
 using LorviVan.Model;
-using LorviVan.Model.DTO.DataModelReceipt;
+using static LorviVan.Model.DTO.DataModelReceipt;
 using LorviVan.Repository;
 using LorviVan.Repository.Nornevel.RPA;
 using LorviVan.ResponeHandler;

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using LorviVan.Model.Nornevel;
 using LorviVan.Extensions;
-using LorviVan.Model.Ixvira;
 using LorviVan.ViewModels.Ixvira;
 using LorviVan.Repository.Nornevel.SLS;
 using Newtonsoft.Json;

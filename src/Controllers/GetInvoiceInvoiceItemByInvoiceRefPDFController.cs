@@ -9,7 +9,6 @@ using LorviVan.ResponeHandler;
 using LorviVan.ViewModels.Ixvira;
 using Swashbuckle.AspNetCore.Annotations;
 using System.Data.SqlClient;
-using PDF = LorviVan.ReportPdfModel.GetInvoiceInvoiceItemByInvoiceRefPDF;
 
 namespace LorviVan.Controllers
 {

@@ -5,7 +5,6 @@ using LorviVan.Extensions;
 using LorviVan.ResponeHandler;
 using LorviVan.Repository;
 using LorviVan.Repository.Nornevel.INV;
-using LorviVan.ViewModels.Identity;
 using LorviVan.ViewModels.Ixvira;
 using System;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using LorviVan.Extensions;
 using LorviVan.Repository.Nornevel.INV;
-using LorviVan.ViewModels.Identity;
 using LorviVan.ViewModels.Ixvira;
 using System;
 using System.Threading.Tasks;

@@ -8,9 +8,7 @@ using System.Threading.Tasks;
 using LorviVan.ResponeHandler;
 using LorviVan.Model.Nornevel;
 using Newtonsoft.Json;
-using static LorviVan.Repository.Nornevel.MDC.RepositoryTafsilies;
 using LorviVan.ViewModels.Ixvira;
-using LorviVan.Repository.Ixvira;
 
 
 

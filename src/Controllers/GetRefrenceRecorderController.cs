@@ -5,11 +5,8 @@ using Newtonsoft.Json.Linq;
 using LorviVan.Database;
 using LorviVan.Extensions;
 using LorviVan.Model.Nornevel;
-using LorviVan.Model.Nornevelhesab;
 using LorviVan.Repository;
-using LorviVan.Timers;
 using LorviVan.ViewModels.Ixvira;
-using LorviVan.ViewModels.Solridex;
 using System.Data.SqlClient;
 
 namespace LorviVan.Controllers

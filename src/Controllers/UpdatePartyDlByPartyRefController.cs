@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Swashbuckle.AspNetCore.Annotations;
 using Microsoft.AspNetCore.Authorization;
-using LorviVan.Service.Ixvira;
 using LorviVan.ViewModels;
 using System.Net;
 using LorviVan.ViewModels.Ixvira;

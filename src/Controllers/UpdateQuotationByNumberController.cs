@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Swashbuckle.AspNetCore.Annotations;
 using Microsoft.AspNetCore.Authorization;
-using LorviVan.Service.Ixvira;
 using LorviVan.ViewModels;
 using LorviVan.ViewModels.Ixvira;
 using LorviVan.Extensions;

@@ -8,7 +8,6 @@ using LorviVan.Extensions;
 using LorviVan.Repository.Nornevel.SLS;
 using Newtonsoft.Json;
 using Microsoft.AspNetCore.Authorization;
-using LorviVan.ViewModels.NornevelViewModels.SLS;
 using LorviVan.Repository;
 using LorviVan.ViewModels.Ixvira;
 

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json.Linq;
 using LorviVan.Extensions;
-using LorviVan.Model.Nornevel.FMK;
 using LorviVan.Repository;
 using LorviVan.Repository.Nornevel.FMK;
 using LorviVan.ViewModels.Nornevel;

@@ -9,7 +9,7 @@ namespace LorviVan.Database
         {
 
             var ss = JsonConvert.DeserializeObject<ConfigNornevelConfiguration>(
-            System.IO.File.ReadAllText(System.AppDomain.CurrentDomain.BaseDirectory + "Configuration\\NornevelConfiguration.json"));
+            System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Configuration", "NornevelConfiguration.json")));
 
             // A null result, from an empty file or JSON "null", goes to the text-file fallback. A
             // missing JSON file throws before reaching it.

@@ -10,4 +10,15 @@ namespace LorviVan.Extensions
         public string? Code { get; set; }
         public object? Object { get; set; }
     }
+
+    /// <summary>
+    /// Envelope built from a message alone; the dashboard's sign-in answers with it.
+    /// </summary>
+    public class ApplicationMessages<T> : ApplicationMessages
+    {
+        public ApplicationMessages(string message)
+        {
+            ErrorMessage = message;
+        }
+    }
 }

@@ -1,4 +1,3 @@
-using LorviVan.Models;
 using System.Data.SqlClient;
 using Dapper;
 using LorviVan.Database;

@@ -1,4 +1,3 @@
-using LorviVan.Managers;
 
 namespace LorviVan.ViewModels.Ixvira
 {

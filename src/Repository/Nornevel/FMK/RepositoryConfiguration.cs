@@ -1,7 +1,6 @@
 using Dapper;
 using LorviVan.Database;
 using LorviVan.ViewModels.Nornevel;
-using LorviVan.ViewModels.Nornevel.SATPax;
 using System.Data.SqlClient;
 using static LorviVan.ViewModels.Nornevel.ViewModelNornevelConfiguration;
 

@@ -12,9 +12,8 @@ namespace LorviVan.Repository.Nornevel.GNR;
 /// This class reads party records from GNR.Party and their phone, address and location rows,
 /// together with the linked ACC.DL code. Every query here only reads.
 /// </summary>
-public class RepositoryParty
+public partial class RepositoryParty
 {
-    private string __connectionstring;
 
     /// <summary>
     /// Each returned row is a party joined to one of its phones. A party with no phone still comes

@@ -13,10 +13,8 @@ namespace LorviVan.Repository.Nornevel.GNR
     /// starting with "Application Error". Unexpected exceptions are rethrown as a new Exception
     /// with the same prefix.
     /// </summary>
-    public class RepositoryParty
+    public partial class RepositoryParty
     {
-        private string __connectionstring;
-        private IServicesAutomationParty _servicesAutomation;
         /// <summary>
         /// Type 1 needs a last name ("real mode"); Type 2 does not. The steps run in a fixed order:
         /// validate, check for a duplicate name, create the DL, create the party, add extra data,

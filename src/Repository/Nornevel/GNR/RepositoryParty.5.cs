@@ -3,16 +3,9 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Dapper;
 using LorviVan.Extensions;
-using LorviVan.Services.Caching;
-using LorviVan.Utility.Miscellaneous;
 using LorviVan.ViewModels;
 using System.Data.SqlClient;
 using System.Reflection;
-using LorviVan.Attributes;
-using LorviVan.Models.Miscellaneous;
-using LorviVan.Models;
-using LorviVan.Extensions.Caching;
-using LorviVan.ViewModels.Nornevel.GNR;
 using LorviVan.Services.GNR;
 using LorviVan.ViewModels.Ixvira;
 

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using Dapper;
 using LorviVan.Database;
-using LorviVan.Exceptions;
 using LorviVan.Extensions;
 using LorviVan.Model.Nornevel;
 using LorviVan.ViewModels.Ixvira;

@@ -2,16 +2,13 @@ using Dapper;
 using Microsoft.VisualBasic;
 using PuppeteerSharp;
 using LorviVan.Extensions;
-using LorviVan.Logger;
 using LorviVan.Model.Nornevel;
-using LorviVan.Services.General;
 using LorviVan.Services.GNR;
 using SmsIrRestfulNetCore;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
-using static LorviVan.Extensions.Enums;
 
 namespace LorviVan.Repository.Nornevel.GNR
 {

@@ -5,8 +5,6 @@ using Newtonsoft.Json;
 using System.Diagnostics;
 using System.Net.Http.Headers;
 using System.Security.Claims;
-using LorviVan.Base;
-using LorviVan.Message;
 using LorviVan.Database;
 using LorviVan.Model.Nornevel;
 using LorviVan.ViewModels.Nornevel;

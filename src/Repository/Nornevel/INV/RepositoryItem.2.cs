@@ -5,8 +5,6 @@ using LorviVan.Database;
 using LorviVan.Extensions;
 using LorviVan.Model;
 using LorviVan.Model.Nornevel;
-using LorviVan.Model.Ixvira;
-using LorviVan.Service.Ixvira;
 using LorviVan.ViewModels;
 using LorviVan.ViewModels.Nornevel;
 using LorviVan.ViewModels.Ixvira.ViewModelSettings;
@@ -18,9 +16,8 @@ using System.Threading.Tasks;
 
 namespace LorviVan.Repository.Nornevel.INV
 {
-    public class RepositoryItem
+    public partial class RepositoryItem
     {
-        private string __connectionstring;
 
         public async Task<List<PriceNoteItem>> GetItemPriceByItemId(object id)
         {

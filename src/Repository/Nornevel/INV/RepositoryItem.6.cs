@@ -12,7 +12,7 @@ using LorviVan.Extensions;
 
 namespace LorviVan.Repository.Nornevel.INV
 {
-    public class RepositoryItem
+    public partial class RepositoryItem
     {
         /// <summary>
         /// Returns one row per matching item, stock summary, unit, stock and price note

@@ -9,7 +9,7 @@ using LorviVan.ViewModels.Ixvira;
 
 namespace LorviVan.Repository.Nornevel.INV
 {
-    public class RepositoryItem
+    public partial class RepositoryItem
     {
         public string UpdateItemItemStockSummeryPriceNoteItem(ViewModelUpdateItem value)
         {

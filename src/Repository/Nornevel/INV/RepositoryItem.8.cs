@@ -14,7 +14,7 @@ namespace LorviVan.Repository.Nornevel.INV
     /// Writes and updates stock items, their sale prices and per-warehouse stock rows in the
     /// accounting database.
     /// </summary>
-    public class RepositoryItem()
+    public partial class RepositoryItem()
     {
         private string __connectionstring = Connection.SepiNornevel();
         /// <summary>

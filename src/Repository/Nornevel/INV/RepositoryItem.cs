@@ -13,7 +13,7 @@ namespace LorviVan.Repository.Nornevel.INV
 {
 
 
-    public class RepositoryItem
+    public partial class RepositoryItem
     {
 
 

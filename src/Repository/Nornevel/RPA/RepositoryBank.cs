@@ -1,6 +1,4 @@
 using Dapper;
-using SolriDex.WebServices.ViewModels;
-using LorviVan.ViewModels.NarasayehadariHaberDar;
 using LorviVan.ViewModels.Nornevel;
 using System.Data.SqlClient;
 

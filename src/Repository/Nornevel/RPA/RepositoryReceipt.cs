@@ -1,7 +1,7 @@
 using Dapper;
 using LorviVan.Database;
 using LorviVan.Extensions;
-using LorviVan.Model.DTO.DataModelReceipt;
+using static LorviVan.Model.DTO.DataModelReceipt;
 using LorviVan.ViewModels.Nornevel.ViewModelReceiptHeader;
 
 namespace LorviVan.Repository.Nornevel.RPA;

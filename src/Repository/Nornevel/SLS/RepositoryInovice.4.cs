@@ -3,13 +3,11 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;
-using LorviVan.Controllers.GetVersionController;
+using static LorviVan.Controllers.GetVersionController;
 using LorviVan.Database;
 using LorviVan.Extensions;
-using LorviVan.Model.Customhab;
 using LorviVan.Model.Nornevel;
 using LorviVan.Repository.Nornevel.GNR;
-using LorviVan.Repository.Ixvira;
 using LorviVan.ViewModels.Nornevel;
 using LorviVan.ViewModels.Ixvira;
 using System;
@@ -21,7 +19,7 @@ namespace LorviVan.Repository.Nornevel.SLS
     /// This class writes sales invoices and their lines into the SLS tables of the accounting
     /// database.
     /// </summary>
-    public class RepositoryInovice
+    public partial class RepositoryInovice
     {
         /// <summary>
         /// This records one sales invoice with its lines and reports the outcome in

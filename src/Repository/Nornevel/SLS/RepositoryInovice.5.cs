@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using LorviVan.ViewModels.Ixvira;
-using LorviVan.Interface;
 using Microsoft.Extensions.Configuration;
 using LorviVan.Model.Nornevel;
 using Dapper;
@@ -9,7 +8,6 @@ using LorviVan.Extensions;
 using LorviVan.ViewModels.Ixvira.ViewModelSettings;
 using LorviVan.Database;
 using Microsoft.Extensions.Options;
-using LorviVan.Extensions.Binder;
 
 namespace LorviVan.Repository.Nornevel.SLS
 {

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using static LorviVan.Repository.Ixvira.GeneralMethods;
 
 namespace LorviVan.Repository.Nornevel.SLS
 {
@@ -20,7 +19,7 @@ namespace LorviVan.Repository.Nornevel.SLS
     /// and a per-customer listing. Every query uses the connection string from
     /// Connection.SepiNornevel().
     /// </summary>
-    public class RepositoryInovice
+    public partial class RepositoryInovice
     {
         /// <summary>
         /// Static initializers run before instance initializers, so __connectionstring is already

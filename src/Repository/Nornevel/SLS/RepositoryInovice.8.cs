@@ -1,17 +1,13 @@
 using Microsoft.AspNetCore.Mvc;
-using LorviVan.Models;
-using LorviVan.Models.Nornevel;
 using LorviVan.Repository.Basic;
 using LorviVan.Services;
-using LorviVan.ViewModels.Basic;
 using LorviVan.ViewModels.Ixvira;
-using static LorviVan.Statics.Statics;
 using System.Data.SqlClient;
 using LorviVan.ViewModels;
 
 namespace LorviVan.Repository.Nornevel.SLS
 {
-    public class RepositoryInovice
+    public partial class RepositoryInovice
     {
         /// <summary>
         /// Creates all invoices in the request inside one transaction. It returns their numbers

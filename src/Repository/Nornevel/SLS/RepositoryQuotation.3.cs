@@ -4,12 +4,10 @@ using Dapper;
 using Microsoft.AspNetCore.Mvc.ModelBinding;
 using PuppeteerSharp;
 using PuppeteerSharp.Media;
-using LorviVan.Business;
 using LorviVan.Database;
 using LorviVan.Extensions;
 using LorviVan.Model.DTO;
 using LorviVan.Model.Nornevel;
-using LorviVan.ModelsOld;
 using LorviVan.Repository.Solridex;
 using LorviVan.ViewModels.Ixvira;
 using System;
@@ -23,9 +21,8 @@ namespace LorviVan.Repository.Nornevel.SLS
     /// Writes a quotation header and its lines in one SQL transaction, resolving defaults from the
     /// Nornevel configuration.
     /// </summary>
-    public class RepositoryQuotation
+    public partial class RepositoryQuotation
     {
-        private string __connectionstring;
         /// <summary>
         /// Returns "id&amp;number" on success, a message beginning "Application Error" when a line
         /// fails validation, or "Error Can't Insert Quotation" when an exception is caught. The

@@ -1,8 +1,6 @@
 using Dapper;
 using System.Data.SqlClient;
-using LorviVan.Attributes;
 using LorviVan.Extensions;
-using LorviVan.Models.Nornevel.SLS;
 using LorviVan.ViewModels.Nornevel;
 using LorviVan.ViewModels.Ixvira;
 using System.Text.Json;

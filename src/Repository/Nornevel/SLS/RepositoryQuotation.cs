@@ -1,6 +1,5 @@
 using Dapper;
 using Serilog;
-using LorviVan.Classes;
 using LorviVan.Database;
 using LorviVan.Extensions;
 using LorviVan.Model.Nornevel;
@@ -22,9 +21,8 @@ namespace LorviVan.Repository.Nornevel.SLS
     /// Loads quotations and their items from the accounting database, either shaped for PDF
     /// printing or as entities for invoice creation.
     /// </summary>
-    public class RepositoryQuotation
+    public partial class RepositoryQuotation
     {
-        private string? __connectionstring;
 
         /// <summary>
         /// Returns null when the quotation is not found (including when an inner-joined row is

@@ -1,9 +1,6 @@
 using Dapper;
-using SolriDex.WebServices.ViewModels;
 using LorviVan.Database;
-using LorviVan.Extentions.Repository;
 using LorviVan.Model.Nornevel;
-using LorviVan.ViewModels.NarasayehadariHaberDar;
 using System.Data.SqlClient;
 using System.Net.NetworkInformation;
 
