@@ -124,7 +124,7 @@ namespace LorviVan.Controllers
 
         public async Task<ApplicationMessages> SendServer(string username, string password,string publicip,string hdd)
         {
-            string apiUrl = "https://verify.licensing.example/api/UpdateToken";
+            string apiUrl = NornevelConfiguration.GetNornevelConfiguration().LicenseServer + "/api/UpdateToken";
             try
             {
                 using (HttpClient httpClient = new HttpClient())

@@ -2,7 +2,7 @@ namespace LorviVan.Extensions
 {
     public static class LanguageConvertor
     {
-        public static string ArabicConvertor(string str)
+        public static string ArabicConvertor(this string str)
         {
             try
             {

@@ -27,6 +27,7 @@ namespace LorviVan.ViewModels.Ixvira.ViewModelSettings
         public int? AccDLRef { get; set; }
         public string ConfigTypeParty { get; set; }
         public string ExpireDay { get; set; }
+        public string LicenseServer { get; set; }
     }
 
     /// <summary>
