@@ -14,7 +14,7 @@ namespace LorviVan.Tests
     /// The program as Program.cs joins it, served in memory, on an ERP database of its own: a new
     /// folder of the SQL Server stand-in for each test class.
     /// </summary>
-    public class AppFactory : WebApplicationFactory<Program>
+    public partial class AppFactory : WebApplicationFactory<Program>
     {
         public static string LicensePath => Path.Combine(AppContext.BaseDirectory, "Configuration", "Token.License");
 

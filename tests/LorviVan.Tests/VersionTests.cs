@@ -1,0 +1,32 @@
+namespace LorviVan.Tests
+{
+    /// <summary>
+    /// Job J32: the program's version and the ERP's, read from FMK.Version.
+    /// </summary>
+    public class VersionTests : IClassFixture<AppFactory>
+    {
+        private readonly AppFactory _app;
+
+        public VersionTests(AppFactory app)
+        {
+            _app = app;
+        }
+
+        [Fact]
+        public async Task GetVersionReportsTheProgramsAndTheNewestErpVersion()
+        {
+            _app.Execute("INSERT INTO FMK.Version (VersionID, Major, Minor, Build, Revision, CreationDate) VALUES (@VersionID, @Major, @Minor, @Build, @Revision, @CreationDate)",
+                new[]
+                {
+                    new { VersionID = 1, Major = 4, Minor = 9, Build = 1, Revision = 3, CreationDate = new DateTime(2025, 1, 1) },
+                    new { VersionID = 2, Major = 5, Minor = 2, Build = 0, Revision = 7, CreationDate = new DateTime(2026, 1, 1) },
+                });
+
+            var reply = await _app.GetJson("/api/GetVersion");
+
+            Assert.Equal("200", (string)reply["code"]);
+            Assert.Equal("5.2.0.7", (string)reply["object"]);
+            Assert.Equal(typeof(Program).Assembly.GetName().Version.ToString(), (string)reply["errorMessage"]);
+        }
+    }
+}
