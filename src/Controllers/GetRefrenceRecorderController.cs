@@ -31,7 +31,7 @@ namespace LorviVan.Controllers
             try
             {
                 var parameters = new DynamicParameters();
-                string query = "SELECT * FROM [dbo].[RefrenceRecorder] Where ChangedOn IS NOT NULL";
+                string query = "SELECT *, Refrence AS Reference FROM [dbo].[RefrenceRecorder] Where ChangedOn IS NOT NULL";
                 if (values.Operation is not null && values.Operation != "" && values.Operation != "null" && values.Operation != "NULL")
                 {
                     query += " AND Operation = @Operation";
@@ -44,7 +44,7 @@ namespace LorviVan.Controllers
                 }
                 if (values.Reference != 0)
                 {
-                    query += " AND Reference = @Reference";
+                    query += " AND Refrence = @Reference";
                     parameters.Add("Reference", values.Reference);
                 }
 

@@ -71,12 +71,12 @@ namespace LorviVan.Controllers
 		public static void SaveToJson(List<VmSetWebHook> items)
 		{
 			string json = JsonConvert.SerializeObject(items);
-			File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + "Configuration\\WebHook.json", json);
+			System.IO.File.WriteAllText(System.AppDomain.CurrentDomain.BaseDirectory + "Configuration\\WebHook.json", json);
 		}
 
 		public static ListVmSetWebHook LoadFromJson(string filePath)
 		{
-			string json = File.ReadAllText(filePath);
+			string json = System.IO.File.ReadAllText(filePath);
 			ListVmSetWebHook result = JsonConvert.DeserializeObject<ListVmSetWebHook>(json);
 			return result;
 		}

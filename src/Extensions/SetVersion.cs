@@ -154,7 +154,7 @@ namespace LorviVan.Extensions
                 {
                     var con = new SqlConnection(Connection.SetSolridex());
                     var con2 = new SqlConnection(Connection.SepiNornevel());
-                    var cmd = "SELECT * FROM dbo.RefrenceRecorder order by ChangedOn";
+                    var cmd = "SELECT *, Refrence AS Reference FROM dbo.RefrenceRecorder order by ChangedOn";
                     var cmd2 = "SELECT [Value] FROM [FMK].[Configuration]  WHERE        ([Key] = 'CompanyWebSite                                    ')";
                     var Invoice = await con.QueryAsync<ViewModelLog>(cmd);
 

@@ -125,6 +125,16 @@ namespace System.Data.SqlClient
                         Run(c, "BEGIN IMMEDIATE;" + tablesScript + "\nCOMMIT;");
                 }
                 Run(c, viewsScript);
+                // The change-tracking triggers are TEMP triggers: made again from their saved text.
+                Run(c, "CREATE TABLE IF NOT EXISTS dbo.__triggers (name TEXT PRIMARY KEY, sql TEXT)");
+                var saved = new List<string>();
+                using (var read = c.CreateCommand())
+                {
+                    read.CommandText = "SELECT sql FROM dbo.__triggers";
+                    using var rows = read.ExecuteReader();
+                    while (rows.Read()) saved.Add(rows.GetString(0));
+                }
+                foreach (var trigger in saved) Run(c, trigger);
             }
             catch
             {

@@ -2,6 +2,7 @@
 // where the program's T-SQL is turned into SQL that SQLite runs. Statements the stand-in learns
 // later (CREATE DATABASE, USE, triggers, ...) belong here too.
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace System.Data.SqlClient
 {
@@ -19,6 +20,7 @@ namespace System.Data.SqlClient
     /// 'True' / 'False' literals → 1 / 0 (the code writes them into bit columns).</item>
     /// </list>
     /// It also reports the @parameter spellings the text uses, so values bind whatever their case.
+    /// The change-tracking install's statements get their SQLite effect (see RewriteInstall).
     /// </summary>
     internal static class TSqlRewriter
     {
@@ -40,7 +42,18 @@ namespace System.Data.SqlClient
 
         public static Rewritten Rewrite(string sql, ISet<string> schemas, ISet<string> tempViews)
         {
-            var tokens = Tokenize(sql ?? "");
+            var trigger = CreateTrigger.Match(sql ?? "");
+            if (trigger.Success)
+            {
+                // Saved in dbo.__triggers so the engine makes the TEMP trigger again on every open.
+                var made = Rewrite(Translate(trigger), schemas, tempViews);
+                string name = TriggerName(trigger.Groups["name"].Value);
+                made.Sql += ";\nINSERT OR REPLACE INTO dbo.__triggers (name, sql) VALUES ('" + name + "', '" +
+                            made.Sql.Replace("'", "''") + "');";
+                return made;
+            }
+            sql = RewriteInstall(sql ?? "");
+            var tokens = Tokenize(sql);
             RewriteNames(Significant(tokens), schemas, tempViews);
             RewriteKeywords(Significant(tokens));
             RewriteConcatenation(Significant(tokens));
@@ -59,6 +72,67 @@ namespace System.Data.SqlClient
             foreach (var t in tokens) text.Append(t.Text);
             text.Append(tail);
             return new Rewritten { Sql = text.ToString(), Parameters = parameters };
+        }
+
+        // ---- change-tracking install (/InstallDatabase, /DropDatabase) -------------------------
+
+        private static readonly Regex CreateTrigger = new(
+            @"^\s*CREATE\s+TRIGGER\s+(?<name>\S+)\s+ON\s+(?<table>\S+)\s+(WITH\s+ENCRYPTION\s+)?AFTER\s+(?<op>INSERT|UPDATE|DELETE)\s+AS\s+BEGIN\b(?<body>.*)\bEND\s*;?\s*$",
+            RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex DropTrigger = new(@"^\s*DROP\s+TRIGGER\s+(?<name>\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex Declared = new(
+            @"DECLARE\s.*?\bSELECT\s+(?<set>.*?)\s+FROM\s+inserted\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        /// <summary>[GNR].[TG_INSERT_Party] → GNR_TG_INSERT_Party, the TEMP trigger's name.</summary>
+        private static string TriggerName(string name) => name.Replace("[", "").Replace("]", "").Replace('.', '_');
+
+        /// <summary>
+        /// A T-SQL AFTER trigger as a SQLite TEMP trigger (only a TEMP trigger may write into another
+        /// attached file): the variables set from "inserted" become NEW.column, SET NOCOUNT and WITH
+        /// ENCRYPTION go, and it fires for each row where SQL Server fires once per statement.
+        /// </summary>
+        private static string Translate(Match trigger)
+        {
+            string body = trigger.Groups["body"].Value;
+            var declared = Declared.Match(body);
+            if (declared.Success)
+            {
+                body = body.Remove(declared.Index, declared.Length);
+                foreach (var set in declared.Groups["set"].Value.Split(','))
+                {
+                    var pair = set.Split('=', 2);
+                    body = Regex.Replace(body, Regex.Escape(pair[0].Trim()) + @"\b",
+                        Regex.Replace(pair[1].Trim(), @"^inserted\.", "NEW.", RegexOptions.IgnoreCase), RegexOptions.IgnoreCase);
+                }
+            }
+            body = Regex.Replace(body, @"SET\s+NOCOUNT\s+ON\s*;?", "", RegexOptions.IgnoreCase).Trim().TrimEnd(';');
+            return "CREATE TEMP TRIGGER " + TriggerName(trigger.Groups["name"].Value) + " AFTER " + trigger.Groups["op"].Value +
+                   " ON " + trigger.Groups["table"].Value + " FOR EACH ROW BEGIN " + body + "; END";
+        }
+
+        /// <summary>
+        /// CREATE DATABASE and the USE … ALTER DATABASE … IF … EXEC batch do nothing: one data folder
+        /// is one instance, and Temp_db's dbo is the folder's dbo. CREATE TABLE loses the clauses
+        /// SQLite lacks (ROWGUIDCOL, CLUSTERED, ON/TEXTIMAGE_ON [PRIMARY], (max)) and its text and
+        /// date columns compare as the schema script's do; ALTER TABLE … DEFAULT … FOR goes.
+        /// DROP TRIGGER drops the TEMP trigger and its saved text.
+        /// </summary>
+        private static string RewriteInstall(string sql)
+        {
+            if (Regex.IsMatch(sql, @"^\s*(CREATE\s+DATABASE|USE)\s", RegexOptions.IgnoreCase))
+                return "";
+            var drop = DropTrigger.Match(sql);
+            if (drop.Success)
+            {
+                string name = TriggerName(drop.Groups["name"].Value);
+                return "DROP TRIGGER temp." + name + "; DELETE FROM dbo.__triggers WHERE name = '" + name + "';";
+            }
+            if (!Regex.IsMatch(sql, @"^\s*CREATE\s+TABLE\s", RegexOptions.IgnoreCase))
+                return sql;
+            sql = Regex.Replace(sql, @"\bROWGUIDCOL\b|\b(NON)?CLUSTERED\b|\bTEXTIMAGE_ON\s+\[PRIMARY\]|\bON\s+\[PRIMARY\]|\(\s*max\s*\)", "", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bALTER\s+TABLE\s+\S+\s+ADD\s+CONSTRAINT\s+\S+\s+DEFAULT\s*\(.*?\)\s+FOR\s+\S+\s*;?", "", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"(\[n?(var)?char\](\s*\(\s*\d+\s*\))?)", "$1 COLLATE TSQL_CI", RegexOptions.IgnoreCase);
+            return Regex.Replace(sql, @"(\[datetime\])", "$1 COLLATE TSQL_DATE", RegexOptions.IgnoreCase);
         }
 
         // ---- tokenizer ---------------------------------------------------------------------
