@@ -1,0 +1,7 @@
+namespace LorviVan.ViewModels.Ixvira
+{
+    public class GetReceiptByDlCode : ViewModelsToken
+    {
+        public string DlCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LorviVan.ViewModels.Ixvira
+{
+    public class GetReceiptById : ViewModelsToken
+    {
+        public int ReceiptHeaderId { get; set; }
+    }
+}
