@@ -4,6 +4,7 @@ using LorviVan.Extensions;
 using LorviVan.Repository;
 using LorviVan.Repository.Nornevel.INV;
 using LorviVan.ViewModels.Ixvira;
+using GetItemLimitedByItemId = LorviVan.ViewModels.Ixvira.GetSaleType;
 
 namespace LorviVan.Controllers
 {

@@ -8,6 +8,7 @@ using LorviVan.Extensions;
 using LorviVan.Repository;
 using LorviVan.Repository.Nornevel.INV;
 using LorviVan.ViewModels.Ixvira;
+using GetItemLimited = LorviVan.ViewModels.Ixvira.GetSaleType;
 using System;
 using Microsoft.Extensions.Logging;
 using LorviVan.Model.Nornevel;

@@ -7,6 +7,7 @@ using LorviVan.ResponeHandler;
 using LorviVan.Repository;
 using LorviVan.Repository.Nornevel.INV;
 using LorviVan.ViewModels.Ixvira;
+using GetItemQuantityPriceByGroupingCodeFiscalYearStockRefSaleTypeRef = LorviVan.ViewModels.Ixvira.GetSaleType;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -524,6 +524,25 @@ CREATE TABLE IF NOT EXISTS INV.ItemStockSummary (
     FiscalYearRef INT,
     FeedFromClosingOperation BIT
 );
+CREATE TABLE IF NOT EXISTS INV.Property (
+    PropertyID INT NOT NULL PRIMARY KEY,
+    Title NVARCHAR(120) COLLATE TSQL_CI,
+    Title_En NVARCHAR(120) COLLATE TSQL_CI,
+    IsSelectable BIT,
+    IsActive BIT,
+    Number INT,
+    Creator INT,
+    CreationDate DATETIME COLLATE TSQL_DATE,
+    LastModifier INT,
+    LastModificationDate DATETIME COLLATE TSQL_DATE,
+    Version INT
+);
+CREATE TABLE IF NOT EXISTS INV.PropertyDetail (
+    PropertyDetailID INT NOT NULL PRIMARY KEY,
+    Title NVARCHAR(256) COLLATE TSQL_CI,
+    PropertyRef INT,
+    Version INT
+);
 CREATE TABLE IF NOT EXISTS INV.Stock (
     StockID INT NOT NULL PRIMARY KEY,
     Code INT,

@@ -7,6 +7,7 @@ using LorviVan.Model;
 using LorviVan.Model.Nornevel;
 using LorviVan.ViewModels;
 using LorviVan.ViewModels.Nornevel;
+using ViewModelPriceNoteItem = LorviVan.Model.Nornevel.PriceNoteItem;
 using LorviVan.ViewModels.Ixvira.ViewModelSettings;
 using System;
 using System.Collections.Generic;

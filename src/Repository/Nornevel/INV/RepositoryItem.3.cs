@@ -7,6 +7,7 @@ using Dapper;
 using LorviVan.Database;
 using LorviVan.Extensions;
 using LorviVan.ViewModels.Nornevel;
+using ViewModelPriceNoteItem = LorviVan.Model.Nornevel.PriceNoteItem;
 using LorviVan.ViewModels.Ixvira;
 
 namespace LorviVan.Repository.Nornevel.INV;
@@ -70,7 +71,7 @@ public partial class RepositoryItem
                                         var fetch8 = qwh4.ToList();
                                         if (fetch8.Any())
                                         {
-                                            itemdto.ItemStockSummary = fetch8;
+                                            itemdto.ItemStockSummary.AddRange(fetch8);
                                         }
                                         else
                                         {
@@ -99,7 +100,7 @@ public partial class RepositoryItem
                                             };
                                             fetch8.Add(strow);
 
-                                            itemdto.ItemStockSummary = fetch8;
+                                            itemdto.ItemStockSummary.AddRange(fetch8);
                                         }
 
 
@@ -140,7 +141,7 @@ public partial class RepositoryItem
 
                                         if (fetch9.Any())
                                         {
-                                            dat.ItemStockSummary = fetch9;
+                                            dat.ItemStockSummary.AddRange(fetch9);
                                         }
                                         else
                                         {
@@ -167,7 +168,7 @@ public partial class RepositoryItem
                                             };
                                             fetch9.Add(strow);
 
-                                            dat.ItemStockSummary = fetch9;
+                                            dat.ItemStockSummary.AddRange(fetch9);
 
 
                                         }
@@ -289,7 +290,7 @@ public partial class RepositoryItem
 
 
 
-                                        itemdto.ItemStockSummary = fetch8;
+                                        itemdto.ItemStockSummary.AddRange(fetch8);
 
                                     }
                                     else
@@ -318,7 +319,7 @@ public partial class RepositoryItem
                                         };
                                         fetch8.Add(strow);
 
-                                        itemdto.ItemStockSummary = fetch8;
+                                        itemdto.ItemStockSummary.AddRange(fetch8);
 
 
                                     }
@@ -363,7 +364,7 @@ public partial class RepositoryItem
 
                                         if (fetch8.Any())
                                         {
-                                            itemdto.ItemStockSummary = fetch8;
+                                            itemdto.ItemStockSummary.AddRange(fetch8);
                                         }
                                         else
                                         {
@@ -392,7 +393,7 @@ public partial class RepositoryItem
                                             };
                                             fetch8.Add(strow);
 
-                                            itemdto.ItemStockSummary = fetch8;
+                                            itemdto.ItemStockSummary.AddRange(fetch8);
 
 
                                         }

@@ -7,6 +7,8 @@ using LorviVan.ViewModels.Ixvira;
 using System.Data.SqlClient;
 using static Dapper.SqlMapper;
 using ItemStock = LorviVan.Model.Nornevel.ItemStock;
+using ViewModelStock = LorviVan.Model.Nornevel.Stock;
+using ViewModelSettings = LorviVan.ViewModels.Ixvira.ViewModelSettings;
 
 namespace LorviVan.Repository.Nornevel.INV
 {
@@ -245,7 +247,7 @@ namespace LorviVan.Repository.Nornevel.INV
         {
             ViewModelSettings.ConfigNornevelConfiguration config = NornevelConfiguration.GetNornevelConfiguration();
             // A null sale type or unit falls back to the configured defaults.
-            var paramPrice = new ViewModelPriceNoteItemNew { Fee = price, ItemRef = itemRef, SaleTypeRef= saletypeRef ?? config.DefaultSaleTypeRef, UnitRef=unitRef ?? config.DefaultUnitRef };
+            var paramPrice = new ViewModelPriceNoteItemNew { Fee = price, ItemRef = itemRef, SaleTypeRef= saletypeRef ?? config.DefaultSaleTypeRef ?? 0, UnitRef=unitRef ?? config.DefaultUnitRef ?? 0 };
             var dynamicParameters = new DynamicParameters(paramPrice);
             // The SET values for sale type, item and unit equal the WHERE values, so only Fee
             // actually changes.
