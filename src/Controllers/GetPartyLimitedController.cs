@@ -26,7 +26,7 @@ namespace LorviVan.Controllers
         }
 
         [HttpPost(Name = "GetPartyLimited")]
-        public IActionResult Post([FromBody] GetPartyLimited values)
+        public IActionResult Post([FromBody] ViewModels.Ixvira.GetPartyLimited values)
         {
             // Every branch returns HTTP 200 through Ok, so callers must read Code and IsOk to tell
             // success, empty result, token failure and error apart.

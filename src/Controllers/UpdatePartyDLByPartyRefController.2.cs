@@ -8,6 +8,7 @@ namespace LorviVan.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
+    [NonController]
     public class UpdatePartyDLByPartyRefController : ControllerBase
     {
 

@@ -6,7 +6,7 @@ namespace LorviVan.ViewModels.Ixvira;
 /// Request to create a party; every field is required, so model validation rejects the request
 /// before any handler runs if one is missing.
 /// </summary>
-public class GenerateParty : ViewModelsToken
+public class GenerateParty : GeneratePartyPartyPhonePartyAddress
 {
     /// <summary>
     /// Nullable so that an omitted value stays null and fails Required instead of binding silently
@@ -26,5 +26,6 @@ public class GenerateParty : ViewModelsToken
     public string EconomicCode { get; set; }
     [Required]
     public string RegistrationCode { get; set; }
+    public string Code { get; set; }
 
 }

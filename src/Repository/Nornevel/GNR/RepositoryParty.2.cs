@@ -239,7 +239,7 @@ LEFT OUTER JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId"
                         IsInBlacklist = item.IsInBlacklist,
                         IsVendor = item.IsVendor,
                         LastName = item.LastName,
-                        Name = item.LastName,
+                        Name = item.Name,
                         Type = item.Type,
                         Code = item.Code
                     };

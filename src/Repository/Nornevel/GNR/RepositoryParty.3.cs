@@ -50,7 +50,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                 string _Query = "SELECT * FROM [GNR].[PartyAddress] WHERE PartyAddressId = @partyAddressId";
                 using (var _SqlConnection = new SqlConnection(__connectionstring))
                 {
-                    var _GetQuery = _SqlConnection.QueryFirstOrDefault<ViewModelPartyAddress>(_Query, new { partyAddressId });
+                    var _GetQuery = _SqlConnection.QueryFirstOrDefault<PartyAddress>(_Query, new { partyAddressId });
                     if (_GetQuery == null) { return "Application Error : CantFindPartyAddressId"; }
                     string _QueryDelete = "DELETE FROM [GNR].[PartyAddress] WHERE PartyAddressId = @partyAddressId";
                     var _QueryDeleteGet = _SqlConnection.ExecuteScalar(_QueryDelete, new { partyAddressId });

@@ -75,7 +75,7 @@ namespace LorviVan.Repository.Nornevel.GNR
 
                 // Configuration is checked before any database work. Its DefaultUserRef becomes
                 // LastModifier on the DL title update.
-                ViewModelSettings.ConfigNornevelConfiguration ConfigNornevelConfiguration = NornevelConfiguration.GetNornevelConfiguration();
+                ViewModels.Ixvira.ViewModelSettings.ConfigNornevelConfiguration ConfigNornevelConfiguration = NornevelConfiguration.GetNornevelConfiguration();
                 if (ConfigNornevelConfiguration == null)
                 {
                     return "Application Error : NornevelConfiguration Is Null";

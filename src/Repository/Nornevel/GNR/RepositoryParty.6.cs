@@ -193,7 +193,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                     }
 
                     var partyaddressquery =
-                        "UPDATE GNR.PartyAddress SET Address = @Address , Address_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddress = @PartyAddressId";
+                        "UPDATE GNR.PartyAddress SET Address = @Address , Adress_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddressId = @PartyAddressId";
 
                     object testPartyAddress = sqlConnection.ExecuteScalar(partyaddressquery, parameter);
 
@@ -294,7 +294,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                                                                                             FROM GNR.Party 
                                                                                             LEFT JOIN GNR.PartyAddress ON GNR.Party.PartyId = GNR.PartyAddress.PartyRef 
                                                                                             LEFT JOIN GNR.PartyPhone ON GNR.Party.PartyId = GNR.PartyPhone.PartyRef 
-                                                                                            LEFT JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.RowRef 
+                                                                                            LEFT JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId 
                                                                                             Where ACC.DL.Code = @Code
                                           """;
 
@@ -446,7 +446,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                     return "Application Error Update PartyPhone " + testPartyPhone;
                 }
 
-                const string partyAddressQuery = "UPDATE GNR.PartyAddress SET Address = @Address , Address_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddress = @PartyAddressId";
+                const string partyAddressQuery = "UPDATE GNR.PartyAddress SET Address = @Address , Adress_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddressId = @PartyAddressId";
 
                 var testPartyAddress = await sqlConnection.ExecuteScalarAsync<object>(partyAddressQuery, parameter, transaction: transaction, commandType: System.Data.CommandType.Text);
 
