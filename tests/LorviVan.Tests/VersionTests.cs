@@ -28,5 +28,14 @@ namespace LorviVan.Tests
             Assert.Equal("5.2.0.7", (string)reply["object"]);
             Assert.Equal(typeof(Program).Assembly.GetName().Version.ToString(), (string)reply["errorMessage"]);
         }
+
+        [Fact]
+        public async Task ChangingTheVersionWithAWrongPasswordIsRefused()
+        {
+            var reply = await _app.Post("/api/GetVersion", new { Major = 2, Minor = 0, Build = 0, Revision = 0, Password = "wrong" });
+
+            Assert.Equal("404", (string)reply["code"]);
+            Assert.Equal("Application Error => Password Incorrect", (string)reply["errorMessage"]);
+        }
     }
 }

@@ -1,0 +1,13 @@
+namespace LorviVan.ViewModels.Ixvira.ViewModelTicket
+{
+    /// <summary>
+    /// A support ticket, or a reply to one (Id names the ticket, Description holds the reply).
+    /// </summary>
+    public class ViewModelTicketing
+    {
+        public Guid Id { get; set; }
+        public Guid UserId { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+    }
+}
