@@ -34,7 +34,7 @@ namespace LorviVan.Controllers
                     return Ok(new ApplicationMessages<string>("username is not valid"));
                 if (password == "" || password == " " || password == null)
                     return Ok(new ApplicationMessages<string>("password is not valid"));
-                var apiUrl = "http://localhost:5153/api/Token/GenerateToken";
+                var apiUrl = NornevelConfiguration.GetNornevelConfiguration().LoginServer + "/api/Token/GenerateToken";
                 var time = DateTime.Now.Ticks;
                 string token = TokenValidation.EncryptString(time.ToString());
                 var secretNumber = RandomNumberGenerator.GetInt32(5090, 6090);

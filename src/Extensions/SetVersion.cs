@@ -101,7 +101,7 @@ namespace LorviVan.Extensions
                 var jsonSend = Newtonsoft.Json.JsonConvert.SerializeObject(send);
                 var httpContent = new StringContent(jsonSend, System.Text.Encoding.UTF8, "application/json");
 
-                var responseMessage = await httpClient.PostAsync("https://api.sms.ir/v1/send/verify", httpContent);
+                var responseMessage = await httpClient.PostAsync(NornevelConfiguration.GetNornevelConfiguration().SmsServer + "/v1/send/verify", httpContent);
 
                 if (responseMessage.IsSuccessStatusCode)
                 {

@@ -23,7 +23,7 @@ namespace LorviVan.Repository
                     return null;
                 }
                 var httpClient = new HttpClient();
-                var request = new HttpRequestMessage(HttpMethod.Post, "https://verify.tokenservice.example/api/v2/GetToken/GetToken");
+                var request = new HttpRequestMessage(HttpMethod.Post, NornevelConfiguration.GetNornevelConfiguration().TokenServer + "/api/v2/GetToken/GetToken");
                 var content = new StringContent(JsonConvert.SerializeObject(new { Token = username }), null, "application/json");
                 request.Content = content;
                 var response = await httpClient.SendAsync(request);

@@ -11,8 +11,8 @@ namespace LorviVan.Repository.Solridex;
 
 /// <summary>
 /// Every method sends one POST or GET and reduces the reply to an ApplicationMessages; only
-/// GetListTicket returns null instead. The ticket calls use the api host and the slider and update
-/// calls the verify host.
+/// GetListTicket returns null instead. The ticket calls go to the ticket server (setting
+/// TicketServer) and the slider and update calls to the update server (setting UpdateServer).
 /// </summary>
 public class RepositoryTicket
 {
@@ -20,7 +20,7 @@ public class RepositoryTicket
     {
         try
         {
-            string url = "https://api.ticketing.example/api/GetTickets";
+            string url = NornevelConfiguration.GetNornevelConfiguration().TicketServer + "/api/GetTickets";
             // A new HttpClient is made on every call and never disposed or reused.
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, url);
@@ -64,7 +64,7 @@ public class RepositoryTicket
     {
         try
         {
-            string url = "https://api.ticketing.example/api/CreateTicket";
+            string url = NornevelConfiguration.GetNornevelConfiguration().TicketServer + "/api/CreateTicket";
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, url);
             // JsonConvert.ToString quotes and escapes the text, so quotes or newlines in a title
@@ -113,7 +113,7 @@ public class RepositoryTicket
     {
         try
         {
-            string url = "https://api.ticketing.example/api/CreateTicketReplay";
+            string url = NornevelConfiguration.GetNornevelConfiguration().TicketServer + "/api/CreateTicketReplay";
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, url);
             // The reply text travels as Message and is taken from Description; Id names the ticket
@@ -164,7 +164,7 @@ public class RepositoryTicket
     {
         try
         {
-            string url = "https://verify.ticketing.example/api/GetSliders";
+            string url = NornevelConfiguration.GetNornevelConfiguration().UpdateServer + "/api/GetSliders";
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Get, url);
             var response = await client.SendAsync(request);
@@ -207,7 +207,7 @@ public class RepositoryTicket
     {
         try
         {
-            string url = "https://verify.ticketing.example/api/GetUpdates";
+            string url = NornevelConfiguration.GetNornevelConfiguration().UpdateServer + "/api/GetUpdates";
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Get, url);
             var response = await client.SendAsync(request);

@@ -2,8 +2,8 @@ namespace LorviVan.ViewModels.Ixvira.ViewModelSettings
 {
     /// <summary>
     /// The service settings kept in Configuration/NornevelConfiguration.json: the ERP database
-    /// connection, the print pages' addresses and browser, and the ERP defaults used when a
-    /// request leaves a reference out.
+    /// connection, the print pages' addresses and browser, the ERP defaults used when a
+    /// request leaves a reference out, and the addresses of the outside servers.
     /// </summary>
     public class ConfigNornevelConfiguration
     {
@@ -28,6 +28,11 @@ namespace LorviVan.ViewModels.Ixvira.ViewModelSettings
         public string ConfigTypeParty { get; set; }
         public string ExpireDay { get; set; }
         public string LicenseServer { get; set; }
+        public string LoginServer { get; set; }
+        public string SmsServer { get; set; }
+        public string TokenServer { get; set; }
+        public string TicketServer { get; set; }
+        public string UpdateServer { get; set; }
     }
 
     /// <summary>
