@@ -43,7 +43,7 @@ namespace LorviVan.Controllers
                 return File(encodedData, "application/octet-stream", "Token.License");
             }
 
-            return Redirect("auth/sign-in");
+            return Redirect("/auth/sign-in");
 
         }
 

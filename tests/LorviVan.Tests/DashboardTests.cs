@@ -101,6 +101,8 @@ namespace LorviVan.Tests
             Assert.Equal(licence, await client.GetByteArrayAsync("/dash/download-token-code/" + code));
             Assert.Empty(await _app.CreateClient().GetByteArrayAsync("/dash/download-token-code/" + code));
 
+            var anonymous = await _app.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false }).GetAsync("/auth/download-license");
+            Assert.Equal("/auth/sign-in", anonymous.Headers.Location.ToString());
             var plain = await SignedIn.Client(_app).GetStringAsync("/auth/download-license");
             var l = SignedIn.Licence;
             Assert.Equal($"{l["Internet"]}&{l["HardDrive"]}&{l["ExpireDate"].ToObject<DateTime?>()}&True&{l["Username"]}&{l["Password"]}", plain);
