@@ -131,11 +131,11 @@ namespace LorviVan.Tests
             Assert.Contains("09120000105", _app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 105"));
             Assert.Contains("New 105", _app.Query<string>("SELECT Address FROM GNR.PartyAddress WHERE PartyRef = 105"));
 
-            var clean = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1105", Type = 1, Name = "Mina3", LastName = "Saberi3", Phone = "09120000205", Address = "Clean 105", ZipCode = "888", LocationRef = 1, NationalIdentificationCode = "N105" });
+            var clean = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1105", Type = 1, Name = "Mina3", LastName = "Saberi3", Phone = "09120000205", Address = "Clean 105", ZipCode = "888", LocationRef = 1 });
             Assert.Equal("Success", (string)clean["object"]);
-            Assert.Equal(("Mina3", "Saberi3", "N105"), _app.Query<(string, string, string)>("SELECT Name, LastName, NationalIdentificationCode FROM GNR.Party WHERE PartyId = 105").Single());
-            Assert.Contains("09120000205", _app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 105"));
-            Assert.Contains("Clean 105", _app.Query<string>("SELECT Address FROM GNR.PartyAddress WHERE PartyRef = 105"));
+            Assert.Equal(("Mina3", "Saberi3"), _app.Query<(string, string)>("SELECT Name, LastName FROM GNR.Party WHERE PartyId = 105").Single());
+            Assert.Equal(new[] { "09120000205" }, _app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 105"));
+            Assert.Equal(new[] { "Clean 105", "Clean 105" }, _app.Query<string>("SELECT Address FROM GNR.PartyAddress WHERE PartyRef = 105"));
         }
 
         [Fact]
@@ -207,9 +207,10 @@ namespace LorviVan.Tests
             await Refused("UpdatePartyPartyPhonePartyAddressByCode", new { Code = "1111", Type = 1 }, "Application Error : Name Is Null or Empty");
             await Refused("UpdatePartyPartyPhonePartyAddressByCode", new { Code = "1111", Type = 1, Name = "Kian", EconomicCode = new string('1', 41) }, "Application Error : Max Length EconomicCode : 40");
 
+            await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Name = "Kian" }, "Application Error : Code Required");
             await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1111", Name = "Kian" }, "Application Error : Type Is Not Null or Zero");
-            await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1111", Type = 1, Name = "Kian", LastName = "" }, "Application Error : LastName Is Null or Empty");
-            await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1111", Type = 1, Name = "Kian", NationalIdentificationCode = new string('1', 41) }, "Application Error : Max Length NationalIdentificationCode : 40");
+            await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1111", Type = 1 }, "Application Error : Name Is Null or Empty");
+            await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1111", Type = 1, Name = "Kian", IdentificationCode = new string('1', 41) }, "Application Error : Max Length IdentificationCode : 40");
             await Refused("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "9999", Type = 1, Name = "Kian" }, "Application Error : Party Not Found 9999");
 
             Assert.Equal(("Kian", "Shams"), _app.Query<(string, string)>("SELECT Name, LastName FROM GNR.Party WHERE PartyId = 111").Single());
@@ -266,18 +267,22 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task CleanUpdateRewritesTheFoundPhoneAndAddressRowsAndKeepsWhatIsLeftOut()
+        public async Task CleanUpdateReplacesThePhonesAndGivesAPartyWithoutAddressANewOne()
         {
             Party(141, "1141", "Yas", "Kamali", "0141");
+            _app.Execute("DELETE FROM GNR.PartyAddress WHERE PartyRef = 141");
 
-            var birth = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1141", Type = 1, IsBirth = true, Name = "Yasmin", LastName = "", Phone = "09350000141" });
+            var clean = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1141", Type = 1, Name = "Yasmin", LastName = "Kamali", Phone = "09350000141", Address = "New 141", ZipCode = "333", LocationRef = 1 });
 
-            Assert.Equal("Success", (string)birth["object"]);
-            Assert.Equal(("Yasmin", "Kamali"), _app.Query<(string, string)>("SELECT Name, LastName FROM GNR.Party WHERE PartyId = 141").Single());
-            var phones = _app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 141");
-            Assert.Equal(2, phones.Count);
-            Assert.Contains("09350000141", phones);
-            Assert.Equal(2, _app.Query<int>("SELECT COUNT(*) FROM GNR.PartyAddress WHERE PartyRef = 141 AND ZipCode IN ('111', '222')").Single());
+            Assert.Equal("Success", (string)clean["object"]);
+            var phone = _app.Query<(int, string)>("SELECT PartyPhoneId, Phone FROM GNR.PartyPhone WHERE PartyRef = 141").Single();
+            Assert.Equal("09350000141", phone.Item2);
+            Assert.Equal(phone.Item1, _app.Query<int>("SELECT LastId FROM FMK.IDGeneration WHERE TableName = 'GNR.PartyPhone'").Single());
+            Assert.Equal(("New 141", "333"), _app.Query<(string, string)>("SELECT Address, ZipCode FROM GNR.PartyAddress WHERE PartyRef = 141").Single());
+
+            var kept = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1141", Type = 1, Name = "Yasmin", LastName = "Kamali" });
+            Assert.Equal("Success", (string)kept["object"]);
+            Assert.Single(_app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 141"));
         }
     }
 }

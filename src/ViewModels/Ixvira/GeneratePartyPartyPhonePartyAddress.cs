@@ -8,5 +8,6 @@ namespace LorviVan.ViewModels.Ixvira
         public string Address { get; set; }
         public string ZipCode { get; set; }
         public int? LocationRef { get; set; }
+        public int Type { get; set; }
     }
 }

@@ -472,9 +472,6 @@ namespace LorviVan.ViewModels.Ixvira
         public int? LocationRef { get; set; }
         public string Address { get; set; }
         public string ZipCode { get; set; }
-        public bool IsBirth { get; set; }
-        public string OldIdentificationCode { get; set; }
-        public string NationalIdentificationCode { get; set; }
     }
 
     public class GetPartyAddressByPartyCode : ViewModelsToken

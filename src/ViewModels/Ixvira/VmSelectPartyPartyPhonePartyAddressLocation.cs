@@ -21,8 +21,6 @@ namespace LorviVan.ViewModels.Ixvira
         public string? Name { get; set; }
         public string? LastName { get; set; }
         public string? IdentificationCode { get; set; }
-        public string? OldIdentificationCode { get; set; }
-        public string? NationalIdentificationCode { get; set; }
         public string? Phone { get; set; }
         public string? EconomicCode { get; set; }
         public string? RegistrationCode { get; set; }

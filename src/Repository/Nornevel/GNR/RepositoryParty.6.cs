@@ -225,6 +225,7 @@ namespace LorviVan.Repository.Nornevel.GNR
             return result;
         }
 
+#if false // A second copy of UpdateCleanPartyPartyPhonePartyAddressByCode; the copy in RepositoryParty.8.cs is built.
         public async Task<string> UpdateCleanPartyPartyPhonePartyAddressByCode(
             UpdateCleanPartyPartyPhonePartyAddressByCode value)
         {
@@ -294,7 +295,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                                                                                             FROM GNR.Party 
                                                                                             LEFT JOIN GNR.PartyAddress ON GNR.Party.PartyId = GNR.PartyAddress.PartyRef 
                                                                                             LEFT JOIN GNR.PartyPhone ON GNR.Party.PartyId = GNR.PartyPhone.PartyRef 
-                                                                                            LEFT JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId 
+                                                                                            LEFT JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.RowRef 
                                                                                             Where ACC.DL.Code = @Code
                                           """;
 
@@ -446,7 +447,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                     return "Application Error Update PartyPhone " + testPartyPhone;
                 }
 
-                const string partyAddressQuery = "UPDATE GNR.PartyAddress SET Address = @Address , Adress_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddressId = @PartyAddressId";
+                const string partyAddressQuery = "UPDATE GNR.PartyAddress SET Address = @Address , Address_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddress = @PartyAddressId";
 
                 var testPartyAddress = await sqlConnection.ExecuteScalarAsync<object>(partyAddressQuery, parameter, transaction: transaction, commandType: System.Data.CommandType.Text);
 
@@ -476,6 +477,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                 throw new ApplicationException("Application Error : " + e.Message);
             }
         }
+#endif
         
         /// <summary>
         /// Type 2 and Type 1 run identical statements. Any other Type leaves the row untouched.
