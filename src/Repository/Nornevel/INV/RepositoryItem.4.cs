@@ -208,7 +208,7 @@ namespace LorviVan.Repository.Nornevel.INV
             // the fiscal year.
             if (stockRef == 0)
             {
-                stockRef2 = configNornevelConfiguration.DefaultStockRef ?? 0;//ایدی انبار
+                stockRef2 = configNornevelConfiguration.DefaultStockRef;//ایدی انبار
             }
 
 

@@ -32,7 +32,7 @@ namespace LorviVan.Repository.Nornevel.INV
             }
             if (stockRef == 0)
             {
-                _stockRef = sepsetting.DefaultStockRef ?? 0;
+                _stockRef = sepsetting.DefaultStockRef;
             }
             // Each call opens its own connection from the class connection string. Dapper opens it
             // for the query if it is closed.

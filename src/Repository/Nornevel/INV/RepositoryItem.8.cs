@@ -247,7 +247,7 @@ namespace LorviVan.Repository.Nornevel.INV
         {
             ViewModelSettings.ConfigNornevelConfiguration config = NornevelConfiguration.GetNornevelConfiguration();
             // A null sale type or unit falls back to the configured defaults.
-            var paramPrice = new ViewModelPriceNoteItemNew { Fee = price, ItemRef = itemRef, SaleTypeRef= saletypeRef ?? config.DefaultSaleTypeRef ?? 0, UnitRef=unitRef ?? config.DefaultUnitRef ?? 0 };
+            var paramPrice = new ViewModelPriceNoteItemNew { Fee = price, ItemRef = itemRef, SaleTypeRef= saletypeRef ?? config.DefaultSaleTypeRef, UnitRef=unitRef ?? config.DefaultUnitRef };
             var dynamicParameters = new DynamicParameters(paramPrice);
             // The SET values for sale type, item and unit equal the WHERE values, so only Fee
             // actually changes.
