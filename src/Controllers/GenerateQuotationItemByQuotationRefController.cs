@@ -38,7 +38,7 @@ namespace LorviVan.Controllers
                 if (tokenValidation)
                 {
                     Repository.Nornevel.SLS.RepositoryQuotation repositoryQuotation = new Repository.Nornevel.SLS.RepositoryQuotation();
-                    var largestRequestResult = repositoryQuotation.GenerateQuotationItemByQuotationRef(values);
+                    var largestRequestResult = await repositoryQuotation.GenerateQuotationItemListByQuotationRef(new ViewModelQuotationItemList { ViewModelMainQuotationItem = new List<ViewModelMainQuotationItem> { values } });
                     // The result counts as success only when the returned text does not contain
                     // "Error". The check is case-sensitive. A null result throws here and ends in
                     // the catch with code 404.

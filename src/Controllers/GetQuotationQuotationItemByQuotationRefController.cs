@@ -44,14 +44,9 @@ namespace LorviVan.Controllers
                     if (values.QuotationRef.HasValue)
                     {
                         RepositoryQuotation _Repository = new RepositoryQuotation();
-                        // The call is not awaited, so result holds whatever the method returns
-                        // directly; if that is a task it is never null and the not-found branch
-                        // cannot run.
-                        var result = _Repository.GetQuotationQuotationItemByQuotationRef(values.QuotationRef);
+                        var result = await _Repository.GetQuotationQuotationItemByQuotationRefForInvoiceByQuotationId(values.QuotationRef);
                         if (result != null)
                         {
-                            // Object is set to that direct return value, which is what gets
-                            // serialised back to the caller.
                             message.Object = result;
                             message.IsOk = true;
                             message.Code = "200";

@@ -69,7 +69,7 @@ namespace LorviVan.Controllers
                     _trackId));
                 }
 
-                var result = await _quotationRepository.UpdateQuotationByQuotationRef(values);
+                var result = await _quotationRepository.SaveQuotation(values);
 
                 var PackageDetailResult =
                     new ApplicationResponseHandler().ResponseHandler(result, JsonConvert.SerializeObject(values),

@@ -20,7 +20,7 @@ namespace LorviVan.ViewModels.Ixvira.ViewModelSettings
         public int DefaultFiscalYearsRef { get; set; }
         public int DefaultUserRef { get; set; }
         public int DefaultCurrencyRef { get; set; }
-        public int? DefaultSaleTypeRef { get; set; }
+        public int DefaultSaleTypeRef { get; set; }
         public int? DefaultStockRef { get; set; }
         public int? DefaultUnitRef { get; set; }
         public int? SLDLRef { get; set; }

@@ -17,7 +17,7 @@ namespace LorviVan.Repository.Nornevel.SLS
         /// line item. On success it returns "QuotationId&amp;Number". Any other result is a message
         /// starting "Application Error :", and exceptions are rethrown with that same prefix.
         /// </summary>
-        async Task<string> SaveQuotation(UpdateQuotationByQuotationRef item)
+        public async Task<string> SaveQuotation(UpdateQuotationByQuotationRef item)
         {
             using (var conSale = new SqlConnection(__connectionstring))
             {
@@ -442,7 +442,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     ,
                                     RowID = ii
                                     ,
-                                    ItemRef = itemm?.ItemID
+                                    ItemRef = itemm.ItemID
                                     ,
                                     Quantity = itmQuoItem.Quantity ?? 1
                                     ,

@@ -3,6 +3,7 @@ using LorviVan.Model.Nornevel;
 using LorviVan.ViewModels.Nornevel;
 using System.Data.SqlClient;
 using System.Formats.Asn1;
+using LorviVan.Helper;
 using Dapper;
 using System.Data;
 using Microsoft.AspNetCore.Mvc;

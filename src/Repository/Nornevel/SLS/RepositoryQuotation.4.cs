@@ -2,6 +2,7 @@ using Dapper;
 using System.Data.SqlClient;
 using LorviVan.Extensions;
 using LorviVan.ViewModels.Nornevel;
+using static LorviVan.ViewModels.Nornevel.ViewModelQuotationDasht;
 using LorviVan.ViewModels.Ixvira;
 using System.Text.Json;
 

@@ -80,7 +80,6 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 "@UsedQuantity, " +
                                 "@Description, " +
                                 "@Description_En, " +
-                                "NULL, " +
                                 "@PriceInfoPriceDiscount, " +
                                 "@PriceInfoPercentDiscount, " +
                                 "@CustomerDiscount, " +

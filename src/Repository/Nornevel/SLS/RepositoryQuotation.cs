@@ -5,6 +5,7 @@ using LorviVan.Extensions;
 using LorviVan.Model.Nornevel;
 using LorviVan.ViewModels;
 using LorviVan.ViewModels.Nornevel;
+using static LorviVan.ViewModels.Nornevel.ViewModelQuotationDasht;
 using SmsIrRestfulNetCore;
 using System;
 using System.Collections.Generic;

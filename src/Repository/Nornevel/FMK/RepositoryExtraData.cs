@@ -1,0 +1,25 @@
+using Dapper;
+using System.Data.SqlClient;
+using LorviVan.Database;
+using LorviVan.ViewModels.Nornevel;
+
+namespace LorviVan.Repository.Nornevel.FMK
+{
+    /// <summary>
+    /// Writes FMK.ExtraData rows, the notes and extra fields the ERP keeps for its records.
+    /// </summary>
+    public class RepositoryExtraData
+    {
+        private string __connectionstring = Connection.SepiNornevel();
+
+        /// <summary>
+        /// Adds the row with the id, entity, note and version the caller has set, on a connection
+        /// of its own.
+        /// </summary>
+        public void InsertData(ViewModelExtraData item)
+        {
+            using var connection = new SqlConnection(__connectionstring);
+            connection.Execute("INSERT INTO [FMK].[ExtraData] ([ExtraDataID], [EntityTypeName], [EntityRef], [Note], [Version]) VALUES (@ExtraDataID, @EntityTypeName, @EntityRef, @Note, @Version)", item);
+        }
+    }
+}
