@@ -4,7 +4,7 @@ namespace LorviVan.Helper
 {
     /// <summary>
     /// Copies the public properties of one object onto a new T, name by name, where T has a
-    /// writable property of the same name and a type the value fits.
+    /// writable property of the same name that the value fits (a set decimal? fits a decimal).
     /// </summary>
     public static class ObjectToObject<T> where T : new()
     {
@@ -16,8 +16,11 @@ namespace LorviVan.Helper
             foreach (var from in source.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
                 var to = typeof(T).GetProperty(from.Name, BindingFlags.Public | BindingFlags.Instance);
-                if (to != null && to.CanWrite && from.CanRead && to.PropertyType.IsAssignableFrom(from.PropertyType))
-                    to.SetValue(target, from.GetValue(source));
+                if (to == null || !to.CanWrite || !from.CanRead)
+                    continue;
+                var value = from.GetValue(source);
+                if (value == null ? !to.PropertyType.IsValueType || Nullable.GetUnderlyingType(to.PropertyType) != null : to.PropertyType.IsInstanceOfType(value))
+                    to.SetValue(target, value);
             }
             return target;
         }

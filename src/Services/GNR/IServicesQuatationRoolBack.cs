@@ -114,6 +114,22 @@ public class IServicesQuatationRoolBack
     }
 
     /// <summary>
+    /// Deletes the row of the table whose idColumn is id, to undo an insert. Like RoleBack, it
+    /// reports nothing and swallows its errors.
+    /// </summary>
+    public static void RoolBack(string table, string idColumn, int id)
+    {
+        try
+        {
+            using var connection = new SqlConnection(__connectionstring);
+            SqlMapper.ExecuteScalar(connection, "DELETE FROM " + table + " WHERE [" + idColumn + "] = @Id", new { Id = id });
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    /// <summary>
     /// Deletes a Party row by id. The result is never returned and exceptions are swallowed, so
     /// callers get no signal of success or failure.
     /// </summary>

@@ -1,8 +1,9 @@
 namespace LorviVan.ViewModels.Nornevel
 {
     /// <summary>
-    /// An invoice line as read for display: the SLS.InvoiceItem columns with the item's code,
-    /// title, bar code and Iran code, its unit and its stock.
+    /// An invoice line as read for display (the SLS.InvoiceItem columns with the item's code,
+    /// title, bar code and Iran code, its unit and its stock) or as sent to be written, with the
+    /// item by ItemRef or Code.
     /// </summary>
     public class ViewModelInvoiceItems
     {
@@ -10,6 +11,7 @@ namespace LorviVan.ViewModels.Nornevel
         public int InvoiceRef { get; set; }
         public int RowID { get; set; }
         public int? ItemRef { get; set; }
+        public string Code { get; set; }
         public string ItemCode { get; set; }
         public string ItemTitle { get; set; }
         public string BarCode { get; set; }
@@ -23,11 +25,13 @@ namespace LorviVan.ViewModels.Nornevel
         public decimal? SecondaryQuantity { get; set; }
         public decimal Fee { get; set; }
         public decimal Price { get; set; }
-        public decimal Discount { get; set; }
+        public decimal? Discount { get; set; }
+        public decimal? CustomerDiscount { get; set; }
+        public decimal? CustomerDiscountRate { get; set; }
         public decimal? Addition { get; set; }
         public decimal? Tax { get; set; }
         public decimal? Duty { get; set; }
-        public decimal? NetPrice { get; set; }
+        public decimal NetPrice { get; set; }
         public int? QuotationItemRef { get; set; }
         public string Description { get; set; }
     }

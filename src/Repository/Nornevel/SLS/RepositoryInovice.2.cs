@@ -101,7 +101,7 @@ WHERE (I.InvoiceId = @InvoiceId)"
                         string sql = @"SELECT [Key], Value FROM FMK.Configuration";
                         // Reads the whole FMK.Configuration table as a buffered list so it can be
                         // searched many times below.
-                        List<ViewModelsNornevelConfiguration> ltsConfiguration = db.Query<ViewModelsNornevelConfiguration>(sql, null, null, true).ToList();
+                        List<ViewModelsNornevelConfiguration> ltsConfiguration = db.Query<ViewModelsNornevelConfiguration>(sql, param: null, null, true).ToList();
                         // When the configuration table is empty, ConfigurationItem is never
                         // assigned, and the company location lookup does not run.
                         if (ltsConfiguration.Count > 0)

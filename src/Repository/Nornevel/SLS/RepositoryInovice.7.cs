@@ -5,7 +5,7 @@ using LorviVan.Controllers;
 using LorviVan.Extensions;
 using LorviVan.Model.Nornevel;
 using LorviVan.Repository.Nornevel.FMK;
-using LorviVan.Services.SLS;
+using LorviVan.Services.GNR;
 using LorviVan.ViewModels.Nornevel;
 using System.Data;
 using System.Data.SqlClient;
@@ -32,7 +32,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                 // connection with an open transaction unless they are enlisted in it.
                 SqlTransaction t = sql.BeginTransaction();
 
-                NornevelConfiguration nornevelConfiguration = NornevelConfiguration.GetNornevelConfiguration();
+                var nornevelConfiguration = NornevelConfiguration.GetNornevelConfiguration();
 
                 // The invoice id is reserved inside the transaction before any input is checked. A
                 // rollback therefore also releases the reserved id, as long as the counter update

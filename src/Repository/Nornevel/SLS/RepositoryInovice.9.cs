@@ -4,6 +4,7 @@ using Newtonsoft.Json.Linq;
 using Serilog;
 using Newtonsoft.Json.Serialization;
 using LorviVan.Extensions;
+using LorviVan.Helper;
 using LorviVan.Model.Nornevel;
 using LorviVan.Repository.Nornevel.FMK;
 using LorviVan.ViewModels.Nornevel;
@@ -20,6 +21,17 @@ namespace LorviVan.Repository.Nornevel.SLS
 {
     public partial class RepositoryInovice
     {
+        /// <summary>
+        /// Writes the invoice made from a quotation through InsertData, copying the header and
+        /// each line, with its QuotationItemRef, onto the ViewModelInvoice that InsertData takes.
+        /// </summary>
+        public Task<string> GenerateInvoiceByQuotationId(ViewModelMainInvoice item)
+        {
+            var invoice = ObjectToObject<ViewModelInvoice>.GetPropertiesFrom(item);
+            invoice.InvoiceItem = item.InvoiceItem?.Select(ObjectToObject<ViewModelInvoiceItems>.GetPropertiesFrom).ToList();
+            return InsertData(invoice);
+        }
+
         public async Task<string> InsertData(ViewModelInvoice item)
         {
             var dbNornevel = new SqlConnection(__connectionstring);
