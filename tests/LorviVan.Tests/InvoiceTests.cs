@@ -24,6 +24,20 @@ namespace LorviVan.Tests
 
         private Task<JObject> Post(string route, object body) => SalesRows.Post(_app, route, body);
 
+        /// <summary>
+        /// An invoice with lines of A-1 (2 x 100, stock 1) and B-2 (1 x 50, no stock) and a note.
+        /// </summary>
+        private void InsertInvoice(int id, int number, string date, int customer = 1, int fiscalYear = 1, int? quotation = null)
+        {
+            _app.Execute("INSERT INTO SLS.Invoice (InvoiceId, QuotationRef, CustomerPartyRef, CustomerRealName, SaleTypeRef, PartyAddressRef, Number, Date, CurrencyRef, SLRef, DeliveryLocationRef, State, Price, PriceInBaseCurrency, Discount, Tax, NetPrice, NetPriceInBaseCurrency, Rate, Version, Creator, CreationDate, FiscalYearRef) " +
+                         "VALUES (@id, @quotation, @customer, 'Customer', 1, NULL, @number, @date, 1, 1, 1, 1, 250, 250, 10, 24, 264, 264, 1, 1, 1, @date, @fiscalYear)",
+                new { id, quotation, customer, number, date, fiscalYear });
+            _app.Execute("INSERT INTO SLS.InvoiceItem (InvoiceItemID, InvoiceRef, RowID, ItemRef, StockRef, Quantity, Fee, Price, PriceInBaseCurrency, Discount, DiscountInBaseCurrency, Tax, NetPrice, NetPriceInBaseCurrency, Rate) VALUES " +
+                         "(@first, @id, 1, 101, 1, 2, 100, 200, 200, 10, 10, 19, 209, 209, 1), (@second, @id, 2, 102, NULL, 1, 50, 50, 50, 0, 0, 5, 55, 55, 1)",
+                new { id, first = id * 10 + 1, second = id * 10 + 2 });
+            _app.Execute("INSERT INTO FMK.ExtraData (ExtraDataID, EntityTypeName, EntityRef, Note, Version) VALUES (@id, @InvoiceNote, @id, 'Paid in cash', 1)", new { id, InvoiceNote });
+        }
+
         private List<(int InvoiceItemID, int RowID, int ItemRef, decimal Quantity, decimal Price, int? StockRef, int? QuotationItemRef)> Lines(int invoiceId) =>
             _app.Query<(int, int, int, decimal, decimal, int?, int?)>("SELECT InvoiceItemID, RowID, ItemRef, Quantity, Price, StockRef, QuotationItemRef FROM SLS.InvoiceItem WHERE InvoiceRef = @invoiceId ORDER BY RowID", new { invoiceId });
 
@@ -57,6 +71,46 @@ namespace LorviVan.Tests
             var byNumber = await Post("GenerateQuotationToInvoiceByQuotationNumber", new { Number = 7003, Creator = 1 });
             Assert.Equal("103&1", (string)byNumber["object"]);
             Assert.Equal((13, 2, 2), _app.Query<(int, int, int)>("SELECT QuotationRef, CustomerPartyRef, FiscalYearRef FROM SLS.Invoice WHERE InvoiceId = 103").Single());
+        }
+
+        [Fact]
+        public async Task SalesInvoicesAreReadWholeByDateByPageAndWithTheirLinesByEachFilter()
+        {
+            InsertInvoice(201, 5001, "2025-06-10", fiscalYear: 7, quotation: 21);
+            InsertInvoice(202, 5002, "2025-08-01", customer: 2, fiscalYear: 8);
+            static int[] Ids(JObject reply) => reply["object"].Select(i => (int)i["invoiceId"]).Where(id => id is 201 or 202).ToArray();
+
+            var all = await Post("GetInvoice", new { });
+            Assert.Equal("200", (string)all["code"]);
+            Assert.Equal(new[] { 201, 202 }, Ids(all));
+            var june = await Post("GetInvoiceByDate", new { StartDate = "2025-06-01", EndDate = "2025-06-30" });
+            Assert.Equal(new[] { 201 }, Ids(june));
+            var page = await Post("GetInvoiceLimited", new { Limited = 1, Skip = 1 });
+            Assert.Single(page["object"]);
+
+            var byRef = await Post("GetInvoiceInvoiceItemByInvoiceRef", new { InvoiceRef = 201 });
+            Assert.Equal("200", (string)byRef["code"]);
+            Assert.Equal("1001", (string)byRef["object"]["customerPartyCode"]);
+            Assert.Equal("Paid in cash", (string)byRef["object"]["description"]);
+            Assert.Equal(new[] { "Delivery", "Chair" }, byRef["object"]["invoiceItem"].Select(i => (string)i["itemTitle"]));
+
+            var byNumber = await Post("GetInvoiceInvoiceItemByNumber", new { Number = 5002 });
+            Assert.Equal(202, (int)byNumber["object"].Single()["invoiceId"]);
+            Assert.Equal(2, byNumber["object"].Single()["invoiceItem"].Count());
+            Assert.Equal(new[] { 202 }, Ids(await Post("GetInvoiceInvoiceItemByCustomerRef", new { CustomerRef = 2 })));
+            Assert.Equal(new[] { 202 }, Ids(await Post("GetInvoiceInvoiceItemByFiscalYearsRef", new { FiscalYearRef = 8 })));
+            Assert.Equal(new[] { 201 }, Ids(await Post("GetInvoiceInvoiceItemByQuotationRef", new { QuotationRef = 21 })));
+            var bySaleType = await Post("GetInvoiceInvoiceItemBySaleTypeRef", new { SaleTypeRef = 1 });
+            Assert.Equal(new[] { 202, 201 }, Ids(bySaleType));
+            Assert.Equal(2, bySaleType["object"].First(i => (int)i["invoiceId"] == 201)["invoiceItem"].Count());
+
+            // The read by DL code keeps only the lines that have a stock.
+            var byCode = await Post("GetInoviceInvoiceItemByCustomerCode", new { CustomerCode = "1001" });
+            var invoice = byCode["object"].Single(i => (int)i["invoiceId"] == 201);
+            Assert.Equal("Main", (string)invoice["invoiceItem"].Single()["stockTitle"]);
+
+            var lines = await Post("GetInvoiceItemByInvoiceRef", new { InvoiceRef = 201 });
+            Assert.Equal(new[] { 2012, 2011 }, lines["object"].Select(i => (int)i["invoiceItemID"]));
         }
     }
 }
