@@ -112,5 +112,30 @@ namespace LorviVan.Tests
             var lines = await Post("GetInvoiceItemByInvoiceRef", new { InvoiceRef = 201 });
             Assert.Equal(new[] { 2012, 2011 }, lines["object"].Select(i => (int)i["invoiceItemID"]));
         }
+
+        [Fact]
+        public async Task ASalesReturnIsRecordedWithItsLinesAndTheNextNumberOfItsYear()
+        {
+            _app.Execute("INSERT INTO SLS.ReturnedInvoice (ReturnedInvoiceId, CustomerPartyRef, Number, FiscalYearRef) VALUES (300, 1, 41, 5)");
+            var lines = new[]
+            {
+                new { ItemRef = 101, StockRef = (int?)1, Quantity = 1m, Fee = 100m, Price = 100m, Discount = (decimal?)5, Tax = (decimal?)9, Duty = (decimal?)0, NetPrice = 104m, Description = "Broken leg" },
+                new { ItemRef = 102, StockRef = (int?)null, Quantity = 1m, Fee = 50m, Price = 50m, Discount = (decimal?)null, Tax = (decimal?)5, Duty = (decimal?)0, NetPrice = 55m, Description = (string)null },
+            };
+
+            var recorded = await Post("GenerateReturnInvoice", new { CustomerPartyRef = 1, CustomerRealName = "Ali Rezaei", FiscalYearsRef = 5, QuotationRef = 11, Date = "2025-09-01", Price = 150, Discount = 5, Addition = 0, Tax = 14, Duty = 0, NetPrice = 159, InvoiceItem = lines });
+            Assert.Equal("200", (string)recorded["code"]);
+            Assert.Equal("301", (string)recorded["object"]);
+            var header = _app.Query<(int Number, int CustomerPartyRef, string CustomerRealName, decimal Price, decimal PriceInBaseCurrency, decimal NetPriceInBaseCurrency, int QuotationRef)>(
+                "SELECT Number, CustomerPartyRef, CustomerRealName, Price, PriceInBaseCurrency, NetPriceInBaseCurrency, QuotationRef FROM SLS.ReturnedInvoice WHERE ReturnedInvoiceId = 301").Single();
+            Assert.Equal((42, 1, "Ali Rezaei", 150m, 150m, 159m, 11), header);
+            var returned = _app.Query<(int RowID, int ItemRef, int? StockRef, decimal Quantity, decimal Discount, decimal Tax, decimal NetPriceInBaseCurrency, string Description)>(
+                "SELECT RowID, ItemRef, StockRef, Quantity, Discount, Tax, NetPriceInBaseCurrency, Description FROM SLS.ReturnedInvoiceItem WHERE ReturnedInvoiceRef = 301 ORDER BY RowID");
+            Assert.Equal(new[] { (1, 101, (int?)1, 1m, 5m, 9m, 104m, "Broken leg"), (2, 102, null, 1m, 0m, 5m, 55m, "") }, returned);
+
+            var stranger = await Post("GenerateReturnInvoice", new { CustomerPartyRef = 99, Price = 1, NetPrice = 1, InvoiceItem = lines });
+            Assert.Equal("405", (string)stranger["code"]);
+            Assert.Equal("Error : GNR.Party Not Found", (string)stranger["object"]);
+        }
     }
 }

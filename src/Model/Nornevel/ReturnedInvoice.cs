@@ -86,6 +86,7 @@ namespace LorviVan.Model.Nornevel
         public string CustomerRealName { get; set; }
         [StringLength(255)]
         public string CustomerRealName_En { get; set; }
+        public bool ShouldControlCustomerCredit { get; set; }
         /// <summary>
         /// Addition factors are split into VAT-effective and VAT-ineffective parts, each in both
         /// currencies. All four are non-nullable.
