@@ -56,6 +56,26 @@ CREATE TABLE IF NOT EXISTS ACC.Voucher (
     DailyNumber INT,
     IssuerSystem INT
 );
+CREATE TABLE IF NOT EXISTS ACC.VoucherItem (
+    VoucherItemId INT NOT NULL PRIMARY KEY,
+    VoucherRef INT,
+    RowNumber INT,
+    AccountSLRef INT,
+    DLRef INT,
+    Debit DECIMAL(19,4),
+    Credit DECIMAL(19,4),
+    CurrencyRef INT,
+    CurrencyRate DECIMAL(19,4),
+    CurrencyDebit DECIMAL(19,4),
+    CurrencyCredit DECIMAL(19,4),
+    TrackingNumber NVARCHAR(40) COLLATE TSQL_CI,
+    TrackingDate DATETIME COLLATE TSQL_DATE,
+    IssuerEntityName NVARCHAR(400) COLLATE TSQL_CI,
+    IssuerEntityRef INT,
+    Description NVARCHAR(250) COLLATE TSQL_CI,
+    Description_En NVARCHAR(250) COLLATE TSQL_CI,
+    Version INT
+);
 CREATE TABLE IF NOT EXISTS DST.Agreement (
     AgreementId INT NOT NULL PRIMARY KEY,
     Title NVARCHAR(250) COLLATE TSQL_CI

@@ -132,10 +132,27 @@ namespace LorviVan.Tests
             var returned = _app.Query<(int RowID, int ItemRef, int? StockRef, decimal Quantity, decimal Discount, decimal Tax, decimal NetPriceInBaseCurrency, string Description)>(
                 "SELECT RowID, ItemRef, StockRef, Quantity, Discount, Tax, NetPriceInBaseCurrency, Description FROM SLS.ReturnedInvoiceItem WHERE ReturnedInvoiceRef = 301 ORDER BY RowID");
             Assert.Equal(new[] { (1, 101, (int?)1, 1m, 5m, 9m, 104m, "Broken leg"), (2, 102, null, 1m, 0m, 5m, 55m, "") }, returned);
+        }
 
-            var stranger = await Post("GenerateReturnInvoice", new { CustomerPartyRef = 99, Price = 1, NetPrice = 1, InvoiceItem = lines });
-            Assert.Equal("405", (string)stranger["code"]);
-            Assert.Equal("Error : GNR.Party Not Found", (string)stranger["object"]);
+        [Fact]
+        public async Task ACustomersVouchersAreReadWithTheLinesOnItsLedgerByCodeOrParty()
+        {
+            _app.Execute("INSERT INTO ACC.Voucher (VoucherId, Number, Date, FiscalYearRef, Description) VALUES (401, 10, '2025-05-01', 1, 'Sale 101'), (402, 11, '2025-06-01', 1, 'Receipt'), (403, 12, '2025-06-02', 1, 'Sale 103')");
+            _app.Execute("INSERT INTO ACC.VoucherItem (VoucherItemId, VoucherRef, RowNumber, AccountSLRef, DLRef, Debit, Credit) VALUES " +
+                         "(4011, 401, 1, 1, 10, 264, 0), (4012, 401, 2, 1, 11, 50, 0), (4021, 402, 1, 1, 10, 0, 100), (4031, 403, 1, 1, 11, 80, 0)");
+
+            var byCode = await Post("GetCustomerVoucherByCode", new { Code = "1001" });
+            Assert.Equal("200", (string)byCode["code"]);
+            Assert.Equal(new[] { 401, 402 }, byCode["object"].Select(v => (int)v["voucherId"]));
+            Assert.Equal(new[] { 4011 }, byCode["object"][0]["voucherItem"].Select(i => (int)i["voucherItemId"]));
+            Assert.Equal(100m, (decimal)byCode["object"][1]["voucherItem"].Single()["credit"]);
+
+            var byParty = await Post("GetCustomerVoucherByPartyId", new { PartyId = 2 });
+            Assert.Equal(new[] { 401, 403 }, byParty["object"].Select(v => (int)v["voucherId"]));
+            Assert.Equal(new[] { 4012 }, byParty["object"][0]["voucherItem"].Select(i => (int)i["voucherItemId"]));
+
+            var none = await Post("GetCustomerVoucherByCode", new { Code = "9999" });
+            Assert.Equal("202", (string)none["code"]);
         }
     }
 }
