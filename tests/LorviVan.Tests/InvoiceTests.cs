@@ -74,6 +74,30 @@ namespace LorviVan.Tests
         }
 
         [Fact]
+        public async Task AQuotationThatCannotBeInvoicedLeavesNoInvoiceAndStaysOpen()
+        {
+            SalesRows.InsertQuotation(_app, 31, 7101, fiscalYear: 6);
+            _app.Execute("UPDATE SLS.QuotationItem SET ItemRef = 777 WHERE QuotationItemID = 312");
+            SalesRows.InsertQuotation(_app, 32, 7102, fiscalYear: 6);
+            _app.Execute("DELETE FROM SLS.QuotationItem WHERE QuotationRef = 32");
+            SalesRows.SetCounter(_app, "SLS.Invoice", 150);
+            SalesRows.SetCounter(_app, "SLS.InvoiceItem", 1500);
+
+            var missing = await Post("GenerateQuotationToInvoiceByQuotationId", new { QuotationId = 999 });
+            Assert.Equal("Application Error : Cant Find Quotation Ref", (string)missing["object"]);
+            var unknownItem = await Post("GenerateQuotationToInvoiceByQuotationId", new { QuotationId = 31 });
+            Assert.Equal("804", (string)unknownItem["code"]);
+            Assert.Equal("Application Error : Item Not Found", (string)unknownItem["object"]);
+            var noLines = await Post("GenerateQuotationToInvoiceByQuotationId", new { QuotationId = 32 });
+            Assert.Equal("Application Error : Item Invoice Not Found", (string)noLines["object"]);
+
+            Assert.Empty(_app.Query<int>("SELECT InvoiceId FROM SLS.Invoice WHERE QuotationRef IN (31, 32) OR InvoiceId > 150 AND InvoiceId < 200"));
+            Assert.Empty(_app.Query<int>("SELECT InvoiceItemID FROM SLS.InvoiceItem WHERE InvoiceItemID > 1500 AND InvoiceItemID < 2000"));
+            Assert.Equal(new[] { false, false }, _app.Query<bool>("SELECT Closed FROM SLS.Quotation WHERE QuotationId IN (31, 32)"));
+            Assert.Equal(150, _app.Query<int>("SELECT LastId FROM FMK.IDGeneration WHERE TableName = 'SLS.Invoice'").Single());
+        }
+
+        [Fact]
         public async Task SalesInvoicesAreReadWholeByDateByPageAndWithTheirLinesByEachFilter()
         {
             InsertInvoice(201, 5001, "2025-06-10", fiscalYear: 7, quotation: 21);
