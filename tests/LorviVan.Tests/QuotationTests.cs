@@ -14,7 +14,6 @@ namespace LorviVan.Tests
         {
             _app = app;
             SalesRows.InsertBase(app);
-            SalesRows.SetCounter(app, "FMK.ExtraData", 900);
         }
 
         private static object Line(string code, decimal quantity, decimal price, int? itemRef = null) =>
@@ -27,7 +26,7 @@ namespace LorviVan.Tests
             _app.Query<(int, int, int, decimal)>("SELECT QuotationItemID, RowID, ItemRef, Quantity FROM SLS.QuotationItem WHERE QuotationRef = @quotationId ORDER BY QuotationItemID", new { quotationId });
 
         private string Note(int quotationId) =>
-            _app.Query<string>("SELECT Note FROM FMK.ExtraData WHERE EntityRef = @quotationId AND EntityTypeName = @SalesRows", new { quotationId, SalesRows = SalesRows.QuotationNote }).SingleOrDefault();
+            _app.Query<string>("SELECT Note FROM FMK.ExtraData WHERE EntityRef = @quotationId AND EntityTypeName = @Name", new { quotationId, Name = SalesRows.QuotationNote }).SingleOrDefault();
 
         private Task<JObject> Post(string route, object body) => SalesRows.Post(_app, route, body);
 
