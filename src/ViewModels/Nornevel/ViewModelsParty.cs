@@ -1,7 +1,7 @@
 namespace LorviVan.ViewModels.Nornevel
 {
     /// <summary>
-    /// The names of a GNR.Party row.
+    /// A GNR.Party row as far as its readers need it: the name.
     /// </summary>
     public class ViewModelsParty
     {
