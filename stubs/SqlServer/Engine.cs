@@ -53,6 +53,8 @@ namespace System.Data.SqlClient
         private volatile object owner;        // flow token of the open transaction
         private int depth;                    // 1 = BEGIN, 2.. = SAVEPOINTs
         private long generation;              // counts outer transactions
+        private DateTime lastUse;             // last command of the open transaction
+        private static readonly TimeSpan AbandonedAfter = TimeSpan.FromSeconds(2);
 
         private Engine(string folder) { Folder = folder; }
 
@@ -160,7 +162,7 @@ namespace System.Data.SqlClient
             if (FlowOwnsTransaction) return Nested(connection, level);
             var token = new object();
             flow.Value = token;
-            if (!gate.Wait(TimeSpan.FromSeconds(TransactionWaitSeconds))) throw TimeoutError();
+            if (!WaitGate(TimeSpan.FromSeconds(TransactionWaitSeconds))) throw TimeoutError();
             return Start(connection, level, token);
         }
 
@@ -176,7 +178,7 @@ namespace System.Data.SqlClient
 
         private async Task<DbTransaction> WaitAndStart(SqlConnection connection, IsolationLevel level, object token, CancellationToken cancel)
         {
-            if (!await gate.WaitAsync(TimeSpan.FromSeconds(TransactionWaitSeconds), cancel).ConfigureAwait(false))
+            if (!await WaitGateAsync(TimeSpan.FromSeconds(TransactionWaitSeconds), cancel).ConfigureAwait(false))
                 throw TimeoutError();
             return Start(connection, level, token);
         }
@@ -192,6 +194,7 @@ namespace System.Data.SqlClient
                     depth = 1;
                     generation++;
                     owner = token;
+                    lastUse = DateTime.UtcNow;
                     return new SqlTransaction(connection, this, level, 1, generation);
                 }
             }
@@ -266,7 +269,7 @@ namespace System.Data.SqlClient
         internal Results Execute(SqlCommand command)
         {
             bool inside = InsideTransaction(command.Transaction);
-            if (!inside && !gate.Wait(WaitTime(command))) throw TimeoutError();
+            if (!inside && !WaitGate(WaitTime(command))) throw TimeoutError();
             try
             {
                 lock (execLock) return RunCommand(command);
@@ -280,7 +283,7 @@ namespace System.Data.SqlClient
         internal async Task<Results> ExecuteAsync(SqlCommand command, CancellationToken cancel)
         {
             bool inside = InsideTransaction(command.Transaction);
-            if (!inside && !await gate.WaitAsync(WaitTime(command), cancel).ConfigureAwait(false)) throw TimeoutError();
+            if (!inside && !await WaitGateAsync(WaitTime(command), cancel).ConfigureAwait(false)) throw TimeoutError();
             try
             {
                 lock (execLock) return RunCommand(command);
@@ -289,6 +292,47 @@ namespace System.Data.SqlClient
             {
                 if (!inside) gate.Release();
             }
+        }
+
+        /// <summary>
+        /// Waits for the gate. SQL Server locks rows, so a transaction that its code left open
+        /// (returned without commit, rollback or dispose) blocks only the rows it wrote; here it
+        /// would hold the whole folder. A transaction idle for AbandonedAfter while another flow
+        /// waits is taken as abandoned and rolled back, and the gate passes on.
+        /// </summary>
+        private bool WaitGate(TimeSpan timeout)
+        {
+            var until = timeout == Timeout.InfiniteTimeSpan ? DateTime.MaxValue : DateTime.UtcNow + timeout;
+            while (!gate.Wait(TimeSpan.FromMilliseconds(250)))
+            {
+                if (ReleaseAbandoned()) continue;
+                if (DateTime.UtcNow >= until) return false;
+            }
+            return true;
+        }
+
+        private async Task<bool> WaitGateAsync(TimeSpan timeout, CancellationToken cancel)
+        {
+            var until = timeout == Timeout.InfiniteTimeSpan ? DateTime.MaxValue : DateTime.UtcNow + timeout;
+            while (!await gate.WaitAsync(TimeSpan.FromMilliseconds(250), cancel).ConfigureAwait(false))
+            {
+                if (ReleaseAbandoned()) continue;
+                if (DateTime.UtcNow >= until) return false;
+            }
+            return true;
+        }
+
+        private bool ReleaseAbandoned()
+        {
+            lock (execLock)
+            {
+                if (owner == null || DateTime.UtcNow - lastUse < AbandonedAfter) return false;
+                if (db != null && SQLitePCL.raw.sqlite3_get_autocommit(db.Handle) == 0) Run(db, "ROLLBACK");
+                depth = 0;
+                owner = null;
+            }
+            gate.Release();
+            return true;
         }
 
         private static TimeSpan WaitTime(SqlCommand command) =>
@@ -301,6 +345,7 @@ namespace System.Data.SqlClient
         private Results RunCommand(SqlCommand command)
         {
             EnsureOpen();
+            lastUse = DateTime.UtcNow;
             var rewritten = TSqlRewriter.Rewrite(command.CommandText, Schemas, tempViews);
             var results = new Results();
             if (string.IsNullOrWhiteSpace(rewritten.Sql)) return results;

@@ -196,6 +196,9 @@ namespace LorviVan.Tests
             Assert.Equal("Application Error : Item Not Found", (string)unknown["object"]);
             var clean = await Post("UpdateCleanQuotationByQuotationRef", Header(71, new[] { Line("Z-9", 1, 100) }, customer: 2, note: "Lost"));
             Assert.Equal("Application Error : Item Not Found", (string)clean["object"]);
+            // This refusal returns with its transaction left open; the next request still runs.
+            var noNumber = await Post("UpdateQuotationByNumber", Header(71, new[] { Line("A-1", 1, 100) }, customer: 2));
+            Assert.Equal("Application Error : Number Required", (string)noNumber["object"]);
 
             Assert.Equal(new[] { (711, 1, 101, 2m), (712, 2, 102, 1m) }, Lines(71));
             Assert.Equal(1, _app.Query<int>("SELECT CustomerPartyRef FROM SLS.Quotation WHERE QuotationId = 71").Single());
