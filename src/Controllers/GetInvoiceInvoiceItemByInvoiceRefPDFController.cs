@@ -42,7 +42,7 @@ namespace LorviVan.Controllers
 
             try
             {
-                ViewModelSettings.ConfigNornevelConfiguration nornevel =
+                ViewModels.Ixvira.ViewModelSettings.ConfigNornevelConfiguration nornevel =
                     NornevelConfiguration.GetNornevelConfiguration();
 
                 string ipWeb = nornevel.IPWebServer ?? "127.0.0.1";

@@ -60,6 +60,9 @@ namespace LorviVan.ViewModels.Nornevel
             /// </summary>
             public int Version { get; set; } = 1;
             public string Title { get; set; }
+            public string ItemCode { get; set; }
+            public string ItemTitle { get; set; }
+            public string UnitTitle { get; set; }
             public decimal Quantity { get; set; }
             public decimal? Fee { get; set; }
             public decimal? LastSalePriceToParty { get; set; }

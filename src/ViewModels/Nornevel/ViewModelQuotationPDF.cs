@@ -9,6 +9,14 @@ namespace LorviVan.ViewModels.Nornevel
     public class ViewModelQuotationPDF
     {
         public int QuotationId { get; set; }
+        public int Number { get; set; }
+        public DateTime Date { get; set; }
+        public decimal Price { get; set; }
+        public decimal? Discount { get; set; }
+        public decimal? Addition { get; set; }
+        public decimal? Tax { get; set; }
+        public decimal? Duty { get; set; }
+        public decimal? NetPrice { get; set; }
         public string Name { get; set; }
         public string LastName { get; set; }
         public string PartyAddress { get; set; }
