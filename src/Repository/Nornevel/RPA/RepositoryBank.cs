@@ -1,6 +1,7 @@
 using Dapper;
 using LorviVan.ViewModels.Nornevel;
 using System.Data.SqlClient;
+using ViewModelBank = LorviVan.Model.Nornevel.Bank;
 
 namespace LorviVan.Repository.Nornevel.RPA
 {

@@ -1,6 +1,7 @@
 using Dapper;
 using LorviVan.ViewModels.Nornevel;
 using System.Data.SqlClient;
+using ViewModelBankAccount = LorviVan.Model.Nornevel.BankAccount;
 
 namespace LorviVan.Repository.Nornevel.RPA
 {

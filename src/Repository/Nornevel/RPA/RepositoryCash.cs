@@ -1,6 +1,7 @@
 using Dapper;
 using LorviVan.ViewModels.Nornevel;
 using System.Data.SqlClient;
+using ViewModelCash = LorviVan.Model.Nornevel.Cash;
 
 namespace LorviVan.Repository.Nornevel.RPA
 {

@@ -1,6 +1,7 @@
 using Dapper;
 using LorviVan.ViewModels.Nornevel;
 using System.Data.SqlClient;
+using ViewModelPos = LorviVan.Model.Nornevel.Pos;
 
 namespace LorviVan.Repository.Nornevel.RPA
 {
