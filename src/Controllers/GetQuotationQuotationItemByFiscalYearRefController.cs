@@ -22,10 +22,6 @@ namespace LorviVan.Controllers
             _logger = logger;
         }
 
-        /// <summary>
-        /// Although this action filters by fiscal year, it forwards values.Number as the filter
-        /// value.
-        /// </summary>
         [HttpPost(Name = "GetQuotationQuotationItemByFiscalYearRef")]
         public async Task<IActionResult> Post([FromBody] ViewModeInvoice values)
         {
@@ -37,7 +33,7 @@ namespace LorviVan.Controllers
                 if (TokenValidation.TokenValidations(values))
                 {
                     RepositoryQuotation _Repository = new RepositoryQuotation();
-                    var result = await _Repository.GetQuotationQuotationItemByFiscalYearRef(values.Number);
+                    var result = await _Repository.GetQuotationQuotationItemByFiscalYearRef(values.FiscalYearRef);
                     // A result counts as success only when it is non-null with at least one row;
                     // otherwise the reply is 202.
                     if (result != null && result.Count > 0)

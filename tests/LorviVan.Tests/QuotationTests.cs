@@ -19,7 +19,7 @@ namespace LorviVan.Tests
         private static object Line(string code, decimal quantity, decimal price, int? itemRef = null) =>
             new { ItemRef = itemRef, Code = code, Quantity = quantity, Fee = price / quantity, Price = price, Discount = 0, Addition = 0, Tax = 1, Duty = 0, NetPrice = price + 1 };
 
-        private static object Header(int quotationId, object[] lines, int? number = null, string customerCode = null, int? customer = null, string note = null, int? fiscalYear = null) =>
+        private static object Header(int? quotationId, object[] lines, int? number = null, string customerCode = null, int? customer = null, string note = null, int? fiscalYear = null) =>
             new { QuotationId = quotationId, Number = number, CustomerPartyCode = customerCode, CustomerPartyRef = customer, FiscalYearRef = fiscalYear, Date = "2025-07-01", Price = 300, Discount = 0, Addition = 0, Tax = 30, Duty = 0, NetPrice = 330, Description = note, QuotationItem = lines };
 
         private List<(int QuotationItemID, int RowID, int ItemRef, decimal Quantity)> Lines(int quotationId) =>
@@ -59,9 +59,9 @@ namespace LorviVan.Tests
             Assert.Equal("200", (string)byCode["code"]);
             Assert.Equal(12, (int)byCode["object"].Single()["quotationId"]);
 
-            // The route forwards Number as the fiscal-year filter.
-            var byYear = await Post("GetQuotationQuotationItemByFiscalYearRef", new { Number = 2, FiscalYearRef = 1 });
+            var byYear = await Post("GetQuotationQuotationItemByFiscalYearRef", new { FiscalYearRef = 2 });
             Assert.Equal(12, (int)byYear["object"].Single()["quotationId"]);
+            Assert.Equal(2, byYear["object"].Single()["quotationItem"].Count());
 
             var bySaleType = await Post("GetQuotationQuotationItemBySaleTypeRef", new { SaleTypeRef = 1 });
             Assert.Equal(2, bySaleType["object"].Count(q => (int)q["quotationId"] is 11 or 12));
@@ -74,6 +74,8 @@ namespace LorviVan.Tests
         public async Task LinesAreAddedToAQuotationOneOrAListAtATime()
         {
             SalesRows.InsertQuotation(_app, 21, 7101, note: null);
+            SalesRows.InsertQuotation(_app, 22, 7102, note: null);
+            SalesRows.SetCounter(_app, "SLS.QuotationItem", 8000);
 
             var one = await Post("GenerateQuotationItemByQuotationRef", new { QuotationRef = 21, ItemRef = 103, Code = "C-3", Quantity = 4, Fee = 30, Price = 120, Discount = 0, Tax = 12, Duty = 0, NetPrice = 132 });
             Assert.Equal("200", (string)one["code"]);
@@ -90,8 +92,15 @@ namespace LorviVan.Tests
             Assert.Equal("200", (string)list["code"]);
 
             var added = _app.Query<(int ItemRef, int RowID, decimal Quantity, decimal Price, decimal NetPriceInBaseCurrency, int? StockRef)>(
-                "SELECT ItemRef, RowID, Quantity, Price, NetPriceInBaseCurrency, StockRef FROM SLS.QuotationItem WHERE QuotationRef = 21 AND QuotationItemID > 212 ORDER BY QuotationItemID");
+                "SELECT ItemRef, RowID, Quantity, Price, NetPriceInBaseCurrency, StockRef FROM SLS.QuotationItem WHERE QuotationRef = 21 AND QuotationItemID > 8000 ORDER BY QuotationItemID");
             Assert.Equal(new[] { (103, 1, 4m, 120m, 132m, (int?)1), (101, 1, 1m, 100m, 104m, 1), (102, 2, 3m, 150m, 165m, null) }, added);
+            var read = await Post("GetQuotationQuotationItemByQuotationRef", new { QuotationRef = 21 });
+            Assert.Equal(new[] { 102, 101, 103, 102, 101 }, read["object"]["quotationItem"].Select(i => (int)i["itemRef"]));
+
+            // The keys given to the added lines are written back, so the next update keys its lines past them.
+            var update = await Post("UpdateQuotationByQuotationRef", Header(22, new[] { Line("A-1", 1, 100) }, number: 7102, customer: 1));
+            Assert.Equal("22&7102", (string)update["object"]);
+            Assert.Equal(new[] { (8004, 1, 101, 1m) }, Lines(22).Where(l => l.QuotationItemID > 8000));
         }
 
         [Fact]
@@ -115,7 +124,7 @@ namespace LorviVan.Tests
             Assert.Equal(new[] { (3101, 1, 101, 2m), (3102, 1, 102, 1m) }, Lines(31));
             Assert.Equal("Ring twice", Note(31));
 
-            var byNumber = await Post("UpdateQuotationByNumber", Header(31, new[] { Line("A-1", 5, 500) }, number: 7201, customerCode: "1001", note: "Leave at the door"));
+            var byNumber = await Post("UpdateQuotationByNumber", Header(null, new[] { Line("A-1", 5, 500) }, number: 7201, customerCode: "1001", note: "Leave at the door"));
             Assert.Equal("31&7201", (string)byNumber["object"]);
             Assert.Equal(new DateTime(2025, 7, 1), _app.Query<DateTime>("SELECT ExpirationDate FROM SLS.Quotation WHERE QuotationId = 31").Single());
             Assert.Equal((3103, 1, 101, 5m), Lines(31).Last());

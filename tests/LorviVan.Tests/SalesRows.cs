@@ -38,7 +38,7 @@ namespace LorviVan.Tests
             app.Execute("INSERT INTO FMK.[User] (UserID, Name, UserName) VALUES (1, 'Admin', 'admin@example.com'), (2, 'Seller', 'seller@example.com')");
             app.Execute("INSERT INTO INV.Unit (UnitID, Title) VALUES (1, 'Piece')");
             app.Execute("INSERT INTO INV.Stock (StockID, Code, Title) VALUES (1, 1, 'Main')");
-            app.Execute("INSERT INTO INV.Item (ItemID, Type, Code, Title, UnitRef, UnitsRatio, IranCode, Sellable) VALUES (101, 1, 'A-1', 'Chair', 1, NULL, '101', 1), (102, 2, 'B-2', 'Delivery', 1, NULL, '102', 1), (103, 1, 'C-3', 'Cup', 1, 12, '103', 1)");
+            app.Execute("INSERT INTO INV.Item (ItemID, Type, Code, Title, UnitRef, UnitsRatio, IranCode, Sellable) VALUES (101, 1, 'A-1', 'Chair', 1, NULL, '2700101', 1), (102, 2, 'B-2', 'Delivery', 1, NULL, NULL, 1), (103, 1, 'C-3', 'Cup', 1, 12, '101', 1)");
         }
 
         /// <summary>

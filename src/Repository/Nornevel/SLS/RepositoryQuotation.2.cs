@@ -208,10 +208,9 @@ namespace LorviVan.Repository.Nornevel.SLS
         }
         public int GetItemId(string itemCode)
         {
-            object _getrow = DapperEntities.ExecuteReturnScalar<object>("SELECT [ItemID] FROM [INV].[Item] Where [IranCode] = @IranCode", __connectionstring, new { IranCode = itemCode });
+            object _getrow = DapperEntities.ExecuteReturnScalar<object>("SELECT [ItemID] FROM [INV].[Item] Where [ItemID] = @ItemID", __connectionstring, new { ItemID = itemCode });
 
-            // Returns 0 when no item has this IranCode; if several match, only the first scalar
-            // value is read.
+            // Returns 0 when no item has this ItemID.
             return int.Parse(_getrow?.ToString() ?? "0");
         }
     }

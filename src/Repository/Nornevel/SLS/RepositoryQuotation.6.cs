@@ -151,6 +151,7 @@ namespace LorviVan.Repository.Nornevel.SLS
 
 
                                         await _Connection.ExecuteAsync(sql: queryop, param: p, transaction: null, commandTimeout: null, commandType: null);
+                                        SettId.Set("SLS.QuotationItem", "QuotationItemID", _newQuotationItemID);
                                     }
                                     // Each line overwrites the status, so an earlier failure is
                                     // hidden when a later line succeeds.

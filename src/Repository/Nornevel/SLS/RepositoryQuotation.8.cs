@@ -225,6 +225,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                         var exinsert = _connection.ExecuteScalar(_querystring, parameterInvoice, _transaction);
                         if (exinsert == null)
                         {
+                            // The lines and the reply go to the quotation found by Number.
+                            item.QuotationId = _connection.QueryFirstOrDefault<int?>("SELECT QuotationId FROM [SLS].[Quotation] WHERE Number = @Number", new { item.Number }, _transaction) ?? item.QuotationId;
                             #region ExtradataForDescriptionOfQuotation
                             // A description of "null" or "NULL" is treated as absent, and the
                             // existing note is left unchanged.
