@@ -3,7 +3,7 @@
 // - the licence server (POST /api/UpdateToken, /api/Token/GenerateToken) always refuses;
 // - the token service (POST /api/v2/GetToken/GetToken) answers the same user id for the same token;
 // - the ticket server (POST /api/GetTickets, /api/CreateTicket, /api/CreateTicketReplay) keeps
-//   tickets and replies per user; the update server (GET /api/GetSliders, /api/GetUpdates)
+//   tickets and the texts of their replies per user; the update server (GET /api/GetSliders, /api/GetUpdates)
 //   serves the sliders and updates of OutsideServers.json.
 // Start: dotnet run --project stubs/OutsideServers --urls http://127.0.0.1:5100, then point the
 // address settings of Configuration/NornevelConfiguration.json at that address.
@@ -17,7 +17,7 @@ namespace OutsideServers
     public static class StandIn
     {
         public record Replay(string Message, Guid UserId, Guid TicketId);
-        public record Ticket(Guid Id, Guid UserId, string Title, string Description, List<Replay> Replies);
+        public record Ticket(Guid Id, Guid UserId, string Title, string Description, List<string> Replies);
 
         public static void Main(string[] args) => Build(args).Run();
 
@@ -59,7 +59,7 @@ namespace OutsideServers
             });
             app.MapPost("/api/CreateTicket", (Ticket value) =>
             {
-                var ticket = new Ticket(Guid.NewGuid(), value.UserId, value.Title, value.Description, new List<Replay>());
+                var ticket = new Ticket(Guid.NewGuid(), value.UserId, value.Title, value.Description, new List<string>());
                 lock (tickets) Of(value.UserId).Add(ticket);
                 return Answer(ticket);
             });
@@ -70,7 +70,7 @@ namespace OutsideServers
                     var ticket = Of(value.UserId).FirstOrDefault(t => t.Id == value.TicketId);
                     if (ticket == null)
                         return Refuse("Ticket not found");
-                    ticket.Replies.Add(value);
+                    ticket.Replies.Add(value.Message);
                     return Answer(ticket);
                 }
             });

@@ -76,6 +76,7 @@ namespace LorviVan.Tests
 
             var answered = await client.PostAsync("/Default/UpdateTicket", Form(("Id", id), ("Description", "Fixed after restart.")));
             Assert.Equal("/ticket/" + id, answered.Headers.Location.ToString());
+            Assert.Contains("Fixed after restart.", await client.GetStringAsync("/ticket/" + id));
             var unknown = await client.PostAsync("/Default/UpdateTicket", Form(("Id", Guid.NewGuid().ToString()), ("Description", "x")));
             Assert.Equal("/my-ticket", unknown.Headers.Location.ToString());
         }

@@ -1,7 +1,8 @@
 namespace LorviVan.ViewModels.Ixvira.ViewModelTicket
 {
     /// <summary>
-    /// A support ticket, or a reply to one (Id names the ticket, Description holds the reply).
+    /// A support ticket with the texts of its replies, or a reply to one (Id names the ticket,
+    /// Description holds the reply).
     /// </summary>
     public class ViewModelTicketing
     {
@@ -9,5 +10,6 @@ namespace LorviVan.ViewModels.Ixvira.ViewModelTicket
         public Guid UserId { get; set; }
         public string Title { get; set; }
         public string Description { get; set; }
+        public List<string> Replies { get; set; }
     }
 }
