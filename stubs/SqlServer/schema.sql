@@ -1138,6 +1138,9 @@ INSERT OR IGNORE INTO FMK.IDGeneration (TableName, LastId) VALUES
     ('SLS.ReturnedInvoice', 0),
     ('SLS.ReturnedInvoiceItem', 0);
 
+-- The configuration row the webhook address is kept in (FMK.Configuration, Key CompanyWebSite).
+INSERT OR IGNORE INTO FMK.Configuration (ConfigurationID, "Key", Value, Version) VALUES (1, 'CompanyWebSite', '', 1);
+
 -- @views
 
 -- GNR.vwParty: a party with its ledger (ACC.DL) and customer group (GNR.Grouping).

@@ -71,7 +71,6 @@ namespace LorviVan.Tests
             using var app = _app.WithWebHostBuilder(b => b.UseSetting("Timers", "0.02"));
             var client = app.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
             await client.GetAsync("/InstallDatabase");
-            _app.Execute("INSERT INTO FMK.Configuration (ConfigurationID, [Key], Value, Version) VALUES (1, 'CompanyWebSite', '', 1)");
             var set = await _app.Post("/api/SetWebHook", new { Keys = "CompanyWebSite", Value = $"http://127.0.0.1:{port}/hook/" });
             Assert.Equal("200", (string)set["code"]);
             InsertParty(43);
