@@ -3,8 +3,8 @@
 // - the licence server (POST /api/UpdateToken, /api/Token/GenerateToken) always refuses;
 // - the token service (POST /api/v2/GetToken/GetToken) answers the same user id for the same token;
 // - the ticket server (POST /api/GetTickets, /api/CreateTicket, /api/CreateTicketReplay) keeps
-//   tickets and the texts of their replies per user; the update server (GET /api/GetSliders, /api/GetUpdates)
-//   serves the sliders and updates of OutsideServers.json.
+//   tickets and the texts of their replies per user; the update server (GET /api/GetSliders,
+//   /api/GetUpdates) serves the sliders and updates of OutsideServers.json.
 // Start: dotnet run --project stubs/OutsideServers --urls http://127.0.0.1:5100, then point the
 // address settings of Configuration/NornevelConfiguration.json at that address.
 using System.Collections.Concurrent;
