@@ -140,6 +140,7 @@ public class DefaultController : Controller
         return View(null);
     }
 
+    [Authorize]
     [Route("/dash/settings")]
     public async Task<IActionResult> Settings()
     {
@@ -148,6 +149,7 @@ public class DefaultController : Controller
         return View(result);
     }
 
+    [Authorize]
     public async Task<IActionResult> UpdateSetting(ViewModelSettingsPage model, IFormFile? logo, IFormFile? signer)
     {
         NornevelJsonConfiguration Repo = new();

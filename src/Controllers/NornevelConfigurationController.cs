@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using LorviVan.Extensions;
 using System.Diagnostics;
@@ -15,6 +16,7 @@ namespace LorviVan.Controllers
             _logger = logger;
         }
 
+        [Authorize]
         [HttpPost(Name = "NornevelConfiguration")]
         public async Task<IActionResult> Post()
         {

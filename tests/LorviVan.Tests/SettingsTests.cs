@@ -9,16 +9,18 @@ namespace LorviVan.Tests
 {
     /// <summary>
     /// Job J31: the settings file read and changed through the API and the dashboard's settings
-    /// page. Each test puts the settings file back as it found it.
+    /// page, by a signed-in licence holder. Each test puts the settings file back as it found it.
     /// </summary>
     public class SettingsTests : IClassFixture<AppFactory>, IDisposable
     {
         private readonly AppFactory _app;
+        private readonly HttpClient _signedIn;
         private readonly string _settings = File.ReadAllText(NornevelConfiguration.FilePath);
 
         public SettingsTests(AppFactory app)
         {
             _app = app;
+            _signedIn = SignedIn.Client(app);
         }
 
         public void Dispose()
@@ -28,7 +30,8 @@ namespace LorviVan.Tests
 
         private async Task<JObject> Settings()
         {
-            return (JObject)(await _app.Post("/api/NornevelConfiguration", new { }))["object"];
+            var reply = await _signedIn.PostAsync("/api/NornevelConfiguration", new StringContent("{}", Encoding.UTF8, "application/json"));
+            return (JObject)JObject.Parse(await reply.Content.ReadAsStringAsync())["object"];
         }
 
         [Fact]
@@ -38,7 +41,7 @@ namespace LorviVan.Tests
             Assert.Equal("Nornevel", (string)settings["databaseName"]);
             settings["databaseName"] = "NornevelCopy";
 
-            var reply = await _app.CreateClient().PostAsync("/api/UpdateNornevelConfiguration", new StringContent(settings.ToString(), Encoding.UTF8, "application/json"));
+            var reply = await _signedIn.PostAsync("/api/UpdateNornevelConfiguration", new StringContent(settings.ToString(), Encoding.UTF8, "application/json"));
             Assert.Equal("200", (string)JObject.Parse(await reply.Content.ReadAsStringAsync())["code"]);
 
             Assert.Equal("NornevelCopy", (string)(await Settings())["databaseName"]);
@@ -46,9 +49,19 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task SettingsPageShowsTheValuesAndItsFormStoresThemWithTheLogo()
+        public async Task WithoutSignInTheSettingsAreNeitherShownNorChanged()
         {
             var client = _app.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
+            foreach (var url in new[] { "/api/NornevelConfiguration", "/api/UpdateNornevelConfiguration", "/Default/UpdateSetting" })
+                Assert.Equal("/auth/sign-in", (await client.PostAsync(url, new StringContent("{}", Encoding.UTF8, "application/json"))).Headers.Location.AbsolutePath);
+            Assert.Equal("/auth/sign-in", (await client.GetAsync("/dash/settings")).Headers.Location.AbsolutePath);
+            Assert.Equal(_settings, File.ReadAllText(NornevelConfiguration.FilePath));
+        }
+
+        [Fact]
+        public async Task SettingsPageShowsTheValuesAndItsFormStoresThemWithTheLogo()
+        {
+            var client = _signedIn;
             var settings = await Settings();
             var page = await client.GetStringAsync("/dash/settings");
             Assert.Contains($"name=\"ExpireDay\" value=\"{settings["expireDay"]}\"", page);
