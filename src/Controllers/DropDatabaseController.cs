@@ -1,8 +1,10 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System.Data.SqlClient;
 
 namespace LorviVan.Controllers
 {
+    [Authorize]
     [ApiExplorerSettings(IgnoreApi = true)]
     public class DropDatabaseController : Controller
     {

@@ -52,7 +52,11 @@ namespace LorviVan.Tests
             Assert.Equal("INSERT", (string)stock["operation"]);
             Assert.Empty(await Log(new { Reference = 8 }));
 
-            await Get("/DropDatabase");
+            // Dropping the triggers takes a signed-in licence holder.
+            Assert.Equal("/auth/sign-in", (await _app.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { AllowAutoRedirect = false }).GetAsync("/DropDatabase")).Headers.Location.AbsolutePath);
+            InsertParty(44);
+            Assert.Single(await Log(new { Reference = 44 }));
+            Assert.Equal(HttpStatusCode.Redirect, (await SignedIn.Client(_app).GetAsync("/DropDatabase")).StatusCode);
             InsertParty(42);
             Assert.Empty(await Log(new { Reference = 42 }));
         }
