@@ -42,9 +42,8 @@ namespace LorviVan.Controllers
                 if (TokenValidation.TokenValidations(values))
                 {
 
-                    // The full request body is serialized into the log, at error level, before the
-                    // InvoiceRef check.
-                    _logger.LogError(JsonConvert.SerializeObject(values));
+                    // The requested InvoiceRef is written to the log before the InvoiceRef check.
+                    _logger.LogInformation("GetInvoiceInvoiceItemByInvoiceRef InvoiceRef: {InvoiceRef}", values.InvoiceRef);
 
                     // A request without InvoiceRef is answered through the response handler and
                     // never reaches the repository.
