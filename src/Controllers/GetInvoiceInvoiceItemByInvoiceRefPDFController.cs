@@ -9,6 +9,7 @@ using LorviVan.ResponeHandler;
 using LorviVan.ViewModels.Ixvira;
 using Swashbuckle.AspNetCore.Annotations;
 using System.Data.SqlClient;
+using System.Security.Cryptography;
 
 namespace LorviVan.Controllers
 {
@@ -49,7 +50,7 @@ namespace LorviVan.Controllers
                 string ipLocal = nornevel.IPLocal ?? "127.0.0.1";
 
                 string url = $"{ipLocal}/Invoice/{values.InvoiceRef}";
-                string fileName = $"{DateTime.UtcNow:yyyyMMdd-HHmmssfff}.pdf";
+                string fileName = $"{DateTime.UtcNow:yyyyMMdd-HHmmssfff}-{Convert.ToHexString(RandomNumberGenerator.GetBytes(16))}.pdf";
 
                 // Failures are still returned as HTTP 200; callers must read the message body, not
                 // the status.

@@ -9,6 +9,7 @@ using System.Net.WebSockets;
 using PuppeteerSharp;
 using System.Net.NetworkInformation;
 using System.Management;
+using System.Security.Cryptography;
 
 
 
@@ -75,7 +76,7 @@ namespace LorviVan.Controllers
 
                 var Url = $"{MyIP}/Quotation/{values.QuotationRef}";
                 // 2) مسیر خروجی روی سرور شما
-                string fileName = $"{DateTime.UtcNow:yyyyMMdd-HHmmssfff}.pdf";
+                string fileName = $"{DateTime.UtcNow:yyyyMMdd-HHmmssfff}-{Convert.ToHexString(RandomNumberGenerator.GetBytes(16))}.pdf";
                 string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wwwroot", "PDF");
                 Directory.CreateDirectory(folder);
                 try
