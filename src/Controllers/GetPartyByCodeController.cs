@@ -16,7 +16,7 @@ using LorviVan.ViewModels.Nornevel;
 namespace LorviVan.Controllers
 {
     /// <summary>
-    /// Endpoint that returns party details for a party code. It also writes the incoming request to
+    /// Endpoint that returns party details for a party code. It also writes the requested party code to
     /// the LogWriter before validation.
     /// </summary>
     [Route("api/[controller]")]
@@ -48,9 +48,9 @@ namespace LorviVan.Controllers
             ApplicationMessages messageResult = new ApplicationMessages();
             try
             {
-                // The request is logged before the token check, so rejected and malformed calls
-                // are recorded too, token included.
-                _log._CallMethod_(JsonConvert.SerializeObject(values));
+                // The requested party code is logged before the token check, so rejected and
+                // malformed calls are recorded too.
+                _log._CallMethod_(JsonConvert.SerializeObject(new { PartyCode = values?.PartyCode }));
 
                 if (TokenValidation.TokenValidations(values))
                 {
