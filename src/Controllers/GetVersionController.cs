@@ -56,7 +56,8 @@ namespace LorviVan.Controllers
             var message = new ApplicationMessages();
             try
             {
-                if (values.Password == "CHANGE_ME_VERSION_PASSWORD")
+                var expectedPassword = Environment.GetEnvironmentVariable("VERSION_CHANGE_PASSWORD") ?? "CHANGE_ME_VERSION_PASSWORD";
+                if (!string.IsNullOrEmpty(expectedPassword) && values.Password == expectedPassword)
                 {
                     var nv = new SetVersion();
                     nv.ChangeVersion(values.Major, values.Minor, values.Build, values.Revision);
