@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
@@ -23,6 +24,7 @@ namespace LorviVan.Controllers
         }
 
         // update NornevelConfiguration
+        [Authorize]
         [HttpPost(Name = "UpdateNornevelConfiguration")]
         public async Task<IActionResult> Post([FromBody] ConfigNornevelConfigurationUpdate values)
         {
