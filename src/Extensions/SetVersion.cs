@@ -11,10 +11,9 @@ namespace LorviVan.Extensions
        
         private static void SetAssemblyVersion(Version version)
         {
-            var executableLocation = AppDomain.CurrentDomain.BaseDirectory + "/";
-            var assembly = Assembly.LoadFrom(executableLocation);
+            var assembly = Assembly.GetExecutingAssembly();
             var assemblyName = assembly.GetName();
-            var newVersion = new System.Version(2, 0, 0, 0);
+            var newVersion = version;
 
             assemblyName.Version = newVersion;
         }
@@ -152,6 +151,8 @@ namespace LorviVan.Extensions
                 while (!stoppingToken.IsCancellationRequested
                     && await timerr.WaitForNextTickAsync(stoppingToken))
                 {
+                    try
+                    {
                     var con = new SqlConnection(Connection.SetSolridex());
                     var con2 = new SqlConnection(Connection.SepiNornevel());
                     var cmd = "SELECT *, Refrence AS Reference FROM dbo.RefrenceRecorder order by ChangedOn";
@@ -194,22 +195,23 @@ namespace LorviVan.Extensions
 
                         catch (Exception ex)
                         {
-
-
+                            _logger.LogError(ex, "Periodic sync of reference records failed.");
                         }
 
 
                         con.Close();
                     }
-
-
-
-
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.LogError(ex, "Periodic sync run failed.");
+                    }
                 }
             }
             catch (Exception ex)
             {
-
+                if (!stoppingToken.IsCancellationRequested)
+                    _logger.LogError(ex, "Periodic background task stopped.");
             }
         }
         public class ViewModelLog

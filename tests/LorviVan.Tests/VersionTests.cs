@@ -30,12 +30,15 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task ChangingTheVersionWithAWrongPasswordIsRefused()
+        public async Task ChangingTheVersionTakesItsPassword()
         {
             var reply = await _app.Post("/api/GetVersion", new { Major = 2, Minor = 0, Build = 0, Revision = 0, Password = "wrong" });
 
             Assert.Equal("404", (string)reply["code"]);
             Assert.Equal("Application Error => Password Incorrect", (string)reply["errorMessage"]);
+
+            var changed = await _app.Post("/api/GetVersion", new { Major = 2, Minor = 0, Build = 0, Revision = 0, Password = "CHANGE_ME_VERSION_PASSWORD" });
+            Assert.Equal("200", (string)changed["code"]);
         }
     }
 }
