@@ -27,16 +27,19 @@ namespace LorviVan.Repository.Nornevel.GNR
                     if (_QuotationQueryGet != null) { return "Application Error : CantDeletePartyBecausePartyHasAQuotation"; }
                     string _PartyQuery = "SELECT ACC.DL.DLId FROM GNR.Party INNER JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId WHERE (GNR.Party.PartyId = @partyId)";
                     var _PartyQueryGet = _SqlConnection.QueryFirstOrDefault<int?>(_PartyQuery, new { partyId });
+                    _SqlConnection.Open();
+                    using var _Transaction = _SqlConnection.BeginTransaction();
                     string _QueryDeletePartyQuery = "DELETE FROM [GNR].[Party] WHERE PartyId = @partyId";
-                    var _QueryDeletePartyQueryGet = _SqlConnection.ExecuteScalar(_QueryDeletePartyQuery, new { partyId });
+                    var _QueryDeletePartyQueryGet = _SqlConnection.ExecuteScalar(_QueryDeletePartyQuery, new { partyId }, _Transaction);
                     string _QueryDelDLQuery = "DELETE FROM [ACC].[DL] WHERE DLId = @dlId";
-                    var _QueryDelDLQueryGet = _SqlConnection.ExecuteScalar(_QueryDelDLQuery, new { dlId = _PartyQueryGet });
+                    var _QueryDelDLQueryGet = _SqlConnection.ExecuteScalar(_QueryDelDLQuery, new { dlId = _PartyQueryGet }, _Transaction);
                     string _Phone = "DELETE FROM [GNR].[PartyPhone] WHERE PartyRef = @partyId";
-                    var _PhoneQueryGet = _SqlConnection.ExecuteScalar(_Phone, new { partyId });
+                    var _PhoneQueryGet = _SqlConnection.ExecuteScalar(_Phone, new { partyId }, _Transaction);
                     string _Address = "DELETE FROM [GNR].[PartyAddress] WHERE PartyRef = @partyId";
-                    var _AddressQueryGet = _SqlConnection.ExecuteScalar(_Address, new { partyId });
+                    var _AddressQueryGet = _SqlConnection.ExecuteScalar(_Address, new { partyId }, _Transaction);
                     string _ExtraData = "DELETE FROM [FMK].[ExtraData] WHERE [FMK].[ExtraData].EntityRef = @partyId AND [FMK].[ExtraData].EntityTypeName = 'SG.General.PartyManagement.Common.DsParty'";
-                    var _ExtraDataQueryGet = _SqlConnection.ExecuteScalar(_ExtraData, new { partyId });
+                    var _ExtraDataQueryGet = _SqlConnection.ExecuteScalar(_ExtraData, new { partyId }, _Transaction);
+                    _Transaction.Commit();
                 }
                 return "Success";
             }
@@ -84,7 +87,7 @@ namespace LorviVan.Repository.Nornevel.GNR
             var _result = _ListQuery.ToList();
             int _otpSms = RandomNumberGenerator.GetInt32(1000, 9999);
             var _queryStringForGrouping = "SELECT GNR.Party.PartyId, GNR.Party.Type, GNR.Party.Name, GNR.Party.LastName, GNR.Party.EconomicCode, GNR.Party.IdentificationCode, GNR.Party.Website, GNR.Party.Email, GNR.Party.DLRef, GNR.Party.IsInBlacklist, GNR.Party.IsVendor, GNR.Party.VendorGroupingRef, GNR.Party.IsBroker, GNR.Party.CommissionRate, GNR.Party.BrokerOpeningBalance, GNR.Party.BrokerOpeningBalanceType, GNR.Party.IsEmployee, GNR.Party.IsCustomer, GNR.Party.SalespersonPartyRef, GNR.Party.DiscountRate, GNR.Party.MaximumCredit, GNR.Party.CustomerGroupingRef, GNR.Party.Version, GNR.Party.Creator, GNR.Party.CreationDate, GNR.Party.LastModifier, GNR.Party.LastModificationDate, GNR.Party.SubType, GNR.Party.CustomerCategoryForTax, GNR.Party.RegistrationCode, GNR.Party.HasCredit, GNR.Party.CreditCheckingType, GNR.Party.CustomerRemaining, GNR.Party.BirthDate, GNR.Party.MarriageDate, GNR.Party.BrokerGroupingRef, GNR.Party.Guid, GNR.PartyPhone.Phone, GNR.PartyPhone.IsMain, ACC.DL.Code, ACC.DL.Title, GNR.PartyPhone.PartyPhoneId, GNR.PartyAddress.PartyAddressId, GNR.PartyAddress.Address, GNR.Grouping.EntityType AS GroupingEntityType, GNR.Grouping.Code AS GroupingCode, GNR.Grouping.Title AS GroupingTitle FROM GNR.Party LEFT OUTER JOIN GNR.Grouping ON GNR.Party.CustomerGroupingRef = GNR.Grouping.GroupingID LEFT OUTER JOIN GNR.PartyAddress ON GNR.Party.PartyId = GNR.PartyAddress.PartyRef LEFT OUTER JOIN GNR.PartyPhone ON GNR.Party.PartyId = GNR.PartyPhone.PartyRef LEFT OUTER JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId Where GNR.Party.CustomerGroupingRef = @website";
-            var _ListQueryForGrouping = await DapperEntities.ReturnListQuery<Party>(_queryStringForGrouping, this.__connectionstring, new { website = _result.FirstOrDefault()?.Website });
+            var _ListQueryForGrouping = await DapperEntities.ReturnListQuery<Party>(_queryStringForGrouping, this.__connectionstring, new { website = _result.FirstOrDefault()?.CustomerGroupingRef });
             var _resultMapForGroupingFk = _ListQueryForGrouping.ToList();
             List<Party> _partyList = new List<Party>();
             if (_result.Count > 0)
