@@ -111,6 +111,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                                             {
                                                 new IServicesGenerateDL().RoleBack(msgDl.Object);
                                                 new IServicesGenerateParty().RoleBack(msgParty.Object);
+                                                return "Application Error : Extra Data Inserted Failed";
                                             }
                                             // The phone is optional and follows the same
                                             // missing-value rule as Name.
@@ -129,6 +130,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                                                     new IServicesGenerateDL().RoleBack(msgDl.Object);
                                                     new IServicesGenerateExtraData().RoleBack(msgExtra.Object);
                                                     new IServicesGenerateParty().RoleBack(msgParty.Object);
+                                                    return $"Application Error : Party Phone Inserted Failed : {msgPhone.ErrorMessage}";
                                                 }
                                             }
                                             // This is the return reached when no phone was given.
@@ -190,6 +192,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                                             {
                                                 new IServicesGenerateDL().RoleBack(msgDl.Object);
                                                 new IServicesGenerateParty().RoleBack(msgParty.Object);
+                                                return "Application Error : Extra Data Inserted Failed";
                                             }
                                             if (value.Phone != null && value.Phone != "" && value.Phone != "null" && value.Phone != "NULL")
                                             {
@@ -199,6 +202,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                                                     new IServicesGenerateDL().RoleBack(msgDl.Object);
                                                     new IServicesGenerateExtraData().RoleBack(msgExtra.Object);
                                                     new IServicesGenerateParty().RoleBack(msgParty.Object);
+                                                    return $"Application Error : Party Phone Inserted Failed : {msgPhone.ErrorMessage}";
                                                 }
                                             }
                                             return $"{msgParty.Object}&{msgDl.ErrorMessage}";
