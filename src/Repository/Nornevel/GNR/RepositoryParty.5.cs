@@ -43,7 +43,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                 {
                     return "Application Error : Max Length IdentificationCode : " + 40;
                 }
-                if (party.Name.Length > 250)
+                if (party.Name?.Length > 250)
                 {
                     return "Application Error : Max Length Name : " + 250;
                 }
