@@ -172,6 +172,13 @@ public partial class RepositoryParty
                                     var generateExtraData = await
                                         new IServicesGenerateExtraData().GenerateExtraDataTrans(int.Parse(message.Object.ToString()),
                                             "SG.General.PartyManagement.Common.DsParty", connection, transaction);
+                                    if (!generateExtraData.IsOk)
+                                    {
+                                        await transaction.RollbackAsync();
+                                        await connection.CloseAsync();
+                                        return "Application Error : Extra Data Inserted Failed : " + generateExtraData.ErrorMessage;
+                                    }
+
                                     // A phone row is written only when a real phone value was
                                     // given. The same null, empty or "null" texts count as
                                     // missing.
@@ -181,6 +188,12 @@ public partial class RepositoryParty
                                             new IServicesGeneratePartyPhone().GeneratePartyPhoneTrans(party
                                                     , int.Parse(message.Object.ToString())
                                                 , connection, transaction);
+                                        if (!servicesPartyPhone.IsOk)
+                                        {
+                                            await transaction.RollbackAsync();
+                                            await connection.CloseAsync();
+                                            return "Application Error : Party Phone Inserted Failed : " + servicesPartyPhone.ErrorMessage;
+                                        }
                                     }
 
                                     // LocationRef is tested by its string form. Address type 1 is
@@ -191,6 +204,12 @@ public partial class RepositoryParty
                                             new IServicesGeneratePartyAddress().GeneratePartyAddressTrans(value,
                                                 int.Parse(message.Object.ToString()), 1, connection,
                                                 transaction);
+                                        if (!servicesPartyAddress.IsOk)
+                                        {
+                                            await transaction.RollbackAsync();
+                                            await connection.CloseAsync();
+                                            return "Application Error : Party Address Inserted Failed : " + servicesPartyAddress.ErrorMessage;
+                                        }
                                     }
 
                                     // Commit happens only after the ledger, party, extra-data,
@@ -283,12 +302,25 @@ public partial class RepositoryParty
                                     var generateExtraData = await
                                         new IServicesGenerateExtraData().GenerateExtraDataTrans(int.Parse(message.Object.ToString()),
                                             "SG.General.PartyManagement.Common.DsParty", connection, transaction);
+                                    if (!generateExtraData.IsOk)
+                                    {
+                                        await transaction.RollbackAsync();
+                                        await connection.CloseAsync();
+                                        return "Application Error : Extra Data Inserted Failed : " + generateExtraData.ErrorMessage;
+                                    }
+
                                     if (value.Phone is not (null or "" or "null" or "NULL"))
                                     {
                                         var servicesPartyPhone = await
                                             new IServicesGeneratePartyPhone().GeneratePartyPhoneTrans(party
                                                     , int.Parse(message.Object.ToString())
                                                 , connection, transaction);
+                                        if (!servicesPartyPhone.IsOk)
+                                        {
+                                            await transaction.RollbackAsync();
+                                            await connection.CloseAsync();
+                                            return "Application Error : Party Phone Inserted Failed : " + servicesPartyPhone.ErrorMessage;
+                                        }
                                     }
 
                                     if (value.LocationRef.ToString() is not ("" or "null" or "NULL"))
@@ -297,6 +329,12 @@ public partial class RepositoryParty
                                             new IServicesGeneratePartyAddress().GeneratePartyAddressTrans(value,
                                                 int.Parse(message.Object.ToString()), 1, connection,
                                                 transaction);
+                                        if (!servicesPartyAddress.IsOk)
+                                        {
+                                            await transaction.RollbackAsync();
+                                            await connection.CloseAsync();
+                                            return "Application Error : Party Address Inserted Failed : " + servicesPartyAddress.ErrorMessage;
+                                        }
                                     }
 
                                     await transaction.CommitAsync();
