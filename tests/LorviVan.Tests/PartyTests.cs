@@ -136,6 +136,11 @@ namespace LorviVan.Tests
             Assert.Equal(("Mina3", "Saberi3"), _app.Query<(string, string)>("SELECT Name, LastName FROM GNR.Party WHERE PartyId = 105").Single());
             Assert.Equal(new[] { "09120000205" }, _app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 105"));
             Assert.Equal(new[] { "Clean 105", "Clean 105" }, _app.Query<string>("SELECT Address FROM GNR.PartyAddress WHERE PartyRef = 105"));
+
+            // Left out of the request, the zip code and the last name keep their stored values.
+            await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1105", Type = 1, Name = "Mina4", Address = "Clean 105b" });
+            Assert.Equal(new[] { "888", "888" }, _app.Query<string>("SELECT ZipCode FROM GNR.PartyAddress WHERE PartyRef = 105"));
+            Assert.Equal("Saberi3 Mina4", _app.Query<string>("SELECT d.Title FROM ACC.DL d INNER JOIN GNR.Party p ON p.DLRef = d.DLId WHERE p.PartyId = 105").Single());
         }
 
         [Fact]

@@ -107,8 +107,8 @@ namespace LorviVan.Repository.Nornevel.GNR
                         if (PartyAddress != null)
                         {
                             // Address and Adress_En both get the same converted text. ZipCode and
-                            // LocationRef come straight from the request, so a null in the request
-                            // writes null over the stored value.
+                            // LocationRef come from the request, and a null in the request keeps
+                            // the stored value of each row.
                             var param = new DynamicParameters(new VMPartyAddressInsert
                             {
                                 Address = LanguageConvertor.ArabicConvertor(value.Address) ?? "",
@@ -118,7 +118,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                             });
 
 
-                            var query2 = "UPDATE GNR.PartyAddress SET Address = @Address ,LocationRef = @LocationRef ,ZipCode = @ZipCode ,Adress_En = @Adress_En WHERE PartyRef = '" + ls.PartyId + "'";
+                            var query2 = "UPDATE GNR.PartyAddress SET Address = @Address ,LocationRef = COALESCE(@LocationRef, LocationRef) ,ZipCode = COALESCE(@ZipCode, ZipCode) ,Adress_En = @Adress_En WHERE PartyRef = '" + ls.PartyId + "'";
                             var Id2 = Conn.ExecuteScalar(query2, param);
                         }
                         else
@@ -184,13 +184,12 @@ namespace LorviVan.Repository.Nornevel.GNR
 
 
                     #region Dl Account
-                    // The ledger title is "LastName Name" built from the request. A null LastName
-                    // gives a title that starts with a space, as long as ArabicConvertor returns
-                    // null or empty for a null input.
+                    // The ledger title is "LastName Name" built from the request. An empty LastName
+                    // in the request falls back to the stored last name of the party.
                     DynamicParameters dl = new(new ViewModels.Nornevel.ViewModelDL
                     {
-                        Title = LanguageConvertor.ArabicConvertor(value.LastName) + " " + LanguageConvertor.ArabicConvertor(value.Name),
-                        Title_En = LanguageConvertor.ArabicConvertor(value.LastName) + " " + LanguageConvertor.ArabicConvertor(value.Name)
+                        Title = (string.IsNullOrEmpty(value.LastName) ? ls.LastName : LanguageConvertor.ArabicConvertor(value.LastName)) + " " + LanguageConvertor.ArabicConvertor(value.Name),
+                        Title_En = (string.IsNullOrEmpty(value.LastName) ? ls.LastName : LanguageConvertor.ArabicConvertor(value.LastName)) + " " + LanguageConvertor.ArabicConvertor(value.Name)
                     });
                     // This renames only the ledger entry linked to the party through DLRef, which
                     // is the same entry found by Code.
