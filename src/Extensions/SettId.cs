@@ -18,13 +18,15 @@ namespace LorviVan.Extensions
 
         /// <summary>
         /// The next free key of the table: one past the larger of its counter and its highest key.
-        /// Nothing is reserved until Set writes the key back.
+        /// Nothing is reserved until Set writes the key back. A caller inside a transaction hands
+        /// it in, so the keys it has written count.
         /// </summary>
-        public static int GetLastId(string table, string idColumn)
+        public static int GetLastId(string table, string idColumn, SqlConnection connection = null, DbTransaction transaction = null)
         {
-            using var connection = new SqlConnection(Connection.SepiNornevel());
-            var counter = connection.ExecuteScalar<int?>("SELECT LastId FROM FMK.IDGeneration WHERE TableName = @TableName", new { TableName = Name(table) }) ?? 0;
-            var highest = connection.ExecuteScalar<int?>("SELECT MAX(" + Quote(idColumn) + ") FROM " + Quote(table)) ?? 0;
+            using var own = connection == null ? new SqlConnection(Connection.SepiNornevel()) : null;
+            connection ??= own;
+            var counter = connection.ExecuteScalar<int?>("SELECT LastId FROM FMK.IDGeneration WHERE TableName = @TableName", new { TableName = Name(table) }, transaction) ?? 0;
+            var highest = connection.ExecuteScalar<int?>("SELECT MAX(" + Quote(idColumn) + ") FROM " + Quote(table), null, transaction) ?? 0;
             return Math.Max(counter, highest) + 1;
         }
 

@@ -13,9 +13,12 @@ namespace LorviVan.Repository.Nornevel.INV
     {
         public string UpdateItemItemStockSummeryPriceNoteItem(ViewModelUpdateItem value)
         {
+            SqlConnection con = null;
             try
             {
-                SqlConnection con = new SqlConnection(Connection.SepiNornevel());
+                con = new SqlConnection(Connection.SepiNornevel());
+                con.Open();
+                SqlTransaction tran = con.BeginTransaction();
                 DynamicParameters parameter = new DynamicParameters();
                 parameter.Add("ItemID", value.Item.ItemID, null, null, null);
                 // A null Type is stored as 1.
@@ -39,7 +42,7 @@ namespace LorviVan.Repository.Nornevel.INV
                 // Dapper's ExecuteScalar returns null when the statement yields no result set, so
                 // null here is taken as the UPDATE having run. Any returned value is treated as a
                 // failure.
-                var result = con.ExecuteScalar(m, parameter);
+                var result = con.ExecuteScalar(m, parameter, tran);
                 if (result == null)
                 {
                     var configNornevel = NornevelConfiguration.GetNornevelConfiguration();
@@ -47,9 +50,9 @@ namespace LorviVan.Repository.Nornevel.INV
                     // Snapshot the existing price rows before deleting them. This list is the only
                     // copy used to re-insert rows if a later insert fails, so it must be read
                     // first.
-                    var pricesNoteItem = con.Query<PriceNoteItem>(t, new { ItemRef = value.Item.ItemID }, null, true, null, null).ToList();
+                    var pricesNoteItem = con.Query<PriceNoteItem>(t, new { ItemRef = value.Item.ItemID }, tran, true, null, null).ToList();
                     string z = "DELETE FROM [SLS].[PriceNoteItem] WHERE ItemRef = @ItemRef";
-                    var resul = con.ExecuteScalar(z, new { ItemRef = value.Item.ItemID });
+                    var resul = con.ExecuteScalar(z, new { ItemRef = value.Item.ItemID }, tran);
                     // As with the UPDATE, null from the DELETE counts as success, and zero deleted
                     // rows also gives null.
                     if (resul == null)
@@ -61,12 +64,12 @@ namespace LorviVan.Repository.Nornevel.INV
                             // A fresh id is fetched for every row. It is passed to SettId.Set only
                             // after that row's insert returns null, so a failed insert never
                             // records the id.
-                            int prceId = SettId.GetLastId("SLS.PriceNoteItem", "PriceNoteItemID");
+                            int prceId = SettId.GetLastId("SLS.PriceNoteItem", "PriceNoteItemID", con, tran);
                             // PriceNoteRef, CanChangeInvoiceFee, CanChangeInvoiceDiscount and
                             // AdditionRate are fixed literals. Currency always comes from the
                             // configuration, never from the request.
                             string v = "INSERT INTO [SLS].[PriceNoteItem] (PriceNoteItemID, PriceNoteRef, SaleTypeRef, ItemRef, UnitRef, Fee, CurrencyRef, Discount, CanChangeInvoiceFee, CanChangeInvoiceDiscount, AdditionRate) VALUES (@PriceNoteItemID, '1', @SaleTypeRef, @ItemRef, @UnitRef, @Fee, @CurrencyRef, @Discount, '1', '1','0')";
-                            var rest = con.ExecuteScalar(v, new { PriceNoteItemID = prceId, noteItem.SaleTypeRef, ItemRef = value.Item.ItemID, noteItem.UnitRef, noteItem.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, noteItem.Discount });
+                            var rest = con.ExecuteScalar(v, new { PriceNoteItemID = prceId, noteItem.SaleTypeRef, ItemRef = value.Item.ItemID, noteItem.UnitRef, noteItem.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, noteItem.Discount }, tran);
                             // A non-null scalar from the INSERT counts as failure. The snapshot
                             // rows are re-inserted and the method returns early, so the stock
                             // summary step never runs.
@@ -77,7 +80,7 @@ namespace LorviVan.Repository.Nornevel.INV
                                 foreach (PriceNoteItem priceNote in pricesNoteItem)
                                 {
                                     string prsr = "INSERT INTO [SLS].[PriceNoteItem] (PriceNoteItemID, PriceNoteRef, SaleTypeRef, ItemRef, UnitRef, Fee, CurrencyRef, Discount, CanChangeInvoiceFee, CanChangeInvoiceDiscount, AdditionRate) VALUES (@PriceNoteItemID, '1', @SaleTypeRef, @ItemRef, @UnitRef, @Fee, @CurrencyRef, @Discount, '1', '1','0')";
-                                    con.ExecuteScalar(prsr, new { PriceNoteItemID = priceNote.ItemRef, priceNote.SaleTypeRef, priceNote.ItemRef, priceNote.UnitRef, priceNote.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, priceNote.Discount });
+                                    con.ExecuteScalar(prsr, new { PriceNoteItemID = priceNote.PriceNoteItemID, priceNote.SaleTypeRef, priceNote.ItemRef, priceNote.UnitRef, priceNote.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, priceNote.Discount }, tran);
                                 }
                                 return "Application Error : CantUpdatePriceNoteItem";
                             }
@@ -88,27 +91,27 @@ namespace LorviVan.Repository.Nornevel.INV
                         string stockStr = "SELECT * FROM [INV].[ItemStockSummary] WHERE ItemRef = @ItemRef";
                         // The same snapshot-before-delete order applies to the stock summary rows
                         // for this item.
-                        var stocksItemSummary = con.Query<ItemStockSummary>(stockStr, new { ItemRef = value.Item.ItemID }, null, true, null, null).ToList();
+                        var stocksItemSummary = con.Query<ItemStockSummary>(stockStr, new { ItemRef = value.Item.ItemID }, tran, true, null, null).ToList();
                         string h = "DELETE FROM [INV].[ItemStockSummary] WHERE ItemRef = @ItemRef";
-                        var restl = con.ExecuteScalar(h, new { ItemRef = value.Item.ItemID });
+                        var restl = con.ExecuteScalar(h, new { ItemRef = value.Item.ItemID }, tran);
                         if (restl == null)
                         {
                             foreach (var itemStockSummary in value.ItemStockSummary)
                             {
-                                int invId = SettId.GetLastId("INV.ItemStockSummary", "ItemStockSummaryID");
+                                int invId = SettId.GetLastId("INV.ItemStockSummary", "ItemStockSummaryID", con, tran);
                                 // Order, SaleQuantity and SaleWithReserveQuantity are fixed
                                 // literals. FiscalYearRef always comes from the configuration.
                                 string y = "INSERT INTO [INV].[ItemStockSummary] (ItemStockSummaryID, StockRef, ItemRef, UnitRef, InputQuantity, OutputQuantity, [Order], SaleQuantity, SaleWithReserveQuantity, FiscalYearRef) VALUES (@ItemStockSummaryID, @StockRef, @ItemRef, @UnitRef, @InputQuantity, @OutputQuantity, '1', '0', '0', @FiscalYearRef)";
-                                var reet = con.ExecuteScalar(y, new { ItemStockSummaryID = invId, itemStockSummary.StockRef, ItemRef = value.Item.ItemID, itemStockSummary.UnitRef, itemStockSummary.InputQuantity, itemStockSummary.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef });
+                                var reet = con.ExecuteScalar(y, new { ItemStockSummaryID = invId, itemStockSummary.StockRef, ItemRef = value.Item.ItemID, itemStockSummary.UnitRef, itemStockSummary.InputQuantity, itemStockSummary.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef }, tran);
                                 // On failure the previous stock rows are re-inserted and an error
-                                // is returned. The price rows written above stay as they are,
-                                // because nothing reverts them at this point.
+                                // is returned. The price rows written above are reverted when the
+                                // uncommitted transaction is rolled back.
                                 if (reet != null)
                                 {
                                     foreach (ItemStockSummary itemStock in stocksItemSummary)
                                     {
                                         string itstr = "INSERT INTO [INV].[ItemStockSummary] (ItemStockSummaryID, StockRef, ItemRef, UnitRef, InputQuantity, OutputQuantity, [Order], SaleQuantity, SaleWithReserveQuantity, FiscalYearRef) VALUES (@ItemStockSummaryID, @StockRef, @ItemRef, @UnitRef, @InputQuantity, @OutputQuantity, '1', '0', '0', @FiscalYearRef)";
-                                        con.ExecuteScalar(itstr, new { ItemStockSummaryID = itemStock.ItemRef, itemStock.StockRef, itemStock.ItemRef, itemStock.UnitRef, itemStock.InputQuantity, itemStock.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef });
+                                        con.ExecuteScalar(itstr, new { ItemStockSummaryID = itemStock.ItemStockSummaryID, itemStock.StockRef, itemStock.ItemRef, itemStock.UnitRef, itemStock.InputQuantity, itemStock.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef }, tran);
                                     }
                                     return "Application Error : CantUpdateItemStockSummary";
 
@@ -118,6 +121,7 @@ namespace LorviVan.Repository.Nornevel.INV
                             }
                             // This is the only success path. It is reached once the item update,
                             // both deletes and every insert have returned null.
+                            tran.Commit();
                             return "Success";
 
                         }
@@ -138,6 +142,11 @@ namespace LorviVan.Repository.Nornevel.INV
                     return "Application Error : " + ex.InnerException.Message;
                 }
                 return "Application Error : " + ex.Message;
+            }
+            finally
+            {
+                // Closing the connection rolls back a transaction that was not committed.
+                con?.Dispose();
             }
 
         }
