@@ -160,9 +160,10 @@ namespace LorviVan.Repository.Nornevel.INV
                         }
                         catch (Exception)
                         {
-                            string query_delete_item = "Delete From SLS.PriceNoteItem Where PriceNoteItemID = '" + _newPriceNoteItemID.ToString() + "'";
+                            string query_delete_item = "Delete From SLS.PriceNoteItem Where ItemRef = '" + _newItemID.ToString() + "'";
 
                             var res = con.ExecuteScalar(query_delete_item);
+                            con.ExecuteScalar("Delete From INV.Item Where ItemID = @ItemID", new { ItemID = _newItemID });
                             return "Application Error : Cannot Insert PriceNoteItem Because : " + message;
                         }
                     }
@@ -215,6 +216,8 @@ namespace LorviVan.Repository.Nornevel.INV
                     }
                     catch (Exception)
                     {
+                        con.ExecuteScalar("Delete From INV.ItemStock Where ItemRef = @ItemRef", new { ItemRef = _newItemID });
+                        con.ExecuteScalar("Delete From SLS.PriceNoteItem Where ItemRef = @ItemRef", new { ItemRef = _newItemID });
                         string query_delete_item = "Delete From INV.Item Where ItemID = '" + _newItemID.ToString() + "'";
 
                         var res = con.ExecuteScalar(query_delete_item);
