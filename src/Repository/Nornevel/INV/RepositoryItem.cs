@@ -6,6 +6,7 @@ using LorviVan.ViewModels.Ixvira.ViewModelSettings;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -59,7 +60,7 @@ namespace LorviVan.Repository.Nornevel.INV
 
                     if (date != null)
                     {
-                        sql = "WITH NumberedRows AS ( SELECT ROW_NUMBER() OVER (ORDER BY INV.Item.ItemId) AS RowNum, * FROM Inv.Item Where (Inv.Item.LastModificationDate > '" + date.ToString() + "' AND Inv.Item.ItemID ='" + itemRef.ToString() + "')) SELECT * FROM NumberedRows WHERE RowNum BETWEEN " + limited.ToString() + " AND " + page.ToString() + "";
+                        sql = "WITH NumberedRows AS ( SELECT ROW_NUMBER() OVER (ORDER BY INV.Item.ItemId) AS RowNum, * FROM Inv.Item Where (Inv.Item.LastModificationDate > '" + date.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "' AND Inv.Item.ItemID ='" + itemRef.ToString() + "')) SELECT * FROM NumberedRows WHERE RowNum BETWEEN " + limited.ToString() + " AND " + page.ToString() + "";
                     }
                     else
                     {
@@ -127,7 +128,7 @@ namespace LorviVan.Repository.Nornevel.INV
                 {
                     if (date != null)
                     {
-                        sql = "WITH NumberedRows AS ( SELECT ROW_NUMBER() OVER (ORDER BY INV.Item.ItemId) AS RowNum, * FROM Inv.Item Where (Inv.Item.LastModificationDate > '" + date.ToString() + "')) SELECT * FROM NumberedRows WHERE RowNum BETWEEN " + limited.ToString() + " AND " + page.ToString() + ""; ;
+                        sql = "WITH NumberedRows AS ( SELECT ROW_NUMBER() OVER (ORDER BY INV.Item.ItemId) AS RowNum, * FROM Inv.Item Where (Inv.Item.LastModificationDate > '" + date.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "')) SELECT * FROM NumberedRows WHERE RowNum BETWEEN " + limited.ToString() + " AND " + page.ToString() + ""; ;
                     }
                     else
                     {
