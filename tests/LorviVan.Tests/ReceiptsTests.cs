@@ -44,7 +44,7 @@ namespace LorviVan.Tests
                 Description = "May payment",
                 ReceiptCheque = new[] { new { Number = "C-1", BankRef = 7, DlRef = dlRef, Amount = 400m, SayadCode = "1234567890123456" } },
                 ReceiptDraft = new[] { new { Number = "D-1", BankAccountRef = 11, Amount = 350m } },
-                ReceiptPos = new[] { new { PosRef = 9, Amount = 250m, AmountInBaseCurrency = 260m } },
+                ReceiptPos = new[] { new { PosRef = 9, Amount = 250m, AmountInBaseCurrency = 260m, TrackingCode = "TR-77" } },
             });
             Assert.Equal("200", (string)reply["code"]);
             var ids = ((string)reply["object"]).Split('&');
@@ -66,7 +66,7 @@ namespace LorviVan.Tests
             Assert.Equal(("C-1", 7, 400m, "1234567890123456"), (cheque.Number, cheque.BankRef, cheque.Amount, cheque.SayadCode));
             Assert.Equal(11, _app.Query<int>("SELECT Type FROM RPA.ReceiptChequeHistory WHERE ReceiptChequeRef = @ReceiptChequeId", new { cheque.ReceiptChequeId }).Single());
             Assert.Equal(350m, _app.Query<decimal>("SELECT Amount FROM RPA.ReceiptDraft WHERE ReceiptHeaderRef = @id AND BankAccountRef = 11", new { id }).Single());
-            Assert.Equal(250m, _app.Query<decimal>("SELECT Amount FROM RPA.ReceiptPos WHERE ReceiptHeaderRef = @id AND PosRef = 9", new { id }).Single());
+            Assert.Equal((250m, "TR-77"), _app.Query<(decimal, string)>("SELECT Amount, TrackingCode FROM RPA.ReceiptPos WHERE ReceiptHeaderRef = @id AND PosRef = 9", new { id }).Single());
         }
 
         [Fact]

@@ -38,8 +38,8 @@ public class RepositoryReceipt
             if (GetNumberReceipt == 0)
                 GetNumberReceipt = rnd.Next(10000, 99999);
 
-            // A number supplied by the caller wins. GetNumberReceipt itself is still what the
-            // cheque, draft and POS rows store as HeaderNumber, so the two can differ.
+            // A number supplied by the caller wins. The cheque, draft and POS rows store the same
+            // number as HeaderNumber.
             if (value.Number is null or 0)
                 value.Number = GetNumberReceipt;
 
@@ -75,8 +75,8 @@ public class RepositoryReceipt
             if (value.TotalAmountInBaseCurrency is null or 0)
                 value.TotalAmountInBaseCurrency = value.TotalAmount;
             string SQLReceiptHeader = "INSERT INTO [RPA].[ReceiptHeader] ([ReceiptHeaderId] ,[Type] ,[AccountSlRef] ,[DlRef] ,[Number] ,[Date] ,[CurrencyRef] ,[Description] ,[Description_En] ,[Discount] ,[TotalAmount] ,[ItemType] ,[State] ,[CreatorForm] ,[Creator] ,[CreationDate] ,[LastModifier] ,[LastModificationDate] ,[Version] ,[Rate] ,[CashRef] ,[Amount] ,[AmountInBaseCurrency] ,[FiscalYearRef] ,[VoucherRef] ,[DiscountRate] ,[DiscountInBaseCurrency] ,[Guid] ,[TotalAmountInBaseCurrency]) VALUES (@ReceiptHeaderId ,@Type ,@AccountSlRef ,@DlRef ,@Number ,@Date ,@CurrencyRef ,@Description ,@Description_En ,@Discount ,@TotalAmount ,@ItemType ,@State ,@CreatorForm ,@Creator ,@CreationDate ,@LastModifier ,@LastModificationDate ,@Version ,@Rate ,@CashRef ,@Amount ,@AmountInBaseCurrency ,@FiscalYearRef ,@VoucherRef ,@DiscountRate ,@DiscountInBaseCurrency ,@Guid ,@TotalAmountInBaseCurrency)";
-            // FiscalYearRef is taken from the config and not from value.FiscalYearRef. The number
-            // lookup above used the caller's year when one was given.
+            // FiscalYearRef is taken from value.FiscalYearRef, the same year the number lookup
+            // above used.
             var xParm = new DataModelReceiptHeader
             {
                 ReceiptHeaderId = HeaderIdNumber,
@@ -101,7 +101,7 @@ public class RepositoryReceipt
                 CashRef = value.CashRef ?? 1,
                 Amount = value.Amount ?? 0,
                 AmountInBaseCurrency = value.AmountInBaseCurrency ?? value.Amount ?? 0,
-                FiscalYearRef = config?.DefaultFiscalYearsRef ?? 1,
+                FiscalYearRef = value.FiscalYearRef ?? config?.DefaultFiscalYearsRef ?? 1,
                 VoucherRef = null,
                 DiscountRate = value.DiscountRate ?? 0,
                 DiscountInBaseCurrency = value.DiscountInBaseCurrency ?? value.Discount ?? 0,
@@ -112,14 +112,13 @@ public class RepositoryReceipt
             };
             var parm = new DynamicParameters(xParm);
             int resulttransactionSQLcmd = await con.ExecuteAsync(SQLReceiptHeader, parm, transaction);
-            // An insert that affects anything other than one row rolls everything back. It still
-            // returns the "id&id" shape, so callers cannot tell this apart from success by its
-            // format.
+            // An insert that affects anything other than one row rolls everything back and
+            // returns an application error.
             if (resulttransactionSQLcmd != 1)
             {
                 await transaction.RollbackAsync();
                 await con.CloseAsync();
-                return HeaderIdNumber + "&" + HeaderIdNumber;
+                return "Application Error : Receipt header was not saved";
             }
             #endregion
 
@@ -195,7 +194,7 @@ public class RepositoryReceipt
                         BranchCode = data.BranchCode ?? "",
                         BranchTitle = data.BranchTitle ?? "",
                         LocationRef = null,
-                        HeaderNumber = GetNumberReceipt,
+                        HeaderNumber = value.Number ?? GetNumberReceipt,
                         HeaderDate = value.Date ?? DateTime.Now.Date,
                         CurrencyRef = data.CurrencyRef ?? 1,
                         Rate = 1,
@@ -282,7 +281,7 @@ public class RepositoryReceipt
                         Version = 1,
                         BankAccountRef = data.BankAccountRef ?? 1,
                         ReceiptHeaderRef = HeaderIdNumber,
-                        HeaderNumber = GetNumberReceipt,
+                        HeaderNumber = value.Number ?? GetNumberReceipt,
                         HeaderDate = value.Date ?? DateTime.Now.Date,
                         CurrencyRef = data.CurrencyRef ?? config?.DefaultCurrencyRef ?? 1,
                         Rate = 1,
@@ -313,7 +312,7 @@ public class RepositoryReceipt
                         data.AmountInBaseCurrency = data.Amount;
                     if (data.CurrencyRef is null or 0)
                         data.CurrencyRef = value.CurrencyRef ?? config?.DefaultCurrencyRef ?? 1;
-                    // TrackingCode is cleaned up here, but the row below always stores null.
+                    // TrackingCode is cleaned up here before the row below stores it.
                     if(data.TrackingCode is null or "" or "null" or "Null" or "NULL" or "String" or "string" or "STRING")
                         data.TrackingCode = null;
                     int ReceiptPosIdNumberReceiptCheque = SettId.GetNextIdAndUpdateTrans("RPA.ReceiptPos", con, transaction, 1);
@@ -326,12 +325,12 @@ public class RepositoryReceipt
                         State = 0,
                         Version = 1,
                         ReceiptHeaderRef = HeaderIdNumber,
-                        HeaderNumber = GetNumberReceipt,
+                        HeaderNumber = value.Number ?? GetNumberReceipt,
                         HeaderDate = value.Date ?? DateTime.Now.Date,
                         CurrencyRef = data.CurrencyRef ?? config?.DefaultCurrencyRef ?? 1,
                         Rate = 1,
                         AmountInBaseCurrency = data.AmountInBaseCurrency ?? value.Amount ?? 0,
-                        TrackingCode = null,
+                        TrackingCode = data.TrackingCode,
                     };
                     var parmChequeReceiptPos = new DynamicParameters(xParmChequeReceiptPos);
                     var resulttransactionSQLcmdCheque = await con.ExecuteAsync(SQLReceiptPos, parmChequeReceiptPos, transaction);
