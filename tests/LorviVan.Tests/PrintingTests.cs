@@ -49,7 +49,7 @@ namespace LorviVan.Tests
             app.Execute("INSERT INTO GNR.DeliveryLocation (DeliveryLocationID, Title) VALUES (1, 'Store')");
             app.Execute("INSERT INTO ACC.Account (AccountId, Title) VALUES (5, 'Sales')");
             app.Execute("INSERT INTO GNR.PartyPhone (PartyPhoneId, PartyRef, IsMain, Type, Phone) VALUES (1, 1, 1, 1, '02155554444')");
-            app.Execute("INSERT INTO FMK.Configuration (ConfigurationID, [Key], Value, Version) VALUES (2, 'CompanyName', 'Lorvi Trading', 1)");
+            app.Execute("INSERT INTO FMK.Configuration (ConfigurationID, [Key], Value, Version) VALUES (2, 'CompanyName_En', 'LT English', 1), (3, 'CompanyName', 'Lorvi Trading', 1)");
             app.Execute("INSERT INTO SLS.Invoice (InvoiceId, CustomerPartyRef, SaleTypeRef, PartyAddressRef, Number, Date, CurrencyRef, DeliveryLocationRef, SLRef, Price, Discount, Addition, Tax, Duty, NetPrice, Version, Creator, CreationDate, FiscalYearRef, State) " +
                         "VALUES (31, 1, 1, 21, 9031, '2025-08-02', 1, 1, 5, 250, 10, 0, 24, 0, 264, 1, 1, '2025-08-02', 1, 1)");
             app.Execute("INSERT INTO SLS.InvoiceItem (InvoiceItemID, InvoiceRef, RowID, ItemRef, Quantity, Fee, Price, Discount, Tax, NetPrice) VALUES " +
@@ -100,6 +100,7 @@ namespace LorviVan.Tests
             Assert.Contains("Chair", page);
             Assert.Contains("Piece", page);
             Assert.Contains("Net price: 264", page);
+            Assert.Contains("Lorvi Trading", page);
             await AssertPdf(printed);
         }
 

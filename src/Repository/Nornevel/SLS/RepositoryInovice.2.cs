@@ -107,18 +107,19 @@ WHERE (I.InvoiceId = @InvoiceId)"
                         if (ltsConfiguration.Count > 0)
                         {
                             // Each company field takes the first configuration row, in query
-                            // order, whose Key contains the given text. A key that is not found
+                            // order, whose Key contains the given text; the local address and
+                            // name skip the English keys. A key that is not found
                             // becomes "" rather than null. Customer fields are copied from the
                             // invoice row already loaded, with null turned into "".
                             ViewModelsNornevelConfigurationItem configurationItem = new ViewModelsNornevelConfigurationItem
                             {
-                                CompanyAddress = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyAddress"))?.Value ?? "",
+                                CompanyAddress = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyAddress") && !key.Key.Contains("CompanyAddressEnglish"))?.Value ?? "",
                                 CompanyEconomicCode = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyEconomicCode"))?.Value ?? "",
                                 CompanyEmailAddress = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyEmailAddress"))?.Value ?? "",
                                 CompanyFax = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyFax"))?.Value ?? "",
                                 CompanyPhone = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyPhone"))?.Value ?? "",
                                 CompanyPostCode = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyPostCode"))?.Value ?? "",
-                                CompanyName = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyName"))?.Value ?? "",
+                                CompanyName = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyName") && !key.Key.Contains("CompanyName_En"))?.Value ?? "",
                                 CompanyAddressEnglish = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyAddressEnglish"))?.Value ?? "",
                                 CompanyCellNumber = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyCellNumber"))?.Value ?? "",
                                 CompanyLocation = ltsConfiguration?.FirstOrDefault(key => key.Key.Contains("CompanyLocation"))?.Value ?? "",

@@ -71,13 +71,13 @@ namespace LorviVan.Repository.Nornevel.SLS
             if (_Res.Count > 0)
             { Qutoation.ConfigurationItem = new ViewModelsNornevelConfigurationItem() 
                 {
-                CompanyAddress = _Res.FirstOrDefault(key => key.Key.Contains("CompanyAddress"))?.Value ?? ""
+                CompanyAddress = _Res.FirstOrDefault(key => key.Key.Contains("CompanyAddress") && !key.Key.Contains("CompanyAddressEnglish"))?.Value ?? ""
             	, CompanyEconomicCode = _Res.FirstOrDefault(key => key.Key.Contains("CompanyEconomicCode"))?.Value ?? ""
 	            , CompanyEmailAddress = _Res.FirstOrDefault(key => key.Key.Contains("CompanyEmailAddress"))?.Value ?? ""
 	            , CompanyFax = _Res.FirstOrDefault(key => key.Key.Contains("CompanyFax"))?.Value ?? ""
 	            , CompanyPhone = _Res.FirstOrDefault(key => key.Key.Contains("CompanyPhone"))?.Value ?? ""
 	            , CompanyPostCode = _Res.FirstOrDefault(key => key.Key.Contains("CompanyPostCode"))?.Value ?? ""
-	            , CompanyName = _Res.FirstOrDefault(key => key.Key.Contains("CompanyName"))?.Value ?? ""
+	            , CompanyName = _Res.FirstOrDefault(key => key.Key.Contains("CompanyName") && !key.Key.Contains("CompanyName_En"))?.Value ?? ""
 	            , CompanyAddressEnglish = _Res.FirstOrDefault(key => key.Key.Contains("CompanyAddressEnglish"))?.Value ?? ""
 	            , CompanyCellNumber = _Res.FirstOrDefault(key => key.Key.Contains("CompanyCellNumber"))?.Value ?? ""
 	            , CompanyLocation = _Res.FirstOrDefault(key => key.Key.Contains("CompanyLocation"))?.Value ?? ""
