@@ -118,6 +118,8 @@ namespace LorviVan.Tests
             Assert.Equal("Paid in cash", (string)byRef["object"]["description"]);
             Assert.Equal(new[] { "Delivery", "Chair" }, byRef["object"]["invoiceItem"].Select(i => (string)i["itemTitle"]));
 
+            // An invoice without a note is read by its number too.
+            _app.Execute("DELETE FROM FMK.ExtraData WHERE ExtraDataID = 202");
             var byNumber = await Post("GetInvoiceInvoiceItemByNumber", new { Number = 5002 });
             Assert.Equal(202, (int)byNumber["object"].Single()["invoiceId"]);
             Assert.Equal(2, byNumber["object"].Single()["invoiceItem"].Count());

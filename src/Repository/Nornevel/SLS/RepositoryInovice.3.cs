@@ -58,13 +58,13 @@ namespace LorviVan.Repository.Nornevel.SLS
             var query = "SELECT TOP (100) PERCENT Major, Minor, Build, Revision FROM FMK.Version ORDER BY CreationDate DESC";
 
             var __Vesion = sql.QueryFirstOrDefault<ViewModelVerson>(query);
-            int _Vesion = int.Parse(__Vesion.Major.ToString() + __Vesion.Minor.ToString() + __Vesion.Build.ToString() + __Vesion.Revision.ToString());
-            // Version 5880 and later select SLS.Invoice.AgreementRef; older databases select
+            var _Vesion = new Version(int.Parse(__Vesion.Major.ToString()), int.Parse(__Vesion.Minor.ToString()), int.Parse(__Vesion.Build.ToString()), int.Parse(__Vesion.Revision.ToString()));
+            // Version 5.8.8.0 and later select SLS.Invoice.AgreementRef; older databases select
             // SLS.Invoice.Agreements instead, and the two branches differ only in that column.
-            if (_Vesion >= 5880)
+            if (_Vesion >= new Version(5, 8, 8, 0))
             {
-                // The filter on FMK.ExtraData.EntityTypeName sits in WHERE, so an invoice with no
-                // matching ExtraData row is dropped even though the join is LEFT OUTER. One
+                // The filter on FMK.ExtraData.EntityTypeName sits in the join condition, so an
+                // invoice with no matching ExtraData row is kept with a null Description. One
                 // invoice with several ExtraData rows comes back once per row.
                 var __List = "SELECT TOP (100) PERCENT SLS.Invoice.InvoiceId, SLS.Invoice.QuotationRef, SLS.Invoice.OrderRef, SLS.Invoice.CustomerPartyRef, "
                     + " SLS.Invoice.CustomerRealName, SLS.Invoice.CustomerRealName_En, SLS.Invoice.SaleTypeRef, SLS.Invoice.PartyAddressRef, "
@@ -79,8 +79,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                     + " FROM SLS.Invoice INNER JOIN "
                     + " GNR.Party ON SLS.Invoice.CustomerPartyRef = GNR.Party.PartyId INNER JOIN "
                     + " ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId LEFT OUTER JOIN "
-                    + " FMK.ExtraData ON SLS.Invoice.InvoiceId = FMK.ExtraData.EntityRef "
-                    + " WHERE (SLS.Invoice.Number = @id) AND (FMK.ExtraData.EntityTypeName = N'SG.Sales.InvoiceManagement.Common.DsInvoice') "
+                    + " FMK.ExtraData ON SLS.Invoice.InvoiceId = FMK.ExtraData.EntityRef AND (FMK.ExtraData.EntityTypeName = N'SG.Sales.InvoiceManagement.Common.DsInvoice') "
+                    + " WHERE (SLS.Invoice.Number = @id) "
                     + " ORDER BY SLS.Invoice.InvoiceId DESC";
 
                 // Runs synchronously on the shared sql connection, while the item queries go
@@ -134,8 +134,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                     + " FROM SLS.Invoice INNER JOIN "
                     + " GNR.Party ON SLS.Invoice.CustomerPartyRef = GNR.Party.PartyId INNER JOIN "
                     + " ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId LEFT OUTER JOIN "
-                    + " FMK.ExtraData ON SLS.Invoice.InvoiceId = FMK.ExtraData.EntityRef "
-                    + " WHERE (SLS.Invoice.Number = @id) AND (FMK.ExtraData.EntityTypeName = N'SG.Sales.InvoiceManagement.Common.DsInvoice') "
+                    + " FMK.ExtraData ON SLS.Invoice.InvoiceId = FMK.ExtraData.EntityRef AND (FMK.ExtraData.EntityTypeName = N'SG.Sales.InvoiceManagement.Common.DsInvoice') "
+                    + " WHERE (SLS.Invoice.Number = @id) "
                     + " ORDER BY SLS.Invoice.InvoiceId DESC";
 
                 var __DpList = sql.Query<Model.Nornevel.Invoice>(__List, new { id = id?.ToString() }).ToList();
@@ -195,7 +195,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                 // Reads every Number for the fiscal year in descending order and takes the first
                 // row as the current maximum. The table name is spliced into the SQL text, so it
                 // must be a trusted, valid identifier.
-                var __MaxNumber = sql.QueryFirstOrDefault("SELECT [Number] FROM " + tables + " Where [FiscalYearRef] = @fiscalyears ORDER BY [Number] Desc", new { fiscalyears }, transc);
+                var __MaxNumber = con.QueryFirstOrDefault("SELECT [Number] FROM " + tables + " Where [FiscalYearRef] = @fiscalyears ORDER BY [Number] Desc", new { fiscalyears }, transc);
                 if (__MaxNumber != null)
                 {
 
