@@ -165,6 +165,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                                         ,[AdditionFactorInBaseCurrency_VatIneffective]
                                         ,[NetPriceInBaseCurrency]
                                         ,[Rate]
+                                        ,[Description]
+                                        ,[Description_En]
                                         ,[BankFeeForCurrencySale]
                                         ,[BankFeeForCurrencySaleInBaseCurrency]) 
                                         VALUES 
@@ -200,6 +202,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                                         ,@AdditionFactorInBaseCurrency_VatIneffective
                                         ,@NetPriceInBaseCurrency
                                         ,@Rate
+                                        ,@Description
+                                        ,@Description_En
                                         ,@BankFeeForCurrencySale
                                         ,@BankFeeForCurrencySaleInBaseCurrency)";
 
@@ -227,7 +231,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                     {
                         string query2 = "DELETE FROM [SLS].[InvoiceItem] WHERE [InvoiceId] = '" + _newInvoiceItemID.ToString() + "'";
                         LorviVan.Database.DapperEntities.ExecuteWitoutReturn(query2, __connectionstring, null);
-                        Result = "Success Insert InvoiceItem";
+                        Result = "Application Error : Insert InvoiceItem : " + ex.Message;
                     }
                 }
                 catch (Exception ex)
@@ -316,6 +320,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 ",[DiscountItemGroupRef]) " +
                                 "VALUES " +
                                 "(@InvoiceItemID " +
+                                ",@InvoiceRef " +
                                 ",@RowID " +
                                 ",@ItemRef " +
                                 ",NULL " +
@@ -340,6 +345,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 DynamicParameters parametersItem = new DynamicParameters(new
                                 {
                                     InvoiceItemID = _newInvoiceItemID,
+                                    InvoiceRef = x.InvoiceRef,
                                     RowID = rowId,
                                     ItemRef = x.ItemRef,
                                     StockRef = setting.DefaultStockRef,
@@ -361,7 +367,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                             {
                                 string query2 = "DELETE FROM [SLS].[InvoiceItem] WHERE [InvoiceId] = '" + _newInvoiceItemID.ToString() + "'";
                                 LorviVan.Database.DapperEntities.ExecuteWitoutReturn(query2, __connectionstring, null);
-                                Result = "Success Insert InvoiceItem";
+                                Result = "Error Can't Insert Invoice";
                             }
                             // Runs after the catch as well, so numbering advances even for an item
                             // that failed.
