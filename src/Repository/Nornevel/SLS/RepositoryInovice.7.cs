@@ -196,15 +196,14 @@ namespace LorviVan.Repository.Nornevel.SLS
                         var v = sql.QueryFirstOrDefault<GetVersionController.ViewModelVerson>(con, null, t);
 
 
-                        // The version number is built by joining the four parts as text and then
-                        // parsing the result. For example, Major 6, Minor 0, Build 1 and Revision
-                        // 2 give "6012", which is 6012. The parts are not padded, so a two-digit
-                        // part shifts every part after it. The ranges below compare against this
-                        // joined value, not a true ordered version.
-                        int version = int.Parse(v.Major.ToString() + v.Minor.ToString() + v.Build.ToString() + v.Revision.ToString());
-                        // Only values above 6000 use the insert that also writes Description and
-                        // SettlementType. A joined value of exactly 6000 fails both this test and
-                        // the next one, so it takes the last branch.
+                        // The four parts are compared as an ordered version. Versions above 6.0.0.0
+                        // map to 6001, versions from 5.8.8.0 up to 6.0.0.0 map to 5880, and older
+                        // versions map to 0, so the ranges below select the matching layout.
+                        System.Version schemaVersion = new System.Version(Convert.ToInt32(v.Major), Convert.ToInt32(v.Minor), Convert.ToInt32(v.Build), Convert.ToInt32(v.Revision));
+                        int version = schemaVersion > new System.Version(6, 0, 0, 0) ? 6001 : schemaVersion >= new System.Version(5, 8, 8, 0) ? 5880 : 0;
+                        // Only versions above 6.0.0.0 use the insert that also writes Description
+                        // and SettlementType. Version 6.0.0.0 itself fails both this test and the
+                        // next one, so it takes the last branch.
                         if (version > 6000)
                         {
                             Model.Nornevel.Invoice R1 = new Model.Nornevel.Invoice();
@@ -968,7 +967,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                     // Failures anywhere before the line loop roll back here and are rethrown with
                     // the inner message when one exists. A failure inside the loop has already
                     // rolled back once before reaching this point.
-                    await t.RollbackAsync();
+                    if (t.Connection != null)
+                        await t.RollbackAsync();
                     if (ex.InnerException != null)
                     {
                         throw new Exception("Application Error : " + ex.InnerException.Message);
