@@ -146,7 +146,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                 obj = await RepositoryBasic.ExecuteScalarExploitAsync(connection, trans, sqlParameters1, "ProcInvoiceSLS_Insert", 120);
                 if (obj == null)
                 {
-                    return "خطا";
+                    throw new InvalidOperationException("ProcInvoiceSLS_Insert");
                 }
                 // The value returned by the header procedure is used as the parent key for every
                 // line item below, so the header must be inserted before any item.
