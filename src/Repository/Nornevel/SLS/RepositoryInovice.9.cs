@@ -108,15 +108,6 @@ namespace LorviVan.Repository.Nornevel.SLS
                             // The extra data row takes its id from the same counter table and is
                             // tied to the invoice through EntityRef and the DsInvoice type name.
                             var ExraDataId = SettId.GetNextIdAndUpdateTrans("FMK.ExtraData", dbNornevel, trans);
-                            var extra = new RepositoryExtraData();                            
-                            extra.InsertData(new ViewModelExtraData
-                            {
-                                ExtraDataID = ExraDataId,
-                                Note = item.Description?.Replace("\r\n", "<br>").Replace("\n", "<br>"),
-                                Version = 1,
-                                EntityRef = InvoiceId,
-                                EntityTypeName = "SG.Sales.InvoiceManagement.Common.DsInvoice"
-                            });
                             //-------------------
 
                             if (item.InvoiceItem.Any())
@@ -223,6 +214,15 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 //-------------------                                
                                 await trans.CommitAsync();
                                 await dbNornevel.CloseAsync();
+                                var extra = new RepositoryExtraData();
+                                extra.InsertData(new ViewModelExtraData
+                                {
+                                    ExtraDataID = ExraDataId,
+                                    Note = item.Description?.Replace("\r\n", "<br>").Replace("\n", "<br>"),
+                                    Version = 1,
+                                    EntityRef = InvoiceId,
+                                    EntityTypeName = "SG.Sales.InvoiceManagement.Common.DsInvoice"
+                                });
                                 // The caller receives the id and the number joined by an
                                 // ampersand. For example, id 1052 and number 37 give "1052&37".
                                 return InvoiceId.ToString() + "&" + InvoiceNumber.ToString();
@@ -230,8 +230,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                             }
                             else
                             {                                
-                                // An invoice with no lines is rejected, and the header and note
-                                // written above are undone with the transaction.
+                                // An invoice with no lines is rejected, and the header written
+                                // above is undone with the transaction.
                                 await trans.RollbackAsync();
                                 await dbNornevel.CloseAsync();
                                 return "Application Error : Item Invoice Not Found";                                
