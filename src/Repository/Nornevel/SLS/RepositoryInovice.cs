@@ -24,7 +24,7 @@ namespace LorviVan.Repository.Nornevel.SLS
         }
         public async Task<List<Invoice>> GetInvoiceByDate(DateTime? str,DateTime? end)
         {
-            var _list = await DapperEntities.ReturnListQuery<Invoice>("SELECT * FROM SLS.Invoice Where Date BETWEEN '"+ str +"' AND '" + end.ToString() + "'", __connectionstring);
+            var _list = await DapperEntities.ReturnListQuery<Invoice>("SELECT * FROM SLS.Invoice Where Date BETWEEN @StartDate AND @EndDate", __connectionstring, new { StartDate = str ?? new DateTime(1900, 1, 1), EndDate = end });
             var list = _list.ToList();
             return list.Any() ? list : new List<Invoice>();
         }
