@@ -521,7 +521,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     // This matches an item by id or by code, and the first row
                                     // wins if they point at different items. An id and a code from
                                     // the request are both passed, whichever of them is null.
-                                    sql = @"SELECT ItemID,Type FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code";
+                                    sql = @"SELECT ItemID,Type,UnitsRatio FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code";
                                     var item_v = await cn.QueryFirstOrDefaultAsync<ViewItem?>(sql, new { Code = quotationItem.Code, ItemID = quotationItem.ItemRef }, tr);
                                     if (item_v == null)
                                     {
