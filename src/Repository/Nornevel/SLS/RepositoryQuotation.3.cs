@@ -40,8 +40,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                 connection.Open();
                 var transaction = connection.BeginTransaction();
                 var ConfigNornevel = NornevelConfiguration.GetNornevelConfiguration();
-                // lastId becomes the QuotationId and is also used by the cleanup delete in the
-                // catch below.
+                // lastId becomes the QuotationId.
                 var lastId = SettId.GetLastId("SLS.Quotation", "QuotationId");
                 // Fiscal year and sale type fall back to the configured defaults. The number is
                 // taken on the open connection inside the transaction.
@@ -287,7 +286,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 {
                                     // Matches on either the id or the code, and takes the first
                                     // row when both are given and they point to different items.
-                                    var itemLine = connection.QueryFirstOrDefault<ViewItem>("SELECT ItemID,Type FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code", new { Code = itemDetail.Code, ItemID = itemDetail.ItemRef }, transaction);
+                                    var itemLine = connection.QueryFirstOrDefault<ViewItem>("SELECT ItemID,Type,UnitsRatio FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code", new { Code = itemDetail.Code, ItemID = itemDetail.ItemRef }, transaction);
                                     if (itemLine != null)
                                     {
                                         if (itemLine != null)
@@ -424,11 +423,12 @@ namespace LorviVan.Repository.Nornevel.SLS
                 }
                 catch (Exception ex)
                 {                                    
-                    // This cleanup runs on a separate connection from the connection string,
-                    // outside the rolled-back transaction, and removes any header row stored under
-                    // lastId.
-                    string sqlDeleteQuotation = $"DELETE FROM [SLS].[Quotation] WHERE [QuotationID] = '{lastId}'";
-                     DapperEntities.ExecuteWitoutReturnAsync(sqlDeleteQuotation,__connectionstring);
+                    // The rollback undoes this request's inserts; no other quotation is touched.
+                    if (transaction.Connection != null)
+                    {
+                        transaction.Rollback();
+                    }
+                    connection.Close();
                     Status = "Error Can't Insert Quotation";
                 }
             }
