@@ -236,7 +236,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                         // can match. If the id and the code point at different
                                         // items, QueryFirstOrDefault takes whichever row comes
                                         // first.
-                                        string queryitem = "SELECT ItemID,Type FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code";
+                                        string queryitem = "SELECT ItemID,Type,UnitsRatio FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code";
                                         ViewItem? objitem = cnn.QueryFirstOrDefault<ViewItem>(queryitem, new { row.Code, ItemID = row.ItemRef }, transaction);
                                         if (objitem != null)
                                         {
@@ -371,12 +371,9 @@ namespace LorviVan.Repository.Nornevel.SLS
                 }
                 catch (Exception e)
                 {
-                    // After the rollback, a delete of newid is also issued through a separate
-                    // connection built from the connection string, outside the transaction.
+                    // The rollback undoes this request's inserts; no other quotation is touched.
                     transaction.Rollback();
                     cnn.Close();
-                    string query = "DELETE FROM [SLS].[Quotation] WHERE [QuotationID] = '" + newid.ToString() + "'";
-                    DapperEntities.ExecuteWitoutReturnAsync(query, __connectionstring, null);
                     Response = "Error Can't Insert Quotation : " + e.Message;
                 }
             }
