@@ -121,7 +121,7 @@ namespace LorviVan.Tests
             var clean = await Post("UpdateCleanQuotationByQuotationRef", Header(31, new[] { Line("B-2", 1, 50) }, number: 7201, customer: 1, note: "Ring twice"));
             Assert.Equal("31&7201", (string)clean["object"]);
             Assert.Equal(1, _app.Query<int>("SELECT CustomerPartyRef FROM SLS.Quotation WHERE QuotationId = 31").Single());
-            Assert.Equal(new[] { (3101, 1, 101, 2m), (3102, 1, 102, 1m) }, Lines(31));
+            Assert.Equal(new[] { (3102, 1, 102, 1m) }, Lines(31));
             Assert.Equal("Ring twice", Note(31));
 
             var byNumber = await Post("UpdateQuotationByNumber", Header(null, new[] { Line("A-1", 5, 500) }, number: 7201, customerCode: "1001", note: "Leave at the door"));

@@ -316,7 +316,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                         // number with Math.Round's default to-even rule, so 12.5
                                         // becomes 12 and 13.5 becomes 14. Quantity and Fee keep
                                         // their fractions. The InBaseCurrency amounts copy the
-                                        // line amounts, and AdditionInBaseCurrency is always 0.
+                                        // line amounts.
                                         DataModelQuotationItem itemInsert = new DataModelQuotationItem
                                         {
                                             QuotationItemID = lastInsertedDetailId,
@@ -332,7 +332,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                             AdditionFactorInBaseCurrency_VatIneffective =0,
                                             AdditionFactor_VatEffective =0,
                                             AdditionFactor_VatIneffective = 0,
-                                            AdditionInBaseCurrency = 0,
+                                            AdditionInBaseCurrency = Math.Round(itemDetail.Addition != null ? decimal.Parse(itemDetail.Addition.ToString()) : 0),
                                             AggregateAmountDiscountRate = 0,
                                             AggregateAmountPercentDiscount = 0,
                                             AggregateAmountPriceDiscount = 0,

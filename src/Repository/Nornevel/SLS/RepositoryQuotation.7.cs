@@ -241,15 +241,15 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 var UpdateQuotation = "UPDATE [SLS].[Quotation] SET [CustomerPartyRef] = @CustomerPartyRef, [CustomerRealName] = @CustomerRealName, [CustomerRealName_En] = @CustomerRealName_En, [SaleTypeRef] = @SaleTypeRef, [PartyAddressRef] = @PartyAddressRef, [CurrencyRef] = @CurrencyRef, [DeliveryLocationRef] = @DeliveryLocationRef, [Price] = @Price, [PriceInBaseCurrency] = @Price, [Discount] = @Discount, [DiscountInBaseCurrency] = @Discount, [Addition] = @Addition, [AdditionInBaseCurrency] = @Addition, [Tax] = @Tax, [TaxInBaseCurrency] = @Tax, [Duty] = @Duty, [DutyInBaseCurrency] = @Duty, [LastModifier] = @LastModifier, [LastModificationDate] = @LastModificationDate, [Closed] = @Closed, [FiscalYearRef] = @FiscalYearRef WHERE [QuotationId] = @QuotationId";
 
                                 var resultUpdate =
-                                connection.ExecuteScalar<object>(
+                                connection.Execute(
                                     sql: UpdateQuotation
                                     , param: cmd
                                     , transaction: sqlTransaction);
 
-                                // ExecuteScalar on a plain UPDATE gets no result set and returns
-                                // null, so null is the path where the header was written. Any
-                                // other value leads to rollback with the "Cant Update" text.
-                                if (resultUpdate == null)
+                                // Execute returns the number of rows changed, so a positive count
+                                // is the path where the header was written. Otherwise the call
+                                // rolls back with the "Cant Update" text.
+                                if (resultUpdate > 0)
                                 {
                                     // A description is written only when it is non-empty and is
                                     // not the literal text "null" or "NULL".
@@ -281,6 +281,10 @@ namespace LorviVan.Repository.Nornevel.SLS
 
                                     if (item.QuotationItem?.Count > 0)
                                     {
+                                        connection.Execute(
+                                            sql: "DELETE FROM [SLS].[QuotationItem] WHERE [QuotationRef] = @QuotationRef"
+                                            , param: new { QuotationRef = item.QuotationId }
+                                            , transaction: sqlTransaction);
 
                                         // RowID numbers the inserted rows from 1 in request order
                                         // and moves on only after a row is inserted.
@@ -330,7 +334,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                                 // matching row is used.
                                                 ViewItem CheckItemExist =
                                                               connection.QueryFirstOrDefault<ViewItem>(
-                                                                  "SELECT ItemID,Type FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code"
+                                                                  "SELECT ItemID,Type,UnitsRatio FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code"
                                                                   , param: new { Code = itemsales.Code, ItemID = itemsales.ItemRef }
                                                                   , transaction: sqlTransaction);
 
@@ -371,7 +375,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                                         AdditionFactorInBaseCurrency_VatIneffective = 0,
                                                         AdditionFactor_VatEffective = 0,
                                                         AdditionFactor_VatIneffective = 0,
-                                                        AdditionInBaseCurrency = 0,
+                                                        AdditionInBaseCurrency = Math.Round(itemsales.Addition ?? 0),
                                                         AggregateAmountDiscountRate = 0,
                                                         AggregateAmountPercentDiscount = 0,
                                                         AggregateAmountPriceDiscount = 0,
@@ -495,7 +499,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                         {
                             // Failures inside the transaction come back as error text with the
                             // "Application Error : " prefix instead of an exception.
-                            sqlTransaction.Rollback();
+                            if (sqlTransaction.Connection != null) { sqlTransaction.Rollback(); }
                             connection.Close();
                             result = "Application Error : " + ex.Message;
                             return result;

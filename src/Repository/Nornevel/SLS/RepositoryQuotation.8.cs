@@ -370,7 +370,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                                 AdditionFactorInBaseCurrency_VatIneffective = 0,
                                                 AdditionFactor_VatEffective = 0,
                                                 AdditionFactor_VatIneffective = 0,
-                                                AdditionInBaseCurrency = 0,
+                                                AdditionInBaseCurrency = Math.Round(attach.Addition ?? 0, 0),
                                                 AggregateAmountDiscountRate = 0,
                                                 AggregateAmountPercentDiscount = 0,
                                                 AggregateAmountPriceDiscount = 0,
