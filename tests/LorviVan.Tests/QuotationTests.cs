@@ -127,7 +127,7 @@ namespace LorviVan.Tests
             var byNumber = await Post("UpdateQuotationByNumber", Header(null, new[] { Line("A-1", 5, 500) }, number: 7201, customerCode: "1001", note: "Leave at the door"));
             Assert.Equal("31&7201", (string)byNumber["object"]);
             Assert.Equal(new DateTime(2025, 7, 1), _app.Query<DateTime>("SELECT ExpirationDate FROM SLS.Quotation WHERE QuotationId = 31").Single());
-            Assert.Equal((3103, 1, 101, 5m), Lines(31).Last());
+            Assert.Equal(new[] { (3103, 1, 101, 5m) }, Lines(31));
             Assert.Equal("Leave at the door", Note(31));
         }
 

@@ -40,6 +40,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                     if (item.CustomerPartyRef == null &&
                         (item.CustomerPartyCode == null || item.CustomerPartyCode == "" || item.CustomerPartyCode == "NULL" || item.CustomerPartyCode == "null"))
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : CustomerPartyRef And CustomerPartyCode Is Null";
                         return exreturn;
                     }
@@ -47,36 +49,50 @@ namespace LorviVan.Repository.Nornevel.SLS
                     // sent without recalculating them.
                     if (item.Number == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : Number Required";
                         return exreturn;
                     }
                     if (item.Addition == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : Addition Required";
                         return exreturn;
                     }
                     if (item.Discount == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : Discount Required";
                         return exreturn;
                     }
                     if (item.Duty == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : Duty Required";
                         return exreturn;
                     }
                     if (item.NetPrice == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : NetPrice Required";
                         return exreturn;
                     }
                     if (item.Price == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : Price Required";
                         return exreturn;
                     }
                     if (item.Tax == null)
                     {
+                        _transaction.Rollback();
+                        _connection.Close();
                         exreturn = "Application Error : Tax Required";
                         return exreturn;
                     }
@@ -219,11 +235,10 @@ namespace LorviVan.Repository.Nornevel.SLS
                             "[CustomerPartyRef] = @CustomerPartyRef, [CustomerRealName] = @CustomerRealName, [CustomerRealName_En] = @CustomerRealName_En, [SaleTypeRef] = @SaleTypeRef, [PartyAddressRef] = @PartyAddressRef, [Number] = @Number, [Date] = @Date, [ExpirationDate] = @ExpirationDate, [CurrencyRef] = @CurrencyRef, [DeliveryLocationRef] = @DeliveryLocationRef, [Price] = @Price, [Discount] = @Discount, [Addition] = @Addition, [Tax] = @Tax, [Duty] = @Duty, [LastModifier] = @LastModifier, [LastModificationDate] = @LastModificationDate, [Closed] = @Closed, [FiscalYearRef] = @FiscalYearRef WHERE [Number] = @Number";
 
 
-                        // An UPDATE returns no result set, so ExecuteScalar gives null whenever
-                        // the statement runs without error; null is the path that goes on to the
-                        // note and items. It does not tell whether any row had this Number.
-                        var exinsert = _connection.ExecuteScalar(_querystring, parameterInvoice, _transaction);
-                        if (exinsert == null)
+                        // Execute returns the number of rows updated; only a count above zero,
+                        // meaning a row had this Number, goes on to the note and items.
+                        var exinsert = _connection.Execute(_querystring, parameterInvoice, _transaction);
+                        if (exinsert > 0)
                         {
                             // The lines and the reply go to the quotation found by Number.
                             item.QuotationId = _connection.QueryFirstOrDefault<int?>("SELECT QuotationId FROM [SLS].[Quotation] WHERE Number = @Number", new { item.Number }, _transaction) ?? item.QuotationId;
@@ -252,6 +267,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                             // quotation is never left with a new header and no new rows.
                             if (item.QuotationItem?.Count > 0)
                             {
+                                _connection.Execute(@"DELETE FROM [SLS].[QuotationItem] WHERE QuotationRef = @QuotationRef", new { QuotationRef = item.QuotationId }, _transaction);
                                 // RowID numbers rows from 1 in the order they were sent.
                                 var rowid = 1;
                                 foreach (var attach in item.QuotationItem)
@@ -340,7 +356,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     {
 
 
-                                        var queryItem = "SELECT ItemID,Type FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code";
+                                        var queryItem = "SELECT ItemID,Type,UnitsRatio FROM [INV].[Item] Where ItemID = @ItemID OR Code = @Code";
                                         var _item = _connection.QueryFirstOrDefault<ViewItem>(queryItem, new { Code = attach.Code, ItemID = attach.ItemRef }, _transaction);
                                         if (_item != null)
                                         {
