@@ -36,6 +36,7 @@ public class IServicesGenerateExtraData
         // The id is read before the insert and stored back only after the insert succeeds, so a
         // failed insert leaves the stored counter where it was.
         int id = SettId.GetLastId("FMK.ExtraData", "ExtraDataID");
+        bool inserted = false;
         try
         {
             var st = new StackTrace(true);
@@ -60,6 +61,7 @@ public class IServicesGenerateExtraData
             // An INSERT without OUTPUT returns no value, so null means the insert went through. A
             // non-null value is reported as a failure.
             var scalar = SqlMapper.ExecuteScalar(sql, sqlCommand, dynamicParameters);
+            inserted = true;
             if (scalar != null)
             {
 
@@ -88,10 +90,10 @@ public class IServicesGenerateExtraData
         }
         catch (Exception ex)
         {
-            // Cleanup deletes by the id that was about to be used. If the insert never happened,
-            // this removes nothing.
+            // Cleanup deletes by the id that was about to be used. It runs only when this call's
+            // insert went through.
             string id2 = "DELETE FROM [FMK].[ExtraData] WHERE [ExtraDataID] = @ExtraDataID";
-            var success2 = SqlMapper.ExecuteScalar(sql, id2, new { ExtraDataID = id.ToString() });
+            var success2 = inserted ? SqlMapper.ExecuteScalar(sql, id2, new { ExtraDataID = id.ToString() }) : null;
             if (success2 != null)
             {
                 string message4 = "Application Error In Delete ExtraData : " + success2.ToString();
@@ -228,7 +230,7 @@ public class IServicesGenerateExtraData
         {
             string Serialize = JsonConvert.SerializeObject(new ApplicationMessages
             {
-                ErrorMessage = "Application Error Rollback: InnerException :" + e.InnerException.Message,
+                ErrorMessage = "Application Error Rollback: InnerException :" + e.InnerException?.Message,
                 Code = "",
                 Object = "Application Error Rollback : Exception :" + e.Message,
                 IsOk = false
