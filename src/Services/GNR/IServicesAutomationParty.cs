@@ -19,9 +19,9 @@ namespace LorviVan.Services.GNR
                 // Only numeric codes inside the party numbering range count. A missing StartValue
                 // or FinishValue widens the range to 1..9999999. If the highest such code is
                 // 10023, the query returns 10024.
-                string codeQuery = "SELECT MAX(CAST(d.Code AS bigint)) + 1 AS CODE " +
+                string codeQuery = "SELECT MAX(TRY_CAST(d.Code AS bigint)) + 1 AS CODE " +
                   "FROM ACC.DL d " +
-                  "INNER JOIN FMK.NumberedEntity n ON CAST(d.Code AS bigint) BETWEEN ISNULL(n.StartValue, 1) AND ISNULL(n.FinishValue, 9999999) " +
+                  "INNER JOIN FMK.NumberedEntity n ON TRY_CAST(d.Code AS bigint) BETWEEN ISNULL(n.StartValue, 1) AND ISNULL(n.FinishValue, 9999999) " +
                   "WHERE d.Type = @Type " +
                   "AND n.EntityFullName = 'SG.General.PartyManagement.Common.PartyRow' " +
                   "AND ISNUMERIC(d.Code) = 1;";
@@ -54,9 +54,9 @@ namespace LorviVan.Services.GNR
         {
             try
             {
-                string codeQuery = "SELECT MAX(CAST(d.Code AS bigint)) + 1 AS CODE " +
+                string codeQuery = "SELECT MAX(TRY_CAST(d.Code AS bigint)) + 1 AS CODE " +
                       "FROM ACC.DL d " +
-                      "INNER JOIN FMK.NumberedEntity n ON CAST(d.Code AS bigint) BETWEEN ISNULL(n.StartValue, 1) AND ISNULL(n.FinishValue, 9999999) " +
+                      "INNER JOIN FMK.NumberedEntity n ON TRY_CAST(d.Code AS bigint) BETWEEN ISNULL(n.StartValue, 1) AND ISNULL(n.FinishValue, 9999999) " +
                       "WHERE d.Type = @Type " +
                       "AND n.EntityFullName = 'SG.General.PartyManagement.Common.PartyRow' " +
                       "AND ISNUMERIC(d.Code) = 1;";
