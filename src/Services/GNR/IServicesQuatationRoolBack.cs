@@ -150,7 +150,7 @@ public class IServicesQuatationRoolBack
         {
             string Serialize = JsonConvert.SerializeObject(new ApplicationMessages
             {
-                ErrorMessage = "Application Error Rollback: InnerException :" + e.InnerException.Message,
+                ErrorMessage = "Application Error Rollback: InnerException :" + e.InnerException?.Message,
                 Code = "",
                 Object = "Application Error Rollback : Exception :" + e.Message,
                 IsOk = false
