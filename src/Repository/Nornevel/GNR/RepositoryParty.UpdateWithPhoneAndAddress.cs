@@ -225,7 +225,7 @@ namespace LorviVan.Repository.Nornevel.GNR
             return result;
         }
 
-#if false // A second copy of UpdateCleanPartyPartyPhonePartyAddressByCode; the copy in RepositoryParty.8.cs is built.
+#if false // A second copy of UpdateCleanPartyPartyPhonePartyAddressByCode; the copy in RepositoryParty.UpdateClean.cs is built.
         public async Task<string> UpdateCleanPartyPartyPhonePartyAddressByCode(
             UpdateCleanPartyPartyPhonePartyAddressByCode value)
         {
