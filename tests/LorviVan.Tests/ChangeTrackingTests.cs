@@ -6,7 +6,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J28 to J30: triggers record the ERP's inserts and updates, the log is read back, and
+    /// Triggers record the ERP's inserts and updates, the log is read back, and
     /// the background task pushes each change to the webhook.
     /// </summary>
     public class ChangeTrackingTests : IClassFixture<AppFactory>

@@ -6,7 +6,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J34 (dashboard part), J36, J37 and J38: the dashboard against the outside servers'
+    /// The dashboard against the outside servers'
     /// stand-in. Pages behind sign-in are reached as a signed-in licence holder (SignedIn).
     /// </summary>
     public class DashboardTests : IClassFixture<AppFactory>, IClassFixture<OutsideServersFixture>

@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J20, J22, J24 and J25: a quotation turned into an invoice, sales invoices read, a sales
+    /// A quotation turned into an invoice, sales invoices read, a sales
     /// return recorded and a customer's vouchers read, on rows inserted through the stand-in.
     /// </summary>
     public class InvoiceTests : IClassFixture<AppFactory>

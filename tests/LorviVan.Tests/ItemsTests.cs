@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J7 to J12: items read with their stock and prices, their property values, item
+    /// Items read with their stock and prices, their property values, item
     /// updates and deletes. The ERP rows shared by the reads are inserted once (items 1 to 3);
     /// the tests that change items work on items of their own (100 and up).
     /// </summary>

@@ -3,7 +3,7 @@ using LorviVan.Repository;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J33 to J35: the licence is created, activated, and gives the API token.
+    /// The licence is created, activated, and gives the API token.
     /// </summary>
     public class LicenceTests : IClassFixture<AppFactory>
     {

@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J13 to J15: the treasury and sales/master lookups, and a grouping's code changed.
+    /// The treasury and sales/master lookups, and a grouping's code changed.
     /// </summary>
     public class LookupsTests : IClassFixture<AppFactory>
     {

@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J1 to J6: parties, their ledger (DL) rows, phones and addresses, read, changed and
+    /// Parties, their ledger (DL) rows, phones and addresses, read, changed and
     /// deleted through the program's routes on ERP rows each test inserts.
     /// </summary>
     public class PartyTests : IClassFixture<AppFactory>
@@ -39,7 +39,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task J1_PartiesAreReadByRefCodeIdentificationPageAndSearch()
+        public async Task PartiesAreReadByRefCodeIdentificationPageAndSearch()
         {
             Party(101, "1101", "Ali", "Karimi", "0011223344");
 
@@ -82,7 +82,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task J2_AddressesAreReadAllByPartyRefAndByPartyCode()
+        public async Task AddressesAreReadAllByPartyRefAndByPartyCode()
         {
             Party(102, "1102", "Sara", "Ahmadi", "0022334455");
 
@@ -99,7 +99,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task J3_PartyAndItsDlAreUpdatedByCodeAndByPartyRef()
+        public async Task PartyAndItsDlAreUpdatedByCodeAndByPartyRef()
         {
             Party(103, "1103", "Reza", "Moradi", "0033445566");
             Party(104, "1104", "Nima", "Rahimi", "0044556677");
@@ -121,7 +121,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task J4_PartyIsUpdatedWithItsPhoneAndAddressByCode()
+        public async Task PartyIsUpdatedWithItsPhoneAndAddressByCode()
         {
             Party(105, "1105", "Mina", "Saberi", "0055667788");
 
@@ -144,7 +144,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task J5_OnePhoneOrAddressRowIsEditedOrRemoved()
+        public async Task OnePhoneOrAddressRowIsEditedOrRemoved()
         {
             Party(106, "1106", "Hadi", "Nouri", "0066778899");
 
@@ -162,7 +162,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task J6_PartyIsDeletedWithItsDlPhonesAndAddresses()
+        public async Task PartyIsDeletedWithItsDlPhonesAndAddresses()
         {
             Party(107, "1107", "Omid", "Jafari", "0077889900");
             _app.Execute("INSERT INTO FMK.ExtraData (ExtraDataID, EntityRef, EntityTypeName) VALUES (107, 107, 'SG.General.PartyManagement.Common.DsParty')");

@@ -33,7 +33,7 @@ namespace LorviVan.Tests
     }
 
     /// <summary>
-    /// Jobs J21 and J23: a quotation and an invoice as the program's own page, and that page
+    /// A quotation and an invoice as the program's own page, and that page
     /// printed to a PDF file whose link the program answers with.
     /// </summary>
     public class PrintingTests : IClassFixture<PrintingApp>

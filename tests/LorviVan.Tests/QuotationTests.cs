@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J16 to J19: quotations read with their lines, lines added, quotations updated and
+    /// Quotations read with their lines, lines added, quotations updated and
     /// deleted, on rows inserted through the SQL Server stand-in.
     /// </summary>
     public class QuotationTests : IClassFixture<AppFactory>

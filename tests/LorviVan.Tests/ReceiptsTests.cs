@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Jobs J26 and J27: a receipt recorded with cash, cheque, draft and POS lines, and read back.
+    /// A receipt recorded with cash, cheque, draft and POS lines, and read back.
     /// The settings' defaults are fiscal year 1 and currency 1.
     /// </summary>
     public class ReceiptsTests : IClassFixture<AppFactory>

@@ -8,7 +8,7 @@ using LorviVan.Extensions;
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Job J31: the settings file read and changed through the API and the dashboard's settings
+    /// The settings file read and changed through the API and the dashboard's settings
     /// page, by a signed-in licence holder. Each test puts the settings file back as it found it.
     /// </summary>
     public class SettingsTests : IClassFixture<AppFactory>, IDisposable

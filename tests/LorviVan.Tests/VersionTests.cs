@@ -1,7 +1,7 @@
 namespace LorviVan.Tests
 {
     /// <summary>
-    /// Job J32: the program's version and the ERP's, read from FMK.Version.
+    /// The program's version and the ERP's, read from FMK.Version.
     /// </summary>
     public class VersionTests : IClassFixture<AppFactory>
     {
