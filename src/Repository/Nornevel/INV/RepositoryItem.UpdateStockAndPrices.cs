@@ -38,24 +38,24 @@ namespace LorviVan.Repository.Nornevel.INV
                 parameter.Add("@IsActive", value.Item.IsActive, null, null, null);
                 parameter.Add("@TaxRate", value.Item.TaxRate, null, null, null);
                 parameter.Add("@DutyRate", value.Item.DutyRate, null, null, null);
-                string m = "UPDATE [INV].[Item] SET [ItemID] = @ItemID,[Type] = @Type, [Code] = @Code, [Title] = @Title,[Title_En] = @Title_En,[BarCode] = @BarCode,[UnitRef] = @UnitRef,[TaxExempt] = @TaxExempt,[TaxExemptPurchase] = @TaxExemptPurchase,[Sellable] = @Sellable,[DefaultStockRef] = @DefaultStockRef,[PurchaseGroupRef] = @PurchaseGroupRef,[SaleGroupRef] = @SaleGroupRef,[IsActive] = @IsActive,[TaxRate] = @TaxRate,[DutyRate] = @DutyRate WHERE [ItemID] = @ItemID";
+                string updateItemQuery = "UPDATE [INV].[Item] SET [ItemID] = @ItemID,[Type] = @Type, [Code] = @Code, [Title] = @Title,[Title_En] = @Title_En,[BarCode] = @BarCode,[UnitRef] = @UnitRef,[TaxExempt] = @TaxExempt,[TaxExemptPurchase] = @TaxExemptPurchase,[Sellable] = @Sellable,[DefaultStockRef] = @DefaultStockRef,[PurchaseGroupRef] = @PurchaseGroupRef,[SaleGroupRef] = @SaleGroupRef,[IsActive] = @IsActive,[TaxRate] = @TaxRate,[DutyRate] = @DutyRate WHERE [ItemID] = @ItemID";
                 // Dapper's ExecuteScalar returns null when the statement yields no result set, so
                 // null here is taken as the UPDATE having run. Any returned value is treated as a
                 // failure.
-                var result = con.ExecuteScalar(m, parameter, tran);
+                var result = con.ExecuteScalar(updateItemQuery, parameter, tran);
                 if (result == null)
                 {
                     var configNornevel = NornevelConfiguration.GetNornevelConfiguration();
-                    string t = "SELECT * FROM [SLS].[PriceNoteItem] WHERE ItemRef = @ItemRef";
+                    string selectPricesQuery = "SELECT * FROM [SLS].[PriceNoteItem] WHERE ItemRef = @ItemRef";
                     // Snapshot the existing price rows before deleting them. This list is the only
                     // copy used to re-insert rows if a later insert fails, so it must be read
                     // first.
-                    var pricesNoteItem = con.Query<PriceNoteItem>(t, new { ItemRef = value.Item.ItemID }, tran, true, null, null).ToList();
-                    string z = "DELETE FROM [SLS].[PriceNoteItem] WHERE ItemRef = @ItemRef";
-                    var resul = con.ExecuteScalar(z, new { ItemRef = value.Item.ItemID }, tran);
+                    var pricesNoteItem = con.Query<PriceNoteItem>(selectPricesQuery, new { ItemRef = value.Item.ItemID }, tran, true, null, null).ToList();
+                    string deletePricesQuery = "DELETE FROM [SLS].[PriceNoteItem] WHERE ItemRef = @ItemRef";
+                    var deletePricesResult = con.ExecuteScalar(deletePricesQuery, new { ItemRef = value.Item.ItemID }, tran);
                     // As with the UPDATE, null from the DELETE counts as success, and zero deleted
                     // rows also gives null.
-                    if (resul == null)
+                    if (deletePricesResult == null)
                     {
                         // An empty PriceNoteItem list leaves the item with no price rows, and the
                         // method goes on to the stock summary.
@@ -68,19 +68,19 @@ namespace LorviVan.Repository.Nornevel.INV
                             // PriceNoteRef, CanChangeInvoiceFee, CanChangeInvoiceDiscount and
                             // AdditionRate are fixed literals. Currency always comes from the
                             // configuration, never from the request.
-                            string v = "INSERT INTO [SLS].[PriceNoteItem] (PriceNoteItemID, PriceNoteRef, SaleTypeRef, ItemRef, UnitRef, Fee, CurrencyRef, Discount, CanChangeInvoiceFee, CanChangeInvoiceDiscount, AdditionRate) VALUES (@PriceNoteItemID, '1', @SaleTypeRef, @ItemRef, @UnitRef, @Fee, @CurrencyRef, @Discount, '1', '1','0')";
-                            var rest = con.ExecuteScalar(v, new { PriceNoteItemID = prceId, noteItem.SaleTypeRef, ItemRef = value.Item.ItemID, noteItem.UnitRef, noteItem.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, noteItem.Discount }, tran);
+                            string insertPriceQuery = "INSERT INTO [SLS].[PriceNoteItem] (PriceNoteItemID, PriceNoteRef, SaleTypeRef, ItemRef, UnitRef, Fee, CurrencyRef, Discount, CanChangeInvoiceFee, CanChangeInvoiceDiscount, AdditionRate) VALUES (@PriceNoteItemID, '1', @SaleTypeRef, @ItemRef, @UnitRef, @Fee, @CurrencyRef, @Discount, '1', '1','0')";
+                            var insertPriceResult = con.ExecuteScalar(insertPriceQuery, new { PriceNoteItemID = prceId, noteItem.SaleTypeRef, ItemRef = value.Item.ItemID, noteItem.UnitRef, noteItem.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, noteItem.Discount }, tran);
                             // A non-null scalar from the INSERT counts as failure. The snapshot
                             // rows are re-inserted and the method returns early, so the stock
                             // summary step never runs.
-                            if (rest != null)
+                            if (insertPriceResult != null)
                             {
                                 // Rows inserted from the request before the failing one are not
                                 // deleted here. Only the snapshot rows are added back.
                                 foreach (PriceNoteItem priceNote in pricesNoteItem)
                                 {
-                                    string prsr = "INSERT INTO [SLS].[PriceNoteItem] (PriceNoteItemID, PriceNoteRef, SaleTypeRef, ItemRef, UnitRef, Fee, CurrencyRef, Discount, CanChangeInvoiceFee, CanChangeInvoiceDiscount, AdditionRate) VALUES (@PriceNoteItemID, '1', @SaleTypeRef, @ItemRef, @UnitRef, @Fee, @CurrencyRef, @Discount, '1', '1','0')";
-                                    con.ExecuteScalar(prsr, new { PriceNoteItemID = priceNote.PriceNoteItemID, priceNote.SaleTypeRef, priceNote.ItemRef, priceNote.UnitRef, priceNote.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, priceNote.Discount }, tran);
+                                    string restorePriceQuery = "INSERT INTO [SLS].[PriceNoteItem] (PriceNoteItemID, PriceNoteRef, SaleTypeRef, ItemRef, UnitRef, Fee, CurrencyRef, Discount, CanChangeInvoiceFee, CanChangeInvoiceDiscount, AdditionRate) VALUES (@PriceNoteItemID, '1', @SaleTypeRef, @ItemRef, @UnitRef, @Fee, @CurrencyRef, @Discount, '1', '1','0')";
+                                    con.ExecuteScalar(restorePriceQuery, new { PriceNoteItemID = priceNote.PriceNoteItemID, priceNote.SaleTypeRef, priceNote.ItemRef, priceNote.UnitRef, priceNote.Fee, CurrencyRef = configNornevel.DefaultCurrencyRef, priceNote.Discount }, tran);
                                 }
                                 return "Application Error : CantUpdatePriceNoteItem";
                             }
@@ -88,30 +88,30 @@ namespace LorviVan.Repository.Nornevel.INV
                             SettId.Set("SLS.PriceNoteItem", "PriceNoteItemID", prceId);
                         }
 
-                        string stockStr = "SELECT * FROM [INV].[ItemStockSummary] WHERE ItemRef = @ItemRef";
+                        string selectStocksQuery = "SELECT * FROM [INV].[ItemStockSummary] WHERE ItemRef = @ItemRef";
                         // The same snapshot-before-delete order applies to the stock summary rows
                         // for this item.
-                        var stocksItemSummary = con.Query<ItemStockSummary>(stockStr, new { ItemRef = value.Item.ItemID }, tran, true, null, null).ToList();
-                        string h = "DELETE FROM [INV].[ItemStockSummary] WHERE ItemRef = @ItemRef";
-                        var restl = con.ExecuteScalar(h, new { ItemRef = value.Item.ItemID }, tran);
-                        if (restl == null)
+                        var stocksItemSummary = con.Query<ItemStockSummary>(selectStocksQuery, new { ItemRef = value.Item.ItemID }, tran, true, null, null).ToList();
+                        string deleteStocksQuery = "DELETE FROM [INV].[ItemStockSummary] WHERE ItemRef = @ItemRef";
+                        var deleteStocksResult = con.ExecuteScalar(deleteStocksQuery, new { ItemRef = value.Item.ItemID }, tran);
+                        if (deleteStocksResult == null)
                         {
                             foreach (var itemStockSummary in value.ItemStockSummary)
                             {
                                 int invId = SettId.GetLastId("INV.ItemStockSummary", "ItemStockSummaryID", con, tran);
                                 // Order, SaleQuantity and SaleWithReserveQuantity are fixed
                                 // literals. FiscalYearRef always comes from the configuration.
-                                string y = "INSERT INTO [INV].[ItemStockSummary] (ItemStockSummaryID, StockRef, ItemRef, UnitRef, InputQuantity, OutputQuantity, [Order], SaleQuantity, SaleWithReserveQuantity, FiscalYearRef) VALUES (@ItemStockSummaryID, @StockRef, @ItemRef, @UnitRef, @InputQuantity, @OutputQuantity, '1', '0', '0', @FiscalYearRef)";
-                                var reet = con.ExecuteScalar(y, new { ItemStockSummaryID = invId, itemStockSummary.StockRef, ItemRef = value.Item.ItemID, itemStockSummary.UnitRef, itemStockSummary.InputQuantity, itemStockSummary.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef }, tran);
+                                string insertStockQuery = "INSERT INTO [INV].[ItemStockSummary] (ItemStockSummaryID, StockRef, ItemRef, UnitRef, InputQuantity, OutputQuantity, [Order], SaleQuantity, SaleWithReserveQuantity, FiscalYearRef) VALUES (@ItemStockSummaryID, @StockRef, @ItemRef, @UnitRef, @InputQuantity, @OutputQuantity, '1', '0', '0', @FiscalYearRef)";
+                                var insertStockResult = con.ExecuteScalar(insertStockQuery, new { ItemStockSummaryID = invId, itemStockSummary.StockRef, ItemRef = value.Item.ItemID, itemStockSummary.UnitRef, itemStockSummary.InputQuantity, itemStockSummary.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef }, tran);
                                 // On failure the previous stock rows are re-inserted and an error
                                 // is returned. The price rows written above are reverted when the
                                 // uncommitted transaction is rolled back.
-                                if (reet != null)
+                                if (insertStockResult != null)
                                 {
                                     foreach (ItemStockSummary itemStock in stocksItemSummary)
                                     {
-                                        string itstr = "INSERT INTO [INV].[ItemStockSummary] (ItemStockSummaryID, StockRef, ItemRef, UnitRef, InputQuantity, OutputQuantity, [Order], SaleQuantity, SaleWithReserveQuantity, FiscalYearRef) VALUES (@ItemStockSummaryID, @StockRef, @ItemRef, @UnitRef, @InputQuantity, @OutputQuantity, '1', '0', '0', @FiscalYearRef)";
-                                        con.ExecuteScalar(itstr, new { ItemStockSummaryID = itemStock.ItemStockSummaryID, itemStock.StockRef, itemStock.ItemRef, itemStock.UnitRef, itemStock.InputQuantity, itemStock.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef }, tran);
+                                        string restoreStockQuery = "INSERT INTO [INV].[ItemStockSummary] (ItemStockSummaryID, StockRef, ItemRef, UnitRef, InputQuantity, OutputQuantity, [Order], SaleQuantity, SaleWithReserveQuantity, FiscalYearRef) VALUES (@ItemStockSummaryID, @StockRef, @ItemRef, @UnitRef, @InputQuantity, @OutputQuantity, '1', '0', '0', @FiscalYearRef)";
+                                        con.ExecuteScalar(restoreStockQuery, new { ItemStockSummaryID = itemStock.ItemStockSummaryID, itemStock.StockRef, itemStock.ItemRef, itemStock.UnitRef, itemStock.InputQuantity, itemStock.OutputQuantity, FiscalYearRef = configNornevel.DefaultFiscalYearsRef }, tran);
                                     }
                                     return "Application Error : CantUpdateItemStockSummary";
 
