@@ -57,8 +57,8 @@ namespace LorviVan.Controllers
                     {
                         var result = "Application Error : QuotationId Required";
 
-                        Extensions.ApplicationMessages messageeee = new ApplicationResponseHandler().ResponseHandler(result, JsonConvert.SerializeObject(values), "GenerateQuotationToInvoice", _trackId);
-                        return Ok(messageeee);
+                        Extensions.ApplicationMessages failureMessage = new ApplicationResponseHandler().ResponseHandler(result, JsonConvert.SerializeObject(values), "GenerateQuotationToInvoice", _trackId);
+                        return Ok(failureMessage);
 
                     }
 
@@ -128,8 +128,8 @@ namespace LorviVan.Controllers
                         {
                             var result = "Application Error : Cant Find Quotation Items";
 
-                            Extensions.ApplicationMessages messageeee = new ApplicationResponseHandler().ResponseHandler(result, JsonConvert.SerializeObject(values), "GenerateQuotationToInvoice", _trackId);
-                            return Ok(messageeee);
+                            Extensions.ApplicationMessages failureMessage = new ApplicationResponseHandler().ResponseHandler(result, JsonConvert.SerializeObject(values), "GenerateQuotationToInvoice", _trackId);
+                            return Ok(failureMessage);
                         }
 
                         // The list is attached only after every item has been copied, so the
