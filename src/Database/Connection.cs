@@ -8,51 +8,44 @@ namespace LorviVan.Database
         public static string SepiNornevel()
         {
 
-            var ss = JsonConvert.DeserializeObject<ConfigNornevelConfiguration>(
+            var settings = JsonConvert.DeserializeObject<ConfigNornevelConfiguration>(
             System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Configuration", "NornevelConfiguration.json")));
 
             // A null result, from an empty file or JSON "null", goes to the text-file fallback. A
             // missing JSON file throws before reaching it.
-            if (ss != null)
+            if (settings != null)
             {
                 // A blank server name, or one of "0" or "1", counts as unset and uses Nornevel.txt
                 // instead.
-                if (ss.ServerName != "" && ss.ServerName != "0" && ss.ServerName != "1")
+                if (settings.ServerName != "" && settings.ServerName != "0" && settings.ServerName != "1")
                 {
                     // With a port, the server becomes "name,port", which is SQL Server's form for
                     // an explicit port.
-                    if (ss.DatabasePort != "")
+                    if (settings.DatabasePort != "")
                     {
-                        string? SepiNornevel = "Server=" + ss.ServerName + "," + ss.DatabasePort + ";Database=" + ss.DatabaseName + ";User Id=" + ss.DatabaseUsername + ";Password=" + ss.DatabasePassword + ";Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
-                        return SepiNornevel;
+                        return "Server=" + settings.ServerName + "," + settings.DatabasePort + ";Database=" + settings.DatabaseName + ";User Id=" + settings.DatabaseUsername + ";Password=" + settings.DatabasePassword + ";Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
                     }
 
-                    string? SepiNornevel3 = "Server=" + ss.ServerName + ";Database=" + ss.DatabaseName + ";User Id=" + ss.DatabaseUsername + ";Password=" + ss.DatabasePassword + ";Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
-                    return SepiNornevel3;
+                    return "Server=" + settings.ServerName + ";Database=" + settings.DatabaseName + ";User Id=" + settings.DatabaseUsername + ";Password=" + settings.DatabasePassword + ";Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
                 }
                 // Lines one to four must hold server, database, user and password. Fewer lines
                 // throw IndexOutOfRangeException.
-                var ee = System.IO.File.ReadAllLines(System.AppDomain.CurrentDomain.BaseDirectory + "/Configuration/Nornevel.txt");
-                string? SepiNornevel2 = "Server=" + ee[0] + ";Database=" + ee[1] + ";User Id=" + ee[2] + ";Password=" + ee[3] + ";" + "Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
-                return SepiNornevel2;
+                var lines = System.IO.File.ReadAllLines(System.AppDomain.CurrentDomain.BaseDirectory + "/Configuration/Nornevel.txt");
+                return "Server=" + lines[0] + ";Database=" + lines[1] + ";User Id=" + lines[2] + ";Password=" + lines[3] + ";" + "Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
             }
 
-            var e = System.IO.File.ReadAllLines(System.AppDomain.CurrentDomain.BaseDirectory + "/Configuration/Nornevel.txt");
-            string? SepiNornevel4 = "Server=" + e[0] + ";Database=" + e[1] + ";User Id=" + e[2] + ";Password=" + e[3] + ";" + "Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
-            return SepiNornevel4;
+            var text = System.IO.File.ReadAllLines(System.AppDomain.CurrentDomain.BaseDirectory + "/Configuration/Nornevel.txt");
+            return "Server=" + text[0] + ";Database=" + text[1] + ";User Id=" + text[2] + ";Password=" + text[3] + ";" + "Integrated Security=False;TrustServerCertificate=True;MultipleActiveResultSets=True;";
         }
         public static string SetSolridex()
         {
             // Solridex.txt uses the same four-line order as Nornevel.txt.
             var text = System.IO.File.ReadAllLines(System.AppDomain.CurrentDomain.BaseDirectory + "/Configuration/Solridex.txt");
-            string? SolriDexCS = "data source=" + text[0] + ";initial catalog=" + text[1] + ";persist security info=True;user id=" + text[2] + ";password=" + text[3] + ";MultipleActiveResultSets=True;";
-            return SolriDexCS;
+            return "data source=" + text[0] + ";initial catalog=" + text[1] + ";persist security info=True;user id=" + text[2] + ";password=" + text[3] + ";MultipleActiveResultSets=True;";
         }
         public static string GetSql()
         {
-            var text = System.IO.File.ReadAllText(System.AppDomain.CurrentDomain.BaseDirectory + "/SQL/DatabaseCreationScript.txt");
-
-            return text;
+            return System.IO.File.ReadAllText(System.AppDomain.CurrentDomain.BaseDirectory + "/SQL/DatabaseCreationScript.txt");
         }
     }
 }
