@@ -199,7 +199,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                         // The four parts are compared as an ordered version. Versions above 6.0.0.0
                         // map to 6001, versions from 5.8.8.0 up to 6.0.0.0 map to 5880, and older
                         // versions map to 0, so the ranges below select the matching layout.
-                        System.Version schemaVersion = new System.Version(Convert.ToInt32(v.Major), Convert.ToInt32(v.Minor), Convert.ToInt32(v.Build), Convert.ToInt32(v.Revision));
+                        System.Version schemaVersion = new System.Version(v.Major, v.Minor, v.Build, v.Revision);
                         int version = schemaVersion > new System.Version(6, 0, 0, 0) ? 6001 : schemaVersion >= new System.Version(5, 8, 8, 0) ? 5880 : 0;
                         // Only versions above 6.0.0.0 use the insert that also writes Description
                         // and SettlementType. Version 6.0.0.0 itself fails both this test and the

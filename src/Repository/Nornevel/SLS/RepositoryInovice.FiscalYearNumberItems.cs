@@ -57,11 +57,11 @@ namespace LorviVan.Repository.Nornevel.SLS
             // entry.
             var query = "SELECT TOP (100) PERCENT Major, Minor, Build, Revision FROM FMK.Version ORDER BY CreationDate DESC";
 
-            var __Vesion = sql.QueryFirstOrDefault<ViewModelVerson>(query);
-            var _Vesion = new Version(int.Parse(__Vesion.Major.ToString()), int.Parse(__Vesion.Minor.ToString()), int.Parse(__Vesion.Build.ToString()), int.Parse(__Vesion.Revision.ToString()));
+            var versionRow = sql.QueryFirstOrDefault<ViewModelVerson>(query);
+            var version = new Version(versionRow.Major, versionRow.Minor, versionRow.Build, versionRow.Revision);
             // Version 5.8.8.0 and later select SLS.Invoice.AgreementRef; older databases select
             // SLS.Invoice.Agreements instead, and the two branches differ only in that column.
-            if (_Vesion >= new Version(5, 8, 8, 0))
+            if (version >= new Version(5, 8, 8, 0))
             {
                 // The filter on FMK.ExtraData.EntityTypeName sits in the join condition, so an
                 // invoice with no matching ExtraData row is kept with a null Description. One
