@@ -107,7 +107,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                         {
                             // The extra data row takes its id from the same counter table and is
                             // tied to the invoice through EntityRef and the DsInvoice type name.
-                            var ExraDataId = SettId.GetNextIdAndUpdateTrans("FMK.ExtraData", dbNornevel, trans);
+                            var ExtraDataId = SettId.GetNextIdAndUpdateTrans("FMK.ExtraData", dbNornevel, trans);
                             //-------------------
 
                             if (item.InvoiceItem.Any())
@@ -217,7 +217,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 var extra = new RepositoryExtraData();
                                 extra.InsertData(new ViewModelExtraData
                                 {
-                                    ExtraDataID = ExraDataId,
+                                    ExtraDataID = ExtraDataId,
                                     Note = item.Description?.Replace("\r\n", "<br>").Replace("\n", "<br>"),
                                     Version = 1,
                                     EntityRef = InvoiceId,
