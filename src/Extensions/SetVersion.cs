@@ -13,9 +13,7 @@ namespace LorviVan.Extensions
         {
             var assembly = Assembly.GetExecutingAssembly();
             var assemblyName = assembly.GetName();
-            var newVersion = version;
-
-            assemblyName.Version = newVersion;
+            assemblyName.Version = version;
         }
 
         public void ChangeVersion(int mj,int mi,int bu,int rev) {
