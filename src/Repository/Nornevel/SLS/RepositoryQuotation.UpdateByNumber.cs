@@ -241,7 +241,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                         if (exinsert > 0)
                         {
                             // The lines and the reply go to the quotation found by Number.
-                            item.QuotationId = _connection.QueryFirstOrDefault<int?>("SELECT QuotationId FROM [SLS].[Quotation] WHERE Number = @Number", new { item.Number }, _transaction) ?? item.QuotationId;
+                            item.QuotationId = _connection.QueryFirstOrDefault<int?>("SELECT QuotationId FROM [SLS].[Quotation] WHERE Number = @Number", new { item.Number }, _transaction);
                             #region ExtradataForDescriptionOfQuotation
                             // A description of "null" or "NULL" is treated as absent, and the
                             // existing note is left unchanged.
