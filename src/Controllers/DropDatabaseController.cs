@@ -21,7 +21,7 @@ namespace LorviVan.Controllers
         {
             string NornevelIP = Configuration["NornevelIP"];
             string NornevelDatabase = Configuration["NornevelDatabase"];
-            string connectionString = $"Server={NornevelIP}\\nornevel;Database=master;User=<db-user>;Password=<db-password>;";
+            string connectionString = $"Server={NornevelIP}\\nornevel;Database=master;User={Configuration["NornevelUser"]};Password={Configuration["NornevelPassword"]};";
             using (SqlConnection connection = new SqlConnection(connectionString.Replace("master", NornevelDatabase)))
             {
                 connection.Open();

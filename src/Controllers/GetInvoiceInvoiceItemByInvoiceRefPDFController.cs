@@ -62,6 +62,15 @@ namespace LorviVan.Controllers
                     return Ok(msg);
                 }
 
+                if (!Repository.TokenValidation.TokenValidations(values))
+                {
+                    message.Code = "800";
+                    message.ErrorMessage = "توکن ورودی مورد تایید نمی باشد";
+                    message.Object = "Application Error : Token Validation Failed";
+                    message.IsOk = false;
+                    return Ok(message);
+                }
+
                 // بررسی وجود Invoice
                 int? totalAmount = sql.QueryFirstOrDefault<int?>(
                     "SELECT InvoiceId FROM SLS.Invoice WHERE InvoiceId = @Ref",

@@ -26,6 +26,14 @@ namespace LorviVan.Controllers
 
             try
             {
+                if (!Repository.TokenValidation.TokenValidations(values))
+                {
+                    message.Code = "800";
+                    message.ErrorMessage = "توکن ورودی مورد تایید نمی باشد";
+                    message.Object = "Application Error : Token Validation Failed";
+                    message.IsOk = false;
+                    return Ok(message);
+                }
                 RepositoryItem _oRepositoryItem = new RepositoryItem();
                 var response = await _oRepositoryItem.GetItemQuantityPriceByGroupingCode(values.GroupingCode);
                 if (response != null && response.Count > 0)

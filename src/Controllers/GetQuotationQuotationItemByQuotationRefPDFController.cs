@@ -65,6 +65,15 @@ namespace LorviVan.Controllers
                     return Ok(unit);
                 }
 
+                if (!Repository.TokenValidation.TokenValidations(values))
+                {
+                    _message.Code = "800";
+                    _message.ErrorMessage = "توکن ورودی مورد تایید نمی باشد";
+                    _message.Object = "Application Error : Token Validation Failed";
+                    _message.IsOk = false;
+                    return Ok(_message);
+                }
+
                 var InputRef = "SELECT QuotationId FROM SLS.Quotation WHERE QuotationId = @Ref";
                 var InputRefResult = sql.QueryFirstOrDefault<int?>(InputRef, new { Ref = values.QuotationRef });
                 if (InputRefResult == null)

@@ -1,8 +1,10 @@
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using System.Data.SqlClient;
 
 namespace LorviVan.Controllers
 {
+    [Authorize]
     [ApiExplorerSettings(IgnoreApi = true)]
     public class InstallDatabaseController : Controller
     {
@@ -60,7 +62,7 @@ namespace LorviVan.Controllers
                             )
                             ) ON [PRIMARY] TEXTIMAGE_ON [PRIMARY];
                             ALTER TABLE [dbo].[RefrenceRecorder] ADD  CONSTRAINT [DF_RefrenceRecorder_Id]  DEFAULT (newid()) FOR [Id];";
-                var connectionString = @"Server=" + NornevelIP + @"\nornevel;Database=master;User=<db-user>;Password=<db-password>;";
+                var connectionString = @"Server=" + NornevelIP + @"\nornevel;Database=master;User=" + Configuration["NornevelUser"] + ";Password=" + Configuration["NornevelPassword"] + ";";
                 using (var connection = new SqlConnection(connectionString.Replace("master",NornevelDatabase)))
                 {
                     connection.Open();
@@ -122,7 +124,7 @@ namespace LorviVan.Controllers
             {
                 var NornevelIP = Configuration["NornevelIP"];
                 var NornevelDatabase = Configuration["NornevelDatabase"];
-                var connectionString = @"Server=" + NornevelIP + @"\nornevel;Database=master;User=<db-user>;Password=<db-password>;";
+                var connectionString = @"Server=" + NornevelIP + @"\nornevel;Database=master;User=" + Configuration["NornevelUser"] + ";Password=" + Configuration["NornevelPassword"] + ";";
                 using (var connectiwon = new SqlConnection(connectionString.Replace("master", NornevelDatabase)))
                 {
 
@@ -142,7 +144,7 @@ namespace LorviVan.Controllers
                                 var triggerCodee = "CREATE TRIGGER " + TableNamesPerfix[i] + ops[k] + TableNames[i] + " ON " + Tables[i] + " WITH ENCRYPTION AFTER " + ops[k] + @" AS 
                                                     BEGIN 
                                                     SET NOCOUNT ON; 
-                                                    DECLARE @Id nvarchar(50),@Quantity nvarchar(50) SELECT @Id = inserted." + PK[i] + " , @Quantity = inserted.Quantity FROM inserted INSERT INTO [Temp_db].[dbo].[RefrenceRecorder](Id,Operation,Refrence,Tables,ChangedOn,ChangedName,ChangedBy,ChangedValues) VALUES(NEWID(),'" + ops[k] + "',@Id,'" + Tables[i] + @"', GETDATE(),HOST_NAME(),SUSER_SNAME(),@Quantity); END ";
+                                                    INSERT INTO [Temp_db].[dbo].[RefrenceRecorder](Id,Operation,Refrence,Tables,ChangedOn,ChangedName,ChangedBy,ChangedValues) SELECT NEWID(),'" + ops[k] + "',inserted." + PK[i] + ",'" + Tables[i] + @"', GETDATE(),HOST_NAME(),SUSER_SNAME(),inserted.Quantity FROM inserted; END ";
                                 connectiwon.Open();
                                 try
                                 {
@@ -162,8 +164,7 @@ namespace LorviVan.Controllers
                                 var triggerCode = "CREATE TRIGGER " + TableNamesPerfix[i] + ops[k] + TableNames[i] + " ON " +Tables[i]+ " WITH ENCRYPTION AFTER " + ops[k] + @" AS 
                                                     BEGIN 
                                                     SET NOCOUNT ON; 
-                                                    DECLARE @Id nvarchar(50) " +
-                                                    " SELECT @Id = inserted." + PK[i] + @" FROM inserted INSERT INTO [Temp_db].[dbo].[RefrenceRecorder](Id,Operation,Refrence,Tables,ChangedOn,ChangedName,ChangedBy,ChangedValues) VALUES(NEWID(),'" + ops[k] + "',@Id,'" + Tables[i] + @"', GETDATE(),HOST_NAME(),SUSER_SNAME(),''); END ";
+                                                    INSERT INTO [Temp_db].[dbo].[RefrenceRecorder](Id,Operation,Refrence,Tables,ChangedOn,ChangedName,ChangedBy,ChangedValues) SELECT NEWID(),'" + ops[k] + "',inserted." + PK[i] + ",'" + Tables[i] + @"', GETDATE(),HOST_NAME(),SUSER_SNAME(),'' FROM inserted; END ";
                                 connectiwon.Open();
                                 try
                                 {

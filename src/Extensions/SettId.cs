@@ -30,10 +30,10 @@ namespace LorviVan.Extensions
             return Math.Max(counter, highest) + 1;
         }
 
-        public static void Set(string table, string idColumn, int id)
+        public static void Set(string table, string idColumn, int id, SqlConnection connection = null, DbTransaction transaction = null)
         {
-            using var connection = new SqlConnection(Connection.SepiNornevel());
-            connection.Execute("UPDATE FMK.IDGeneration SET LastId = @LastId WHERE TableName = @TableName", new { LastId = id, TableName = Name(table) });
+            using var own = connection == null ? new SqlConnection(Connection.SepiNornevel()) : null;
+            (connection ?? own).Execute("UPDATE FMK.IDGeneration SET LastId = @LastId WHERE TableName = @TableName", new { LastId = id, TableName = Name(table) }, transaction);
         }
 
         /// <summary>

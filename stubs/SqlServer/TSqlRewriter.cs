@@ -88,8 +88,9 @@ namespace System.Data.SqlClient
 
         /// <summary>
         /// A T-SQL AFTER trigger as a SQLite TEMP trigger (only a TEMP trigger may write into another
-        /// attached file): the variables set from "inserted" become NEW.column, SET NOCOUNT and WITH
-        /// ENCRYPTION go, and it fires for each row where SQL Server fires once per statement.
+        /// attached file): the variables set from "inserted", and the "inserted" rows an INSERT … SELECT
+        /// reads, become NEW.column, SET NOCOUNT and WITH ENCRYPTION go, and it fires for each row as
+        /// SQL Server's trigger writes one entry for each row of the statement.
         /// </summary>
         private static string Translate(Match trigger)
         {
@@ -105,6 +106,8 @@ namespace System.Data.SqlClient
                         Regex.Replace(pair[1].Trim(), @"^inserted\.", "NEW.", RegexOptions.IgnoreCase), RegexOptions.IgnoreCase);
                 }
             }
+            body = Regex.Replace(body, @"\s+FROM\s+inserted\b", "", RegexOptions.IgnoreCase);
+            body = Regex.Replace(body, @"\binserted\.", "NEW.", RegexOptions.IgnoreCase);
             body = Regex.Replace(body, @"SET\s+NOCOUNT\s+ON\s*;?", "", RegexOptions.IgnoreCase).Trim().TrimEnd(';');
             return "CREATE TEMP TRIGGER " + TriggerName(trigger.Groups["name"].Value) + " AFTER " + trigger.Groups["op"].Value +
                    " ON " + trigger.Groups["table"].Value + " FOR EACH ROW BEGIN " + body + "; END";

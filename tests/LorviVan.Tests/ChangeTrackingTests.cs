@@ -18,12 +18,6 @@ namespace LorviVan.Tests
             _app = app;
         }
 
-        private async Task Get(string url)
-        {
-            var client = _app.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
-            Assert.Equal(HttpStatusCode.Redirect, (await client.GetAsync(url)).StatusCode);
-        }
-
         private void InsertParty(int id)
         {
             _app.Execute("INSERT INTO GNR.Party (PartyId, Type, Name, LastName, DLRef) VALUES (@id, 1, 'Sara', 'Rad', 1)", new { id });
@@ -39,7 +33,10 @@ namespace LorviVan.Tests
         [Fact]
         public async Task InstalledTriggersRecordChangesUntilDropped()
         {
-            await Get("/InstallDatabase");
+            // Installing and dropping the triggers take a signed-in licence holder.
+            var signedOut = _app.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
+            Assert.Equal("/auth/sign-in", (await signedOut.GetAsync("/InstallDatabase")).Headers.Location.AbsolutePath);
+            Assert.Equal(HttpStatusCode.Redirect, (await SignedIn.Client(_app).GetAsync("/InstallDatabase")).StatusCode);
             InsertParty(41);
             _app.Execute("UPDATE GNR.Party SET Name = 'Sima' WHERE PartyId = 41");
             _app.Execute("INSERT INTO INV.ItemStockSummary (ItemStockSummaryID, ItemRef, StockRef, Quantity) VALUES (1, 7, 1, 12.5)");
@@ -52,8 +49,7 @@ namespace LorviVan.Tests
             Assert.Equal("INSERT", (string)stock["operation"]);
             Assert.Empty(await Log(new { Reference = 8 }));
 
-            // Dropping the triggers takes a signed-in licence holder.
-            Assert.Equal("/auth/sign-in", (await _app.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { AllowAutoRedirect = false }).GetAsync("/DropDatabase")).Headers.Location.AbsolutePath);
+            Assert.Equal("/auth/sign-in", (await signedOut.GetAsync("/DropDatabase")).Headers.Location.AbsolutePath);
             InsertParty(44);
             Assert.Single(await Log(new { Reference = 44 }));
             Assert.Equal(HttpStatusCode.Redirect, (await SignedIn.Client(_app).GetAsync("/DropDatabase")).StatusCode);
@@ -73,8 +69,8 @@ namespace LorviVan.Tests
             receiver.Start();
 
             using var app = _app.WithWebHostBuilder(b => b.UseSetting("Timers", "0.02"));
-            var client = app.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
-            await client.GetAsync("/InstallDatabase");
+            app.CreateClient();
+            await SignedIn.Client(_app).GetAsync("/InstallDatabase");
             var set = await _app.Post("/api/SetWebHook", new { Keys = "CompanyWebSite", Value = $"http://127.0.0.1:{port}/hook/" });
             Assert.Equal("200", (string)set["code"]);
             InsertParty(43);

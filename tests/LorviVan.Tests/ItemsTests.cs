@@ -167,12 +167,13 @@ namespace LorviVan.Tests
             Assert.Equal(4m, (decimal)propertiesByStock["quantity"]);
             Assert.Equal("Large", (string)propertiesByStock["propertyAmount2"]);
 
-            // The two grouping reads check no token.
-            var byCodingGroup = Rows(await _app.Post("/api/GetItemQuantityPriceByGroupingCode", new { GroupingCode = "9" }));
+            Assert.Equal("800", (string)(await _app.Post("/api/GetItemQuantityPriceByGroupingCode", new { GroupingCode = "9" }))["code"]);
+            Assert.Equal("800", (string)(await _app.Post("/api/GetItemQuantityPriceByGroupingRef", new { GroupingRef = 8 }))["code"]);
+            var byCodingGroup = Rows(await _app.Post("/api/GetItemQuantityPriceByGroupingCode", new { Token = token, GroupingCode = "9" }));
             Assert.Equal(6, byCodingGroup.Count);
             Assert.All(byCodingGroup, r => Assert.Equal(1, (int)r["itemID"]));
 
-            var bySaleGroup = Rows(await _app.Post("/api/GetItemQuantityPriceByGroupingRef", new { GroupingRef = 8 }));
+            var bySaleGroup = Rows(await _app.Post("/api/GetItemQuantityPriceByGroupingRef", new { Token = token, GroupingRef = 8 }));
             Assert.Equal(new[] { 3m, 5m }, Quantities(bySaleGroup));
             Assert.All(bySaleGroup, r => Assert.Equal(500m, (decimal)r["fee"]));
 

@@ -288,6 +288,17 @@ namespace LorviVan.Tests
             var kept = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1141", Type = 1, Name = "Yasmin", LastName = "Kamali" });
             Assert.Equal("Success", (string)kept["object"]);
             Assert.Single(_app.Query<string>("SELECT Phone FROM GNR.PartyPhone WHERE PartyRef = 141"));
+
+            // A phone that can't be written leaves the party with its phones and name.
+            Party(142, "1142", "Nika", "Sadri", "0142");
+            Party(143, "1143", "Omid", "Sadri", "0143");
+            var counter = _app.Query<int>("SELECT LastId FROM FMK.IDGeneration WHERE TableName = 'GNR.PartyPhone'").Single();
+            _app.Execute("UPDATE FMK.IDGeneration SET LastId = 1430 WHERE TableName = 'GNR.PartyPhone'");
+            var failed = await Call("UpdateCleanPartyPartyPhonePartyAddressByCode", new { Code = "1142", Type = 1, Name = "Nikoo", Phone = "09350000142" });
+            _app.Execute("UPDATE FMK.IDGeneration SET LastId = @counter WHERE TableName = 'GNR.PartyPhone'", new { counter });
+            Assert.StartsWith("Application Error", (string)failed["object"]);
+            Assert.Equal(new[] { 1421, 1422 }, _app.Query<int>("SELECT PartyPhoneId FROM GNR.PartyPhone WHERE PartyRef = 142 ORDER BY PartyPhoneId"));
+            Assert.Equal("Nika", _app.Query<string>("SELECT Name FROM GNR.Party WHERE PartyId = 142").Single());
         }
     }
 }

@@ -77,7 +77,7 @@ namespace LorviVan.Tests
         [Fact]
         public async Task AnInvoiceIsShownAsAPageAndPrintedToAPdf()
         {
-            var (page, printed) = await Print("/Invoice/31", "GetInvoiceInvoiceItemByInvoiceRefPDF", new { InvoiceRef = 31 });
+            var (page, printed) = await Print("/Invoice/31", "GetInvoiceInvoiceItemByInvoiceRefPDF", new { Token = await _app.Token(), InvoiceRef = 31 });
 
             Assert.Contains("Invoice 9031", page);
             Assert.Contains("Ali Rezaei", page);
@@ -92,7 +92,7 @@ namespace LorviVan.Tests
         [Fact]
         public async Task AQuotationIsShownAsAPageAndPrintedToAPdf()
         {
-            var (page, printed) = await Print("/Quotation/41", "GetQuotationQuotationItemByQuotationRefPDF", new { QuotationRef = 41 });
+            var (page, printed) = await Print("/Quotation/41", "GetQuotationQuotationItemByQuotationRefPDF", new { Token = await _app.Token(), QuotationRef = 41 });
 
             Assert.Contains("Quotation 7041", page);
             Assert.Contains("Ali Rezaei", page);
@@ -107,10 +107,13 @@ namespace LorviVan.Tests
         [Fact]
         public async Task PrintingAMissingOrUnknownDocumentAnswersTheCodesOwnError()
         {
+            var token = await _app.Token();
             Assert.Equal("Application Error : InvoiceRef Required", (string)(await _app.Post("/api/GetInvoiceInvoiceItemByInvoiceRefPDF", new { }))["errorMessage"]);
-            Assert.Equal("Application Error : Cant Find Invoice Ref", (string)(await _app.Post("/api/GetInvoiceInvoiceItemByInvoiceRefPDF", new { InvoiceRef = 999 }))["errorMessage"]);
+            Assert.Equal("Application Error : Cant Find Invoice Ref", (string)(await _app.Post("/api/GetInvoiceInvoiceItemByInvoiceRefPDF", new { Token = token, InvoiceRef = 999 }))["errorMessage"]);
             Assert.Equal("Application Error : QuotationRef Required", (string)(await _app.Post("/api/GetQuotationQuotationItemByQuotationRefPDF", new { }))["errorMessage"]);
-            Assert.Equal("Application Error : Cant Find Quotation Ref", (string)(await _app.Post("/api/GetQuotationQuotationItemByQuotationRefPDF", new { QuotationRef = 999 }))["errorMessage"]);
+            Assert.Equal("Application Error : Cant Find Quotation Ref", (string)(await _app.Post("/api/GetQuotationQuotationItemByQuotationRefPDF", new { Token = token, QuotationRef = 999 }))["errorMessage"]);
+            Assert.Equal("800", (string)(await _app.Post("/api/GetInvoiceInvoiceItemByInvoiceRefPDF", new { InvoiceRef = 999 }))["code"]);
+            Assert.Equal("800", (string)(await _app.Post("/api/GetQuotationQuotationItemByQuotationRefPDF", new { QuotationRef = 999 }))["code"]);
             Assert.Contains("Quotation not found", await _app.CreateClient().GetStringAsync("/Quotation/999"));
         }
     }

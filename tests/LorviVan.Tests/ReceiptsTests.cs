@@ -101,7 +101,7 @@ namespace LorviVan.Tests
         }
 
         [Fact]
-        public async Task BaseCurrencyAmountsFallBackToTheAmountsAndLinesWithoutTheirRefAreSkipped()
+        public async Task BaseCurrencyAmountsFallBackToTheAmountsAtTheRateAndLinesWithoutTheirRefAreSkipped()
         {
             var token = await _app.Token();
             var reply = await _app.Post("/api/GenerateReceipt", new
@@ -123,7 +123,7 @@ namespace LorviVan.Tests
 
             var header = _app.Query<(decimal Rate, decimal AmountInBaseCurrency, decimal DiscountInBaseCurrency, decimal TotalAmountInBaseCurrency)>(
                 "SELECT Rate, AmountInBaseCurrency, DiscountInBaseCurrency, TotalAmountInBaseCurrency FROM RPA.ReceiptHeader WHERE ReceiptHeaderId = @id", new { id }).Single();
-            Assert.Equal((3m, 500m, 20m, 1440m), header);
+            Assert.Equal((3m, 1500m, 60m, 1440m), header);
             Assert.Equal(new[] { 100m }, _app.Query<decimal>("SELECT AmountInBaseCurrency FROM RPA.ReceiptCheque WHERE ReceiptHeaderRef = @id", new { id }));
             Assert.Equal(new[] { 200m }, _app.Query<decimal>("SELECT AmountInBaseCurrency FROM RPA.ReceiptDraft WHERE ReceiptHeaderRef = @id", new { id }));
             Assert.Empty(_app.Query<int>("SELECT ReceiptPosId FROM RPA.ReceiptPos WHERE ReceiptHeaderRef = @id", new { id }));

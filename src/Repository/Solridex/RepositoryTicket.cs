@@ -21,8 +21,8 @@ public class RepositoryTicket
         try
         {
             string url = NornevelConfiguration.GetNornevelConfiguration().TicketServer + "/api/GetTickets";
-            // A new HttpClient is made on every call and never disposed or reused.
-            var client = new HttpClient();
+            // A new HttpClient is made on every call and disposed when the call ends.
+            using var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, url);
             // Title and Description are sent empty here; only UserId is used to select the
             // tickets. The Guid's default "D" format has no quotes or backslashes, so
@@ -65,7 +65,7 @@ public class RepositoryTicket
         try
         {
             string url = NornevelConfiguration.GetNornevelConfiguration().TicketServer + "/api/CreateTicket";
-            var client = new HttpClient();
+            using var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, url);
             // JsonConvert.ToString quotes and escapes the text, so quotes or newlines in a title
             // stay valid JSON; null becomes an empty string rather than a JSON null.
@@ -114,7 +114,7 @@ public class RepositoryTicket
         try
         {
             string url = NornevelConfiguration.GetNornevelConfiguration().TicketServer + "/api/CreateTicketReplay";
-            var client = new HttpClient();
+            using var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, url);
             // The reply text travels as Message and is taken from Description; Id names the ticket
             // being answered.
@@ -165,7 +165,7 @@ public class RepositoryTicket
         try
         {
             string url = NornevelConfiguration.GetNornevelConfiguration().UpdateServer + "/api/GetSliders";
-            var client = new HttpClient();
+            using var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Get, url);
             var response = await client.SendAsync(request);
             response.EnsureSuccessStatusCode();
@@ -208,7 +208,7 @@ public class RepositoryTicket
         try
         {
             string url = NornevelConfiguration.GetNornevelConfiguration().UpdateServer + "/api/GetUpdates";
-            var client = new HttpClient();
+            using var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Get, url);
             var response = await client.SendAsync(request);
             response.EnsureSuccessStatusCode();

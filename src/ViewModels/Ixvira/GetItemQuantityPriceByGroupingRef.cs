@@ -1,10 +1,10 @@
 namespace LorviVan.ViewModels.Ixvira
 {
     /// <summary>
-    /// Request for the items of one sale group, with their stock and prices. Its route checks no
-    /// token, so it carries none.
+    /// Request for the items of one sale group, with their stock and prices, and the
+    /// caller's token.
     /// </summary>
-    public class GetItemQuantityPriceByGroupingRef
+    public class GetItemQuantityPriceByGroupingRef : ViewModelsToken
     {
         public int? GroupingRef { get; set; }
     }

@@ -32,7 +32,7 @@ namespace LorviVan.Repository.Nornevel.GNR
 
                 #endregion Validation 
 
-                SqlConnection Conn = new SqlConnection(this.__connectionstring);
+                using SqlConnection Conn = new SqlConnection(this.__connectionstring);
                 string query = @"SELECT GNR.Party.PartyId, GNR.Party.Name, GNR.Party.LastName, GNR.Party.IdentificationCode, GNR.Party.RegistrationCode, GNR.Party.Name_En, GNR.Party.LastName_En, GNR.Party.EconomicCode, GNR.PartyAddress.Address, GNR.PartyAddress.LocationRef, GNR.PartyAddress.ZipCode, GNR.PartyAddress.PartyAddressId, GNR.PartyPhone.PartyPhoneId, GNR.PartyPhone.Phone, ACC.DL.Code, ACC.DL.Title, ACC.DL.Title_En, GNR.Party.DLRef FROM GNR.Party LEFT JOIN GNR.PartyAddress ON GNR.Party.PartyId = GNR.PartyAddress.PartyRef LEFT JOIN GNR.PartyPhone ON GNR.Party.PartyId = GNR.PartyPhone.PartyRef LEFT JOIN ACC.DL ON GNR.Party.DLRef = ACC.DL.DLId Where ACC.DL.Code = @Code";
                 // Only the first joined row is read, so when a party has several addresses or
                 // phones, the address, phone and ledger values come from whichever row the server
@@ -96,6 +96,10 @@ namespace LorviVan.Repository.Nornevel.GNR
                     if (!string.IsNullOrEmpty(value.IdentificationCode))
                         parameters.Add("@IdentificationCode", LanguageConvertor.ArabicConvertor(value.IdentificationCode));
                     #endregion
+                    // The address, phone, party and DL changes below run in one transaction, so a
+                    // failed step leaves the party as it was.
+                    Conn.Open();
+                    using var transaction = Conn.BeginTransaction();
                     #region Addreess
 
                     if (!string.IsNullOrEmpty(value.Address))
@@ -103,7 +107,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                         // If the party has at least one address row, every row for that party is
                         // updated, not just the one that was read.
                         var queryPartyAddress = "SELECT * FROM GNR.PartyAddress WHERE PartyRef = '" + ls.PartyId + "'";
-                        var PartyAddress = Conn.QueryFirstOrDefault<VMPartyAddress>(queryPartyAddress);
+                        var PartyAddress = Conn.QueryFirstOrDefault<VMPartyAddress>(queryPartyAddress, null, transaction);
                         if (PartyAddress != null)
                         {
                             // Address and Adress_En both get the same converted text. ZipCode and
@@ -119,7 +123,7 @@ namespace LorviVan.Repository.Nornevel.GNR
 
 
                             var query2 = "UPDATE GNR.PartyAddress SET Address = @Address ,LocationRef = COALESCE(@LocationRef, LocationRef) ,ZipCode = COALESCE(@ZipCode, ZipCode) ,Adress_En = @Adress_En WHERE PartyRef = '" + ls.PartyId + "'";
-                            var Id2 = Conn.ExecuteScalar(query2, param);
+                            var Id2 = Conn.ExecuteScalar(query2, param, transaction);
                         }
                         else
                         {
@@ -134,7 +138,9 @@ namespace LorviVan.Repository.Nornevel.GNR
                             generate.Address = value.Address ?? "";
                             generate.LocationRef = value.LocationRef;
                             generate.ZipCode = value.ZipCode;
-                            var rs = await servicesGeneratePartyAddress.GeneratePartyAddress(generate, ls.PartyId.GetValueOrDefault(), 1);
+                            var rs = await servicesGeneratePartyAddress.GeneratePartyAddressTrans(generate, ls.PartyId.GetValueOrDefault(), 1, Conn, transaction);
+                            if (!rs.IsOk)
+                                return rs.ErrorMessage;
 
                         }
                         // This adds @Address to the party parameters, but the party UPDATE below
@@ -152,13 +158,15 @@ namespace LorviVan.Repository.Nornevel.GNR
                         // the single phone from the request is added. The result is that the party
                         // keeps exactly one phone.
                         var query1 = "DELETE FROM [GNR].[PartyPhone] WHERE PartyRef = '" + ls.PartyId + "'";
-                        var Id1 = Conn.Query(query1, buffered: true);
+                        var Id1 = Conn.Query(query1, null, transaction, buffered: true);
                         ViewModels.Ixvira.GenerateParty generate = new()
                         {
                             Phone = value.Phone,
                         };
                         IServicesGeneratePartyPhone services = new();
-                        var rs = await services.GeneratePartyPhone(generate, ls.PartyId.GetValueOrDefault());
+                        var rs = await services.GeneratePartyPhoneTrans(generate, ls.PartyId.GetValueOrDefault(), Conn, transaction);
+                        if (!rs.IsOk)
+                            return rs.ErrorMessage;
 
                     }
                     #endregion
@@ -173,7 +181,7 @@ namespace LorviVan.Repository.Nornevel.GNR
 
                     // Name_En and LastName_En get the same converted values as Name and LastName.
                     var query4 = "UPDATE GNR.Party SET Name = @Name , Name_En = @Name , LastName = @LastName , LastName_En = @LastName ,RegistrationCode = @RegistrationCode ,EconomicCode = @EconomicCode, IdentificationCode = @IdentificationCode , Type =@Type WHERE PartyId = @PartyId";
-                    var Id4 = Conn.ExecuteScalar(query4, parameters);
+                    var Id4 = Conn.ExecuteScalar(query4, parameters, transaction);
                     // An UPDATE without OUTPUT or SELECT gives a null scalar. So a non-null result
                     // is treated as an error, and in that case the ledger title is left unchanged.
                     if (Id4 != null)
@@ -194,8 +202,9 @@ namespace LorviVan.Repository.Nornevel.GNR
                     // This renames only the ledger entry linked to the party through DLRef, which
                     // is the same entry found by Code.
                     var query5 = "UPDATE [ACC].[DL] SET [Title] = @Title ,[Title_En] = @Title_En WHERE DLId = '" + ls.DLRef + "'";
-                    var Id5 = Conn.ExecuteScalar(query5, dl);
+                    var Id5 = Conn.ExecuteScalar(query5, dl, transaction);
                     #endregion
+                    transaction.Commit();
                     return "Success";
                 }
                 // This is also reached when Code matches no ledger entry, or matches one that no

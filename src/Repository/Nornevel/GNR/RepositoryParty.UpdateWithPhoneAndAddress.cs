@@ -291,7 +291,7 @@ namespace LorviVan.Repository.Nornevel.GNR
             try
             {
                 const string partyQuery = """
-                                              SELECT GNR.Party.PartyId, GNR.Party.Name, GNR.Party.LastName, GNR.Party.IdentificationCode, GNR.Party.RegistrationCode, GNR.Party.Name_En, GNR.Party.LastName_En, GNR.Party.EconomicCode, GNR.PartyAddress.Address, GNR.PartyAddress.LocationRef, GNR.PartyAddress.ZipCode, GNR.PartyAddress.PartyAddressId, GNR.PartyPhone.PartyPhoneId, GNR.PartyPhone.Phone, ACC.DL.Code, ACC.DL.Title, ACC.DL.Title_En, GNR.Party.DLRef
+                                              SELECT GNR.Party.PartyId, GNR.Party.Name, GNR.Party.LastName, GNR.Party.IdentificationCode, GNR.Party.NationalIdentificationCode, GNR.Party.RegistrationCode, GNR.Party.Name_En, GNR.Party.LastName_En, GNR.Party.EconomicCode, GNR.PartyAddress.Address, GNR.PartyAddress.LocationRef, GNR.PartyAddress.ZipCode, GNR.PartyAddress.PartyAddressId, GNR.PartyPhone.PartyPhoneId, GNR.PartyPhone.Phone, ACC.DL.Code, ACC.DL.Title, ACC.DL.Title_En, GNR.Party.DLRef
                                                                                             FROM GNR.Party 
                                                                                             LEFT JOIN GNR.PartyAddress ON GNR.Party.PartyId = GNR.PartyAddress.PartyRef 
                                                                                             LEFT JOIN GNR.PartyPhone ON GNR.Party.PartyId = GNR.PartyPhone.PartyRef 
@@ -447,7 +447,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                     return "Application Error Update PartyPhone " + testPartyPhone;
                 }
 
-                const string partyAddressQuery = "UPDATE GNR.PartyAddress SET Address = @Address , Address_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddress = @PartyAddressId";
+                const string partyAddressQuery = "UPDATE GNR.PartyAddress SET Address = @Address , Adress_En = @Address, ZipCode = @ZipCode , LocationRef = @LocationRef WHERE PartyAddressId = @PartyAddressId";
 
                 var testPartyAddress = await sqlConnection.ExecuteScalarAsync<object>(partyAddressQuery, parameter, transaction: transaction, commandType: System.Data.CommandType.Text);
 

@@ -65,15 +65,15 @@ public class RepositoryReceipt
             // treated as no description, and are stored as "".
             if (value.Description is null or "" or "null" or "Null" or "NULL" or "String" or "string" or "STRING")
                 value.Description = null;
-            // Base-currency amounts fall back to the plain amounts when they are missing or zero,
-            // with no conversion by Rate. For example, Amount 500 with Rate 3 still stores 500 as
+            // Base-currency amounts fall back to the plain amounts converted by Rate when they are
+            // missing or zero. For example, Amount 500 with Rate 3 stores 1500 as
             // AmountInBaseCurrency.
             if (value.AmountInBaseCurrency is null or 0)
-                value.AmountInBaseCurrency = value.Amount;
+                value.AmountInBaseCurrency = value.Amount * value.Rate;
             if (value.DiscountInBaseCurrency is null or 0)
-                value.DiscountInBaseCurrency = value.Discount;
+                value.DiscountInBaseCurrency = value.Discount * value.Rate;
             if (value.TotalAmountInBaseCurrency is null or 0)
-                value.TotalAmountInBaseCurrency = value.TotalAmount;
+                value.TotalAmountInBaseCurrency = value.TotalAmount * value.Rate;
             string SQLReceiptHeader = "INSERT INTO [RPA].[ReceiptHeader] ([ReceiptHeaderId] ,[Type] ,[AccountSlRef] ,[DlRef] ,[Number] ,[Date] ,[CurrencyRef] ,[Description] ,[Description_En] ,[Discount] ,[TotalAmount] ,[ItemType] ,[State] ,[CreatorForm] ,[Creator] ,[CreationDate] ,[LastModifier] ,[LastModificationDate] ,[Version] ,[Rate] ,[CashRef] ,[Amount] ,[AmountInBaseCurrency] ,[FiscalYearRef] ,[VoucherRef] ,[DiscountRate] ,[DiscountInBaseCurrency] ,[Guid] ,[TotalAmountInBaseCurrency]) VALUES (@ReceiptHeaderId ,@Type ,@AccountSlRef ,@DlRef ,@Number ,@Date ,@CurrencyRef ,@Description ,@Description_En ,@Discount ,@TotalAmount ,@ItemType ,@State ,@CreatorForm ,@Creator ,@CreationDate ,@LastModifier ,@LastModificationDate ,@Version ,@Rate ,@CashRef ,@Amount ,@AmountInBaseCurrency ,@FiscalYearRef ,@VoucherRef ,@DiscountRate ,@DiscountInBaseCurrency ,@Guid ,@TotalAmountInBaseCurrency)";
             // FiscalYearRef is taken from value.FiscalYearRef, the same year the number lookup
             // above used.

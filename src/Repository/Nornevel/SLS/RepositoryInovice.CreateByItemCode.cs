@@ -286,10 +286,9 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 // invoice id.
                                 int ExtradataID = SettId.GetNextIdAndUpdateTrans("FMK.ExtraData", sql, t, 1);
 
-                                // The extra data row is written through another repository that is
-                                // given neither this connection nor the transaction t. Whether it
-                                // is undone by the rollbacks in this method depends on that
-                                // repository.
+                                // The extra data row is written through another repository, on this
+                                // connection and in the transaction t, so the rollbacks in this
+                                // method undo it.
                                 RepositoryExtraData repositoryExtraData = new RepositoryExtraData();
 
                                 repositoryExtraData.InsertData(new ViewModelExtraData
@@ -300,7 +299,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     Version = 1,
                                     EntityRef = InvoiceID,
                                     EntityTypeName = "SG.Sales.InvoiceManagement.Common.DsInvoice"
-                                });
+                                }, sql, t);
 
                                 // An invoice with no item rows is not committed. The else branch
                                 // rolls it back and reports "Item Not Found".
@@ -477,13 +476,13 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 else
                                 {
                                     // After the rollback, rows are also deleted through a separate
-                                    // service. The targets are one less than the last id in each
-                                    // table.
+                                    // service. The targets are this invoice's own note and header
+                                    // ids.
                                     await t.RollbackAsync();
 
                                     /// حذف رکورد های اضافه شده در دیتابیس حسابداری
-                                    int Temp1 = SettId.GetLastId("[FMK].ExtraData", "ExtraDataId") - 1;
-                                    int Temp2 = SettId.GetLastId("[SLS].Invoice", "InvoiceId") - 1;
+                                    int Temp1 = ExtradataID;
+                                    int Temp2 = InvoiceID;
 
                                     IServicesQuatationRoolBack.RoolBack("[SLS].Invoice", "InvoiceId", Temp2);
                                     IServicesQuatationRoolBack.RoolBack("[FMK].ExtraData", "ExtraDataId", Temp1);
@@ -573,7 +572,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     Version = 1,
                                     EntityRef = InvoiceID,
                                     EntityTypeName = "SG.Sales.InvoiceManagement.Common.DsInvoice"
-                                });
+                                }, sql, t);
 
                                 // An empty line list is rolled back with the same message as an
                                 // unknown item, without the extra clean-up done in the newer
@@ -799,7 +798,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     Version = 1,
                                     EntityRef = InvoiceID,
                                     EntityTypeName = "SG.Sales.InvoiceManagement.Common.DsInvoice"
-                                });
+                                }, sql, t);
 
                                 // Same rule as the other layouts: no lines means no commit.
                                 if (item.InvoiceItem.Count > 0)

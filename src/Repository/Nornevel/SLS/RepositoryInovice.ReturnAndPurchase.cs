@@ -26,12 +26,12 @@ namespace LorviVan.Repository.Nornevel.SLS
             Extensions.ApplicationMessages Result = new Extensions.ApplicationMessages() { };
             try
             {
-                SqlConnection _connection = new SqlConnection(__connectionstring);
+                using SqlConnection _connection = new SqlConnection(__connectionstring);
                 _connection.Open();
                 // The number lookup, the customer lookup and each item insert run on _connection
                 // inside _trans. The header insert is given only the connection string, not
                 // _connection or _trans.
-                SqlTransaction _trans = _connection.BeginTransaction();
+                using SqlTransaction _trans = _connection.BeginTransaction();
                 ConfigNornevelConfiguration Config = NornevelConfiguration.GetNornevelConfiguration();
                 // An id of zero or less is reported as code "400", with the id itself in Object.
                 int Id = SettId.GetLastId("SLS.ReturnedInvoice", "ReturnedInvoiceId");
@@ -176,15 +176,16 @@ namespace LorviVan.Repository.Nornevel.SLS
                                             catch (Exception er)
                                             {
                                                 Result.ErrorMessage = er.Message;
-                                                Result.Code = "200";
-                                                Result.IsOk = true;
+                                                Result.Code = "404";
+                                                Result.IsOk = false;
                                                 Result.Object = "Application Error : Insert Failed";
+                                                _trans.Rollback();
                                                 var DeleteInvoice = "DELETE FROM [SLS].[ReturnedInvoice] WHERE [ReturnedInvoiceID] = @Id";
-                                                DapperEntities.ExecuteWitoutReturn(DeleteInvoice, __connectionstring, new DynamicParameters(new { Id = ItemID }));
+                                                DapperEntities.ExecuteWitoutReturn(DeleteInvoice, __connectionstring, new DynamicParameters(new { Id = Id }));
+                                                return Result;
                                             }
-                                            // RowID advances for failed rows too, so a failed item
-                                            // leaves a gap in the row numbers. A failing item does
-                                            // not stop the loop, and the commit below still runs.
+                                            // A failing item rolls back the items written before it,
+                                            // deletes the header and ends the call with its error.
                                             RowID++;
                                         }
                                     }

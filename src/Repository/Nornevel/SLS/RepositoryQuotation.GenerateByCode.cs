@@ -373,7 +373,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                             Version = 1,
                             EntityRef = Id,
                             EntityTypeName = "SG.Sales.InvoiceManagement.Common.DsQuotation"
-                        });
+                        }, cn, tr);
                         if (item.QuotationItem?.Count > 0)
                         {
                             int RowID = 1;

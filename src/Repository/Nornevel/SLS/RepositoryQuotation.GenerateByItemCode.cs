@@ -37,9 +37,9 @@ namespace LorviVan.Repository.Nornevel.SLS
                 // and stock when the request leaves them null.
                 var obj_nornevel_config =NornevelConfiguration.GetNornevelConfiguration();
 
-                // The quotation id is reserved here, but it is written back through SettId.Set
-                // only after the header and note inserts have run.
-                int newid = SettId.GetLastId("SLS.Quotation", "QuotationId");
+                // The quotation id is reserved here inside the transaction, and written back
+                // through SettId.Set after the header and note inserts have run.
+                int newid = SettId.GetNextIdAndUpdateTrans("SLS.Quotation", cnn, transaction);
                 // The fiscal year and sale type fall back to the same configuration defaults used
                 // for the header, so the number belongs to the series the quotation is saved
                 // under. The number is read inside the transaction.
@@ -116,7 +116,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                         var result = cnn.ExecuteScalar<object>(query, parametersInsert, transaction);
                         if (result == null)
                         {
-                            int extraId = SettId.GetLastId("FMK.ExtraData", "ExtraDataID");
+                            int extraId = SettId.GetNextIdAndUpdateTrans("FMK.ExtraData", cnn, transaction);
                             var ParametersFmk = new DynamicParameters();
                             ParametersFmk.Add("@ExtraDataID", extraId);
                             // The note is tied to the quotation through this entity type name
@@ -128,10 +128,10 @@ namespace LorviVan.Repository.Nornevel.SLS
                             ParametersFmk.Add("@Version", 1);
                             string queryFmk = "INSERT INTO [FMK].[ExtraData] ([ExtraDataID] ,[EntityTypeName] ,[EntityRef] ,[Note] , [Version]) VALUES (@ExtraDataID ,@EntityTypeName ,@EntityRef ,@Note , @Version)";
                             var resultFmk = cnn.ExecuteScalar<object>(queryFmk, ParametersFmk, transaction);
-                            // Both counters advance only after the header and note inserts ran.
-                            // Neither call receives cnn or transaction.
-                            SettId.Set("FMK.ExtraData", "ExtraDataID", extraId);
-                            SettId.Set("SLS.Quotation", "QuotationId", newid);
+                            // Both counters are written back after the header and note inserts
+                            // ran, on cnn and in transaction.
+                            SettId.Set("FMK.ExtraData", "ExtraDataID", extraId, cnn, transaction);
+                            SettId.Set("SLS.Quotation", "QuotationId", newid, cnn, transaction);
                             // A null or empty item list fails this test and rolls back the header:
                             // a quotation must have at least one line.
                             if (item.QuotationItem?.Count > 0)
