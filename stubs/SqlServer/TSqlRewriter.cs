@@ -80,32 +80,19 @@ namespace System.Data.SqlClient
             @"^\s*CREATE\s+TRIGGER\s+(?<name>\S+)\s+ON\s+(?<table>\S+)\s+(WITH\s+ENCRYPTION\s+)?AFTER\s+(?<op>INSERT|UPDATE|DELETE)\s+AS\s+BEGIN\b(?<body>.*)\bEND\s*;?\s*$",
             RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex DropTrigger = new(@"^\s*DROP\s+TRIGGER\s+(?<name>\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
-        private static readonly Regex Declared = new(
-            @"DECLARE\s.*?\bSELECT\s+(?<set>.*?)\s+FROM\s+inserted\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         /// <summary>[GNR].[TG_INSERT_Party] → GNR_TG_INSERT_Party, the TEMP trigger's name.</summary>
         private static string TriggerName(string name) => name.Replace("[", "").Replace("]", "").Replace('.', '_');
 
         /// <summary>
         /// A T-SQL AFTER trigger as a SQLite TEMP trigger (only a TEMP trigger may write into another
-        /// attached file): the variables set from "inserted", and the "inserted" rows an INSERT … SELECT
-        /// reads, become NEW.column, SET NOCOUNT and WITH ENCRYPTION go, and it fires for each row as
-        /// SQL Server's trigger writes one entry for each row of the statement.
+        /// attached file): the "inserted" rows an INSERT … SELECT reads become NEW.column, SET NOCOUNT
+        /// and WITH ENCRYPTION go, and it fires for each row as SQL Server's trigger writes one entry
+        /// for each row of the statement.
         /// </summary>
         private static string Translate(Match trigger)
         {
             string body = trigger.Groups["body"].Value;
-            var declared = Declared.Match(body);
-            if (declared.Success)
-            {
-                body = body.Remove(declared.Index, declared.Length);
-                foreach (var set in declared.Groups["set"].Value.Split(','))
-                {
-                    var pair = set.Split('=', 2);
-                    body = Regex.Replace(body, Regex.Escape(pair[0].Trim()) + @"\b",
-                        Regex.Replace(pair[1].Trim(), @"^inserted\.", "NEW.", RegexOptions.IgnoreCase), RegexOptions.IgnoreCase);
-                }
-            }
             body = Regex.Replace(body, @"\s+FROM\s+inserted\b", "", RegexOptions.IgnoreCase);
             body = Regex.Replace(body, @"\binserted\.", "NEW.", RegexOptions.IgnoreCase);
             body = Regex.Replace(body, @"SET\s+NOCOUNT\s+ON\s*;?", "", RegexOptions.IgnoreCase).Trim().TrimEnd(';');

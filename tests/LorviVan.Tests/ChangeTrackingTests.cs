@@ -69,7 +69,7 @@ namespace LorviVan.Tests
             receiver.Start();
 
             using var app = _app.WithWebHostBuilder(b => b.UseSetting("Timers", "0.02"));
-            app.CreateClient();
+            app.StartServer();
             await SignedIn.Client(_app).GetAsync("/InstallDatabase");
             var set = await _app.Post("/api/SetWebHook", new { Keys = "CompanyWebSite", Value = $"http://127.0.0.1:{port}/hook/" });
             Assert.Equal("200", (string)set["code"]);
