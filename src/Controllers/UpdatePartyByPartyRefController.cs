@@ -46,7 +46,7 @@ namespace LorviVan.Controllers
                 if (TokenValidation.TokenValidations(values))
                 {
                     RepositoryParty repository = new RepositoryParty();
-                    repository.UpdatePartyByPartyRef(values);
+                    await repository.UpdatePartyByPartyRef(values);
                     // Success is reported only because no exception escaped the repository call;
                     // the call's return value, if any, is not inspected.
                     message.Object = "Success";

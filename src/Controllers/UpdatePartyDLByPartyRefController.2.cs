@@ -35,7 +35,7 @@ namespace LorviVan.Controllers
                 if (TokenValidation.TokenValidations(values))
                 {
                     RepositoryParty insert = new RepositoryParty();
-                    insert.UpdatePartyByPartyRef(values);
+                    await insert.UpdatePartyByPartyRef(values);
                     response.Object = "Success";
                     response.IsOk = true;
                     response.Code = "200";

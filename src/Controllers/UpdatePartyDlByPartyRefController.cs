@@ -45,7 +45,7 @@ namespace LorviVan.Controllers
                 if (TokenValidation.TokenValidations(values))
                 {
                     RepositoryParty repository = new RepositoryParty();
-                    repository.UpdatePartyByPartyRef(values);
+                    await repository.UpdatePartyByPartyRef(values);
                     // Success here means only that the repository call did not throw; nothing it
                     // returns is checked.
                     message.Object = "Success";

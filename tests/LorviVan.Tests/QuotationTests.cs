@@ -19,8 +19,8 @@ namespace LorviVan.Tests
         private static object Line(string code, decimal quantity, decimal price, int? itemRef = null) =>
             new { ItemRef = itemRef, Code = code, Quantity = quantity, Fee = price / quantity, Price = price, Discount = 0, Addition = 0, Tax = 1, Duty = 0, NetPrice = price + 1 };
 
-        private static object Header(int? quotationId, object[] lines, int? number = null, string customerCode = null, int? customer = null, string note = null, int? fiscalYear = null) =>
-            new { QuotationId = quotationId, Number = number, CustomerPartyCode = customerCode, CustomerPartyRef = customer, FiscalYearRef = fiscalYear, Date = "2025-07-01", Price = 300, Discount = 0, Addition = 0, Tax = 30, Duty = 0, NetPrice = 330, Description = note, QuotationItem = lines };
+        private static object Header(int? quotationId, object[] lines, int? number = null, string customerCode = null, int? customer = null, string note = null, int? fiscalYear = null, decimal netPrice = 330) =>
+            new { QuotationId = quotationId, Number = number, CustomerPartyCode = customerCode, CustomerPartyRef = customer, FiscalYearRef = fiscalYear, Date = "2025-07-01", Price = 300, Discount = 0, Addition = 0, Tax = 30, Duty = 0, NetPrice = netPrice, Description = note, QuotationItem = lines };
 
         private List<(int QuotationItemID, int RowID, int ItemRef, decimal Quantity)> Lines(int quotationId) =>
             _app.Query<(int, int, int, decimal)>("SELECT QuotationItemID, RowID, ItemRef, Quantity FROM SLS.QuotationItem WHERE QuotationRef = @quotationId ORDER BY QuotationItemID", new { quotationId });
@@ -112,20 +112,25 @@ namespace LorviVan.Tests
             var saved = await Post("UpdateQuotationByQuotationRef", Header(31, new[] { Line("A-1", 2, 240) }, number: 7201, customerCode: "1002", note: "Call first"));
             Assert.Equal("200", (string)saved["code"]);
             Assert.Equal("31&7201", (string)saved["object"]);
+            // Each update stores the net price it carries.
+            decimal NetPrice() => _app.Query<decimal>("SELECT NetPriceInBaseCurrency FROM SLS.Quotation WHERE QuotationId = 31").Single();
             var header = _app.Query<(int CustomerPartyRef, string CustomerRealName, int PartyAddressRef, decimal Price, decimal Tax)>(
                 "SELECT CustomerPartyRef, CustomerRealName, PartyAddressRef, Price, Tax FROM SLS.Quotation WHERE QuotationId = 31").Single();
             Assert.Equal((2, "Sara Karimi", 22, 300m, 30m), header);
+            Assert.Equal(330m, NetPrice());
             Assert.Equal(new[] { (3101, 1, 101, 2m) }, Lines(31));
             Assert.Equal("Call first", Note(31));
 
-            var clean = await Post("UpdateCleanQuotationByQuotationRef", Header(31, new[] { Line("B-2", 1, 50) }, number: 7201, customer: 1, note: "Ring twice"));
+            var clean = await Post("UpdateCleanQuotationByQuotationRef", Header(31, new[] { Line("B-2", 1, 50) }, number: 7201, customer: 1, note: "Ring twice", netPrice: 51));
             Assert.Equal("31&7201", (string)clean["object"]);
+            Assert.Equal(51m, NetPrice());
             Assert.Equal(1, _app.Query<int>("SELECT CustomerPartyRef FROM SLS.Quotation WHERE QuotationId = 31").Single());
             Assert.Equal(new[] { (3102, 1, 102, 1m) }, Lines(31));
             Assert.Equal("Ring twice", Note(31));
 
-            var byNumber = await Post("UpdateQuotationByNumber", Header(null, new[] { Line("A-1", 5, 500) }, number: 7201, customerCode: "1001", note: "Leave at the door"));
+            var byNumber = await Post("UpdateQuotationByNumber", Header(null, new[] { Line("A-1", 5, 500) }, number: 7201, customerCode: "1001", note: "Leave at the door", netPrice: 501));
             Assert.Equal("31&7201", (string)byNumber["object"]);
+            Assert.Equal(501m, NetPrice());
             Assert.Equal(new DateTime(2025, 7, 1), _app.Query<DateTime>("SELECT ExpirationDate FROM SLS.Quotation WHERE QuotationId = 31").Single());
             Assert.Equal(new[] { (3103, 1, 101, 5m) }, Lines(31));
             Assert.Equal("Leave at the door", Note(31));

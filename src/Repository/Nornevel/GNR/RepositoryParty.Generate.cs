@@ -470,12 +470,12 @@ namespace LorviVan.Repository.Nornevel.GNR
         /// Sets all four role flags in one update. Every call overwrites each flag with the value
         /// passed in.
         /// </summary>
-        public async void GeneratePartyRoles(int partyRef, bool IsBroker, bool IsCustomer, bool IsEmployee, bool IsVendor)
+        public async Task GeneratePartyRoles(int partyRef, bool IsBroker, bool IsCustomer, bool IsEmployee, bool IsVendor)
         {
             // bool.ToString() gives 'True' or 'False', and SQL Server converts those strings when
             // it assigns them to bit columns.
             var storedProcedure = $"UPDATE [GNR].[Party] SET [IsVendor] = '{IsVendor.ToString()}' ,[IsBroker] = '{IsBroker.ToString()}' ,[IsEmployee] = '{IsEmployee.ToString()}' ,[IsCustomer] = '{IsCustomer.ToString()}' WHERE [PartyId] = '{partyRef.ToString()}'";
-            Database.DapperEntities.ExecuteWitoutReturnAsync(storedProcedure, __connectionstring, null);
+            await Database.DapperEntities.ExecuteWitoutReturnAsync(storedProcedure, __connectionstring, null);
         }
     }
 }

@@ -482,7 +482,7 @@ namespace LorviVan.Repository.Nornevel.GNR
         /// <summary>
         /// Type 2 and Type 1 run identical statements. Any other Type leaves the row untouched.
         /// </summary>
-        public async void UpdatePartyByPartyRef(ViewModelMainParty party)
+        public async Task UpdatePartyByPartyRef(ViewModelMainParty party)
         {
             if (party.Type == 2)
             {
@@ -518,7 +518,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                 parameters.Add("@IsCustomer", party.IsCustomer);
                 parameters.Add("@PartyId", party.PartyId);
 
-                Database.DapperEntities.ExecuteWitoutReturnAsync(commandLocal, __connectionstring, parameters);
+                await Database.DapperEntities.ExecuteWitoutReturnAsync(commandLocal, __connectionstring, parameters);
 
                 // The ledger account title is changed only when FullName has text. The DL row is
                 // matched by Code, and a null Code becomes "".
@@ -534,7 +534,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                     titleParameters.Add("@Title", (party.FullName ?? "").ArabicConvertor());
                     titleParameters.Add("@Code", party.Code?.ToString() ?? "");
 
-                    Database.DapperEntities.ExecuteWitoutReturnAsync(query, __connectionstring, titleParameters);
+                    await Database.DapperEntities.ExecuteWitoutReturnAsync(query, __connectionstring, titleParameters);
                 }
             }
             else if (party.Type == 1)
@@ -568,7 +568,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                 parameters.Add("@IsCustomer", party.IsCustomer);
                 parameters.Add("@PartyId", party.PartyId);
 
-                Database.DapperEntities.ExecuteWitoutReturnAsync(commandLocal, __connectionstring, parameters);
+                await Database.DapperEntities.ExecuteWitoutReturnAsync(commandLocal, __connectionstring, parameters);
 
                 if (!string.IsNullOrEmpty(party.FullName))
                 {
@@ -581,7 +581,7 @@ namespace LorviVan.Repository.Nornevel.GNR
                     titleParameters.Add("@Title", (party.FullName ?? "").ArabicConvertor());
                     titleParameters.Add("@Code", party.Code?.ToString() ?? "");
 
-                    Database.DapperEntities.ExecuteWitoutReturnAsync(query, __connectionstring, titleParameters);
+                    await Database.DapperEntities.ExecuteWitoutReturnAsync(query, __connectionstring, titleParameters);
                 }
             }
         }
@@ -648,7 +648,7 @@ namespace LorviVan.Repository.Nornevel.GNR
         /// Only GNR.Party is written here. Unlike the view-model overload, Name and LastName are
         /// stored without ArabicConvertor, and null strings become "".
         /// </summary>
-        public async void UpdatePartyPartyPhonePartyAddressByCode(Party party)
+        public async Task UpdatePartyPartyPhonePartyAddressByCode(Party party)
         {
             string check = "UPDATE [GNR].[Party] SET " +
                            " [Type] = @Type" +
@@ -680,7 +680,7 @@ namespace LorviVan.Repository.Nornevel.GNR
             parameters.Add("@IsCustomer", party.IsCustomer);
             parameters.Add("@PartyId", party.PartyId);
 
-            Database.DapperEntities.ExecuteWitoutReturnAsync(check, __connectionstring, parameters);
+            await Database.DapperEntities.ExecuteWitoutReturnAsync(check, __connectionstring, parameters);
         }
     }
 }

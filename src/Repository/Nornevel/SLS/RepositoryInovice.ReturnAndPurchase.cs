@@ -28,9 +28,8 @@ namespace LorviVan.Repository.Nornevel.SLS
             {
                 using SqlConnection _connection = new SqlConnection(__connectionstring);
                 _connection.Open();
-                // The number lookup, the customer lookup and each item insert run on _connection
-                // inside _trans. The header insert is given only the connection string, not
-                // _connection or _trans.
+                // The number lookup, the customer lookup, the header insert and each item insert
+                // run on _connection inside _trans.
                 using SqlTransaction _trans = _connection.BeginTransaction();
                 ConfigNornevelConfiguration Config = NornevelConfiguration.GetNornevelConfiguration();
                 // An id of zero or less is reported as code "400", with the id itself in Object.
@@ -105,7 +104,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                 var param = new DynamicParameters(result);
                                 var sqlQuery = "INSERT INTO [SLS].[ReturnedInvoice] ([ReturnedInvoiceId] ,[QuotationRef] ,[CustomerPartyRef] ,[CustomerRealName] ,[CustomerRealName_En] ,[SaleTypeRef] ,[Number] ,[Date] ,[CurrencyRef] ,[SLRef] ,[Price] ,[PriceInBaseCurrency] ,[Discount] ,[DiscountInBaseCurrency] ,[Addition] ,[AdditionInBaseCurrency] ,[Tax] ,[TaxInBaseCurrency] ,[Duty] ,[DutyInBaseCurrency] ,[NetPriceInBaseCurrency] ,[Rate] ,[Version] ,[Creator] ,[CreationDate] ,[LastModifier] ,[LastModificationDate] ,[FiscalYearRef] ,[VoucherRef]  ,[ShouldControlCustomerCredit] ,[AdditionFactor_VatEffective] ,[AdditionFactorInBaseCurrency_VatEffective] ,[AdditionFactor_VatIneffective] ,[AdditionFactorInBaseCurrency_VatIneffective]) VALUES (@ReturnedInvoiceId, @QuotationRef, @CustomerPartyRef, @CustomerRealName, @CustomerRealName_En, @SaleTypeRef, @Number, @Date, @CurrencyRef, @SLRef, @Price, @PriceInBaseCurrency, @Discount, @DiscountInBaseCurrency, @Addition, @AdditionInBaseCurrency, @Tax, @TaxInBaseCurrency, @Duty, @DutyInBaseCurrency, @NetPriceInBaseCurrency, @Rate, @Version, @Creator, @CreationDate, @LastModifier, @LastModificationDate, @FiscalYearRef, @VoucherRef,  @ShouldControlCustomerCredit,  @AdditionFactor_VatEffective, @AdditionFactorInBaseCurrency_VatEffective, @AdditionFactor_VatIneffective, @AdditionFactorInBaseCurrency_VatIneffective)";
 
-                                var Insert = DapperEntities.ExecuteReturnScalar<string>(sqlQuery, __connectionstring, param);
+                                var Insert = _connection.ExecuteScalar<string>(sqlQuery, param, _trans);
                                 // A null scalar is taken as a successful insert, because a plain
                                 // INSERT returns no row to read a scalar from. Any other value is
                                 // treated as a failure and goes back to the caller in Object.
@@ -116,8 +115,8 @@ namespace LorviVan.Repository.Nornevel.SLS
                                     // GetLastId above.
                                     SettId.Set("SLS.ReturnedInvoice", "ReturnedInvoiceId", Id);
                                     // A null InvoiceItem throws here and is reported as code
-                                    // "404". By then the header has already been inserted and its
-                                    // id recorded. An empty list commits the header alone.
+                                    // "404", and the header is rolled back with the transaction.
+                                    // An empty list commits the header alone.
                                     if (item.InvoiceItem.Count > 0)
                                     {
                                         int RowID = 1;
@@ -125,7 +124,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                         {
                                             // Each item gets its own id, which is recorded only
                                             // when its insert returns null.
-                                            var ItemID = LorviVan.Extensions.SettId.GetLastId("SLS.ReturnedInvoiceItem", "ReturnedInvoiceItemId");
+                                            var ItemID = LorviVan.Extensions.SettId.GetLastId("SLS.ReturnedInvoiceItem", "ReturnedInvoiceItemId", _connection, _trans);
                                             try
                                             {
                                                 var _result = new ReturnedInvoiceItem()

@@ -214,6 +214,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                                           + "[TaxInBaseCurrency] = @Tax,"
                                           + "[Duty] = @Duty,"
                                           + "[DutyInBaseCurrency] = @Duty, "
+                                          + "[NetPriceInBaseCurrency] = @NetPrice, "
                                           + "[LastModifier] = @LastModifier,"
                                           + "[LastModificationDate] = @LastModificationDate, "
                                           + "[Closed] = @Closed, "

@@ -232,7 +232,7 @@ namespace LorviVan.Repository.Nornevel.SLS
                         // statement never renumbers a quotation. Only the columns in this SET list
                         // are written.
                         var _querystring = "UPDATE [SLS].[Quotation] SET " +
-                            "[CustomerPartyRef] = @CustomerPartyRef, [CustomerRealName] = @CustomerRealName, [CustomerRealName_En] = @CustomerRealName_En, [SaleTypeRef] = @SaleTypeRef, [PartyAddressRef] = @PartyAddressRef, [Number] = @Number, [Date] = @Date, [ExpirationDate] = @ExpirationDate, [CurrencyRef] = @CurrencyRef, [DeliveryLocationRef] = @DeliveryLocationRef, [Price] = @Price, [Discount] = @Discount, [Addition] = @Addition, [Tax] = @Tax, [Duty] = @Duty, [LastModifier] = @LastModifier, [LastModificationDate] = @LastModificationDate, [Closed] = @Closed, [FiscalYearRef] = @FiscalYearRef WHERE [Number] = @Number";
+                            "[CustomerPartyRef] = @CustomerPartyRef, [CustomerRealName] = @CustomerRealName, [CustomerRealName_En] = @CustomerRealName_En, [SaleTypeRef] = @SaleTypeRef, [PartyAddressRef] = @PartyAddressRef, [Number] = @Number, [Date] = @Date, [ExpirationDate] = @ExpirationDate, [CurrencyRef] = @CurrencyRef, [DeliveryLocationRef] = @DeliveryLocationRef, [Price] = @Price, [Discount] = @Discount, [Addition] = @Addition, [Tax] = @Tax, [Duty] = @Duty, [NetPriceInBaseCurrency] = @NetPrice, [LastModifier] = @LastModifier, [LastModificationDate] = @LastModificationDate, [Closed] = @Closed, [FiscalYearRef] = @FiscalYearRef WHERE [Number] = @Number";
 
 
                         // Execute returns the number of rows updated; only a count above zero,
