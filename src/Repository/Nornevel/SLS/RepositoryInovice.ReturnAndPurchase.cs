@@ -179,12 +179,10 @@ namespace LorviVan.Repository.Nornevel.SLS
                                                 Result.IsOk = false;
                                                 Result.Object = "Application Error : Insert Failed";
                                                 _trans.Rollback();
-                                                var DeleteInvoice = "DELETE FROM [SLS].[ReturnedInvoice] WHERE [ReturnedInvoiceID] = @Id";
-                                                DapperEntities.ExecuteWitoutReturn(DeleteInvoice, __connectionstring, new DynamicParameters(new { Id = Id }));
                                                 return Result;
                                             }
-                                            // A failing item rolls back the items written before it,
-                                            // deletes the header and ends the call with its error.
+                                            // A failing item rolls back the header and the items
+                                            // written before it, and ends the call with its error.
                                             RowID++;
                                         }
                                     }
